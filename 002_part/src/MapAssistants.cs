@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MapAssistants : MonoBehaviour
+{
+	public static MapAssistants instance;
+
+	public Sprite spriteFlagAttack;
+
+	private List<CityIcon> lstCitysIcon = new List<CityIcon>();
+
+	private void Awake()
+	{
+		instance = this;
+	}
+
+	private void initTransformCitys()
+	{
+		// Cleared first so that repeated calls never add the same marker twice.
+		lstCitysIcon.Clear();
+		CityIcon[] componentsInChildren = GetComponentsInChildren<CityIcon>();
+		if (componentsInChildren != null && componentsInChildren.Length > 0)
+		{
+			for (int i = 0; i < componentsInChildren.Length; i++)
+			{
+				// Markers whose faction is none are never collected.
+				if (componentsInChildren[i].cityFaction != CityIcon.CityFactionType.none)
+				{
+					lstCitysIcon.Add(componentsInChildren[i]);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Data for one tutorial: its id and the actions it holds.
+/// </summary>
+public class TutorialEntity
+{
+    public string id;
+
+    public TutorialAction[] actions;
+}
