@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class DebugWindowSignal : MonoBehaviour
 {
-    StationSignalDebugData _signalData = null;
+    StationSignalDebugData _signalData;
     public StationSignalDebugData signalData
     {
         get

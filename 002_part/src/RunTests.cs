@@ -23,7 +23,7 @@ public class RunTests : MonoBehaviour
 		Debug.Log(StationInjector.the.InjectInstance<InjectedScriptableObject>("TestScriptableObject").testString);
 		Debug.Log("Testing delegated injection");
 		StationInjector.the.TryOrDelegateInjection<InjectorDependency1>(TestDelegate);
-		StationInjector.the.TryOrDelegateInjection("ArrayTest", TestDelegetKey);
+		StationInjector.the.TryOrDelegateInjection("TestArray", TestDelegetKey);
 		// TimedTestValue is set only by Update once Time.time passes 1 second, so these two
 		// callbacks can fire only then.
 		StationInjector.the.TryOrDelegateInjection<TimedTestValue>(Test1SecondAfter);

@@ -1,0 +1,15 @@
+/// <summary>
+/// Google Play Games: sign-in and cloud save.
+/// </summary>
+public class StationEngineGPG : AbstractStationEngineComponent
+{
+    void Awake()
+    {
+        StationInjector.the.SetObject<StationEngineGPG>(this);
+    }
+
+    void Start()
+    {
+        SetInitialized();
+    }
+}

@@ -1,0 +1,82 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Unity's part: the scenes the code names, built from the project's classes, with the values the
+/// inspector would hold. Tests build their scenes with these same methods.
+/// </summary>
+public static class GameScenes
+{
+    public const string FirstScene = "StationEngineScene";
+    public const string InjectorTestScene = "InjectorTestScene";
+
+    public static string RepoRoot
+    {
+        get
+        {
+            DirectoryInfo dir = new DirectoryInfo(System.AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.csproj"))) dir = dir.Parent;
+            return dir?.FullName ?? Directory.GetCurrentDirectory();
+        }
+    }
+
+    /// <summary>A fresh engine: scenes registered, Resources read from 002_part/Resources, saves kept in prefsFolder (null: in memory).</summary>
+    public static void Boot(string prefsFolder = null)
+    {
+        EngineHost.Reset();
+        StationInjector.the = new StationInjector();
+        EngineHost.Configure(Path.Combine(RepoRoot, "002_part", "Resources"), prefsFolder);
+        SceneManager.RegisterScene(FirstScene, 0, BuildFirstScene);
+        SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
+        SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
+    }
+
+    /// <summary>Build index 0: the engine and its services, and the objects that live for the whole run.</summary>
+    public static void BuildFirstScene()
+    {
+        GameObject engine = new GameObject("StationEngine");
+        engine.AddComponent<StationEngineFirebase>();
+        engine.AddComponent<StationEngineAds>();
+        engine.AddComponent<StationEngineIAP>();
+        engine.AddComponent<StationEngineGPG>();
+        engine.AddComponent<StationEngineLocalNotifications>();
+        engine.AddComponent<StationEngineTimeRetriever>();
+        engine.AddComponent<StationTimeManager>();
+        engine.AddComponent<StationEngine>();
+
+        GameObject crashlytics = new GameObject("StationEngineCrashlytics");
+        crashlytics.AddComponent<StationEngineCrashlytics>();
+        crashlytics.AddComponent<DontDestoryGameObject>();
+
+        new GameObject("UnbiasedTime").AddComponent<UnbiasedTime>();
+    }
+
+    public static void BuildBaseScene()
+    {
+        new GameObject("MainController").AddComponent<MainController>();
+        new GameObject("TimeController").AddComponent<TimeController>();
+    }
+
+    /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>
+    public static GameObject Inactive(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    /// <summary>The injector's self-test scene.</summary>
+    public static void BuildInjectorTestScene()
+    {
+        GameObject keyed = Inactive("SetScriptableObjectsByKey");
+        keyed.AddComponent<SetScriptableObjectsByKey>().objectsToSet = new[]
+        {
+            new KeyedScriptableObject { key = "TestScriptableObject", scriptableObject = Resources.Load<InjectedScriptableObject>("Tests/TestScriptableObject") }
+        };
+        keyed.SetActive(true);
+
+        new GameObject("RunTests").AddComponent<RunTests>();
+        new GameObject("InjectorDependency1").AddComponent<InjectorDependency1>();
+    }
+}

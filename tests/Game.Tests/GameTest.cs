@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts a fresh engine with the example's scenes and records the game's log.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> log = new List<string>();
+    protected readonly List<LogType> logTypes = new List<LogType>();
+
+    protected GameTest()
+    {
+        EngineHost.EchoLog = false;
+        GameScenes.Boot();
+        Application.logMessageReceived += (message, stack, type) => { log.Add(message); logTypes.Add(type); };
+    }
+
+    protected void Load(string scene, float seconds = 0.1f)
+    {
+        SceneManager.LoadScene(scene);
+        EngineHost.Run(seconds);
+    }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    public void Dispose() { EngineHost.Reset(); }
+}
