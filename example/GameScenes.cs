@@ -30,6 +30,7 @@ public static class GameScenes
         SceneManager.RegisterScene(FirstScene, 0, BuildFirstScene);
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
+        GamePrefabs.Register();
     }
 
     /// <summary>Build index 0: the engine and its services, and the objects that live for the whole run.</summary>
@@ -56,6 +57,18 @@ public static class GameScenes
     {
         new GameObject("MainController").AddComponent<MainController>();
         new GameObject("TimeController").AddComponent<TimeController>();
+        new GameObject("UILayersController").AddComponent<UILayersController>();
+
+        GameObject mainUI = Inactive("UIController");
+        mainUI.AddComponent<CanvasGroup>();
+        UIController uiController = mainUI.AddComponent<UIController>();
+        uiController.canvasGroup = mainUI.GetComponent<CanvasGroup>();
+        GamePrefabs.Blanks(uiController);
+        mainUI.SetActive(true);
+
+        GameObject particles = Inactive("ParticleEffectManager");
+        particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");
+        particles.SetActive(true);
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ArabicSupport;
 using UnityEngine.EventSystems;
-using Assets.Scripts.solvivex;
 
 /// <summary>
 /// Inventory card widget. A short press selects the card, or adds it to the compose panel while

@@ -42,6 +42,8 @@ public class UIGenericDialog : MonoBehaviour {
     }
 
     private void Start() {
+        // The layer on top when the dialog opens; the back key acts only while it stays on top.
+        layer = uiLayersController.currentLayer;
         if (freezeGame) {
             timeController.FreezeGame();
         }

@@ -46,6 +46,8 @@ public class UIInteractableDialog : MonoBehaviour {
     }
 
     public void Start() {
+        // The layer on top when the dialog opens; the back key acts only while it stays on top.
+        layer = uiLayersController.currentLayer;
         if (freezeGame) {
             timeController.FreezeGame();
         }

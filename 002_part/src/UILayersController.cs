@@ -37,7 +37,7 @@ using UnityEngine.UI;
 		//是否相同
 		public override bool Equals(object obj)
 		{
-			if ((typeof(UILayer) == obj.GetType()) && (obj != null))
+			if ((obj != null) && (typeof(UILayer) == obj.GetType()))
 			{
 				UILayer i = (UILayer)obj;
 
@@ -185,8 +185,8 @@ public class UILayersController : MonoBehaviour
 	{
          
 		// Index 0, the base layer, is never closed. When a name is given that does not match, the
-		// last layer with that name is rotated to the end of the array, shifting the later entries
-		// down by one, before the entry at layerIndex is closed.
+		// last layer with that name is closed instead; if none has it, the base index is left and
+		// nothing closes.
 		if (layerIndex > 0 && layerIndex <= currentLayerIndex)
 		{
             if (canvasName != CanvasName.None)
@@ -202,14 +202,7 @@ public class UILayersController : MonoBehaviour
                         }
                     }
 
-                    for (int i = searchIndex; i < layers.Length - 1; i++)
-                    {
-                        UILayer layer = layers[i];
-
-                        layers[i] = layers[i + 1];
-                        layers[i + 1] = layer;
-                    }
-
+                    layerIndex = searchIndex;
                     }
             }
 
@@ -255,10 +248,13 @@ public class UILayersController : MonoBehaviour
 				while (shifting)
 				{
 					layers[index - 1] = layers[index];
+					layers[index - 1].index = index - 1;
 					index++;
 
-					shifting = layers[index] != new UILayer();
+					shifting = index < layers.Length && layers[index] != new UILayer();
 				}
+				// The slot the last entry moved down from is emptied.
+				layers[index - 1] = new UILayer();
 			}
 
 			if (isLayer)

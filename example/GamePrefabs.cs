@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The prefabs the code loads from Resources, built as the saved prefab would hand them in.
+/// </summary>
+public static class GamePrefabs
+{
+    public static void Register()
+    {
+        EngineHost.RegisterPrefab("UI/CanvasGenericDialogInteracteable", Prefab<UIInteractableDialog>("CanvasGenericDialogInteracteable"));
+        EngineHost.RegisterPrefab("particles/new/Hit", Particle("Hit"));
+        EngineHost.RegisterPrefab("particles/new/Explosion", Particle("Explosion"));
+    }
+
+    /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>
+    public static GameObject Prefab<T>(string name) where T : Component
+    {
+        return EngineHost.CreatePrefab(name, go => Blanks(go.AddComponent<T>()));
+    }
+
+    static GameObject Particle(string name)
+    {
+        return EngineHost.CreatePrefab(name, go => new GameObject("Particles").AddComponent<ParticleSystem>().transform.SetParent(go.transform));
+    }
+
+    /// <summary>
+    /// Gives each serialized reference that is still null a blank object: a child carrying the
+    /// engine component (or a child object), or blank art.
+    /// </summary>
+    public static T Blanks<T>(T component) where T : Component
+    {
+        foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if ((!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) || field.GetValue(component) != null) continue;
+            Type type = field.FieldType;
+            if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material))
+            {
+                field.SetValue(component, Activator.CreateInstance(type));
+            }
+            else if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && type.Namespace.StartsWith("UnityEngine")))
+            {
+                GameObject child = new GameObject(field.Name, typeof(RectTransform));
+                child.transform.SetParent(component.transform, false);
+                object value = type == typeof(GameObject) ? child
+                    : type == typeof(RectTransform) || type == typeof(Transform) ? child.transform
+                    : (object)child.AddComponent(type);
+                field.SetValue(component, value);
+            }
+        }
+        return component;
+    }
+}

@@ -1,0 +1,181 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class WindowsTests : GameTest
+{
+    UILayersController Layers() { return StationInjector.the.InjectInstance<UILayersController>(); }
+
+    GameObject Window(string name) { return new GameObject(name, typeof(RectTransform)); }
+
+    [Fact]
+    public void LayerStackClosesTheNamedLayerAndShiftsTheOnesAbove()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        UILayersController layers = Layers();
+        GameObject store = Window("store"), train = Window("train"), tips = Window("tips");
+        layers.AddLayer(store, false, CanvasName.CanvasStore);
+        layers.AddLayer(train, false, CanvasName.CanvasTrain);
+        layers.AddLayer(tips, false, CanvasName.CanvasTips);
+
+        Assert.False(layers.CloseLastLayer(false, CanvasName.CanvasWin));
+        Assert.True(layers.CloseLastLayer(false, CanvasName.CanvasTrain));
+
+        Assert.False(train.activeSelf);
+        Assert.True(tips.activeSelf);
+        Assert.Equal(2, layers.currentLayerIndex);
+        Assert.Equal(CanvasName.CanvasTips, layers.GetCurrentCanvas());
+        Assert.Equal(2, layers.currentLayer.index);
+        Assert.False(layers.IsCanvasOpen(CanvasName.CanvasTrain));
+        Assert.False(layers.currentLayer.Equals(null));
+
+        layers.CloseAllLayers(true);
+        EngineHost.Step();
+        Assert.Equal(0, layers.currentLayerIndex);
+        Assert.True(store == null && tips == null);
+        Assert.Equal("UIController", layers.currentLayer.instance.name);
+    }
+
+    [Fact]
+    public void DialogShowsLocalizedTextsAndAcceptCancelAndBackKeyCloseIt()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        var dialog = UIInteractableDialog.CreateGenericDialogInteractable("TAVERN/ui_reset", "TAVERN/ui_reset_confirm", "TAVERN/ui_reset", "NORMAL/cancel", freezeGame: true);
+        int accepted = 0, cancelled = 0;
+        dialog.onAcceptDialog.AddCallback(() => accepted++);
+        dialog.onCancelDialog.AddCallback(() => cancelled++);
+        EngineHost.Step();
+
+        Assert.Equal("Restart the challenge?", dialog.middleText.text);
+        Assert.Equal("Cancel", dialog.cancelText.text);
+        Assert.Equal(0f, Time.timeScale);
+        dialog.ButtonAccept();
+        EngineHost.Step();
+        Assert.Equal(1, accepted);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(dialog == null);
+
+        var second = UIInteractableDialog.CreateGenericDialogInteractable("TAVERN/ui_back", "TAVERN/ui_exit_confirm", "TAVERN/ui_back", "NORMAL/cancel");
+        second.onCancelDialog.AddCallback(() => cancelled++);
+        EngineHost.Step();
+        Layers().AddLayer(Window("store"), false, CanvasName.CanvasStore);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.Equal(0, cancelled);
+
+        Layers().CloseLastLayer();
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.Equal(1, cancelled);
+        Assert.True(second == null);
+    }
+
+    [Fact]
+    public void AdaptersMovePanelsOnNotchedAndSmallScreensOnly()
+    {
+        EngineHost.SetDevice(800, 600, "iPhone10,3");
+        var adapter = GamePrefabs.Blanks(Window("adapter").AddComponent<UIAdapter>());
+        adapter.AdaptMain();
+        Assert.Equal(-17f, adapter.panelTurn.anchoredPosition.x);
+        Assert.Equal(56f, adapter.hpObject.anchoredPosition.x);
+
+        GameObject holder = Window("adapt");
+        holder.SetActive(false);
+        var adapt = holder.AddComponent<AdaptRectTransforms>();
+        adapt.anchoredPosition = new Vector2(5, 0);
+        adapt.objectsTransform = new[] { (RectTransform)Window("panel").transform };
+        var shipei = holder.AddComponent<PanelShipei>();
+        shipei.ScreenX = 42;
+        shipei.Img = Window("img");
+        holder.SetActive(true);
+        EngineHost.Step();
+        Assert.Equal(5f, adapt.objectsTransform[0].anchoredPosition.x);
+        Assert.Equal(42f, shipei.Img.transform.position.x);
+
+        EngineHost.SetDevice(1920, 1080, "Pixel");
+        Assert.False(adapter.IsIPhoneX());
+    }
+
+    [Fact]
+    public void TweenHelpersReachTheirEndValuesAndFireCompletion()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        GameObject from = Window("from"), to = Window("to");
+        to.transform.localScale = new Vector3(2, 2, 1);
+        var tween = Window("tween").AddComponent<TweenUITransforms>();
+        tween.target = Window("target");
+        tween.fromTransform = (RectTransform)from.transform;
+        tween.toTransform = (RectTransform)to.transform;
+        tween.tweenPosition = false;
+        int completed = 0;
+        tween.onTweenCompleted.AddCallback(() => completed++);
+        Time.timeScale = 0;
+        tween.TweenFromTo();
+        EngineHost.Run(1.2f);
+        Assert.Equal(1, completed);
+        Assert.Equal(2f, tween.target.transform.lossyScale.x);
+        Assert.Same(to.transform, tween.target.transform.parent);
+        Time.timeScale = 1;
+
+        GameObject iconParent = new GameObject("status");
+        GameObject icon = new GameObject("icon");
+        icon.transform.SetParent(iconParent.transform);
+        icon.AddComponent<SpriteRenderer>();
+        var status = icon.AddComponent<StatusEffectIcon>();
+        EngineHost.Run(1.2f);
+        Assert.Equal(Color.white, icon.GetComponent<SpriteRenderer>().color);
+        status.FadeOut();
+        EngineHost.Run(1.2f);
+        Assert.True(iconParent == null);
+
+        var crystal = GamePrefabs.Blanks(Window("victory").AddComponent<AnimationVictoryMap>());
+        PlayerPrefsController.playerGems = 1500;
+        EngineHost.Run(1.5f);
+        Assert.Equal("1.5K", StationInjector.the.InjectInstance<UIController>().textGems.text);
+        Assert.True(crystal == null);
+    }
+
+    [Fact]
+    public void ParticleManagerHandsOutEffectsAndReusesFinishedOnes()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        ParticleEffectManager particles = ParticleEffectManager.Instance;
+        Assert.Equal("Explosion", particles.GetParticleEffectByType(ParticleEffectType.Explosion).prefab);
+
+        ParticleEffectEntityController hit = particles.AddWorldEffect(ParticleEffectType.Hit, new Vector3(1, 2, 3), Quaternion.identity, 2f, 0.5f);
+        Assert.True(hit.gameObject.activeSelf);
+        Assert.Equal(new Vector3(1, 2, 3), hit.transform.position);
+        Assert.Same(hit, particles.GetEffectEntityCtrlsByType(ParticleEffectType.Hit).Single());
+
+        Assert.NotSame(hit, particles.GetEffect(ParticleEffectType.Hit));
+        EngineHost.Run(0.7f);
+        Assert.False(hit.gameObject.activeSelf);
+        Assert.Same(hit, particles.GetEffect(ParticleEffectType.Hit));
+        Assert.Null(particles.GetEffect(ParticleEffectType.None));
+    }
+
+    [Fact]
+    public void WhatsNewWindowListsTheChangelogAndClosesItsLayer()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        GameObject window = Window("whatsnew");
+        window.SetActive(false);
+        var whatsNew = GamePrefabs.Blanks(window.AddComponent<UIWhatsNewWindow>());
+        whatsNew.whatsNewPrefab = EngineHost.CreatePrefab("line", go => go.AddComponent<Text>());
+        window.SetActive(true);
+        Layers().AddLayer(window);
+        EngineHost.Step();
+        var data = ScriptableObject.CreateInstance<ChangelogData>();
+        data.whatsNewKeys = new[] { "TAVERN/ui_reset", "TAVERN/ui_back" };
+
+        whatsNew.SetChangelog(data);
+        Assert.Equal(new[] { "Restart", "Back" }, whatsNew.textContainer.GetComponentsInChildren<Text>().Select(t => t.text));
+        Assert.Equal(-50f, ((RectTransform)whatsNew.textContainer.transform.GetChild(1)).anchoredPosition.y);
+
+        whatsNew.CloseWindow();
+        EngineHost.Step();
+        Assert.True(window == null);
+        Assert.Equal(0, Layers().currentLayerIndex);
+    }
+}
