@@ -51,6 +51,16 @@ public static class GameScenes
         crashlytics.AddComponent<DontDestoryGameObject>();
 
         new GameObject("UnbiasedTime").AddComponent<UnbiasedTime>();
+
+        GameObject translations = Inactive("TranslationsController");
+        translations.AddComponent<TranslationsController>().languagesAndroid = new[]
+        {
+            new GameLanguage { languageKey = "en", systemLanguage = SystemLanguage.English },
+            new GameLanguage { languageKey = "zh", systemLanguage = SystemLanguage.Chinese },
+            new GameLanguage { languageKey = "cn", systemLanguage = SystemLanguage.ChineseSimplified },
+            new GameLanguage { languageKey = "ja", systemLanguage = SystemLanguage.Japanese }
+        };
+        translations.SetActive(true);
     }
 
     public static void BuildBaseScene()
@@ -65,6 +75,17 @@ public static class GameScenes
         uiController.canvasGroup = mainUI.GetComponent<CanvasGroup>();
         GamePrefabs.Blanks(uiController);
         mainUI.SetActive(true);
+
+        GameObject data = Inactive("GameData");
+        data.AddComponent<TranslationsManager>().Asset_Translations = Resources.Load<TextAsset>("Xml/Translations");
+        data.AddComponent<ItemEntityManager>().Asset_Items = Resources.Load<TextAsset>("Xml/Items");
+        ConfsManager confs = data.AddComponent<ConfsManager>();
+        confs.Asset_SoldierUnit = Resources.Load<TextAsset>("Xml/SoldierUnit");
+        confs.Asset_Barrack = Resources.Load<TextAsset>("Xml/Barrack");
+        confs.Asset_Wall = Resources.Load<TextAsset>("Xml/Wall");
+        confs.WallArchersPlayer = new[] { EngineHost.CreatePrefab("WallArcher1"), EngineHost.CreatePrefab("WallArcher2") };
+        confs.WallArchersZombies = new[] { EngineHost.CreatePrefab("WallArcherZombie1") };
+        data.SetActive(true);
 
         GameObject particles = Inactive("ParticleEffectManager");
         particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");

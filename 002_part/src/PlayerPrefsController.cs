@@ -24,6 +24,12 @@ public static class PlayerPrefsController
         }
     }
 
+    public static int WallLvl
+    {
+        get { return PlayerPrefs.GetInt("WallLvl", 0); }
+        set { PlayerPrefs.SetInt("WallLvl", value); }
+    }
+
     /// <summary>
     /// Which tutorial steps are done, read from the "tutorialStep_N" keys.
     /// </summary>

@@ -278,8 +278,8 @@ public class StationFrameworkTests : GameTest
     [Fact]
     public void CrashlyticsSendsEachNewProblemOnceWithItsTags()
     {
-        RaygunClient.Sent.Clear();
         Load(GameScenes.FirstScene, 0.5f);
+        RaygunClient.Sent.Clear();
         for (int i = 0; i < 2; i++) Debug.LogError("broken");
         Debug.LogWarning("odd");
         Debug.Log("fine");
