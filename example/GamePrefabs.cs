@@ -12,6 +12,9 @@ public static class GamePrefabs
     public static void Register()
     {
         EngineHost.RegisterPrefab("UI/CanvasGenericDialogInteracteable", Prefab<UIInteractableDialog>("CanvasGenericDialogInteracteable"));
+        EngineHost.RegisterPrefab("UIWindows/CanvasTips", Prefab<UIAlertTips>("CanvasTips"));
+        EngineHost.RegisterPrefab("UIWindows/CanvasPayWaitting", Prefab<PayWaittingSpinnerRotate>("CanvasPayWaitting"));
+        EngineHost.RegisterPrefab("UIWindows/CanvasLevelUp", Prefab<AnimationLevelUp>("CanvasLevelUp"));
         EngineHost.RegisterPrefab("particles/new/Hit", Particle("Hit"));
         EngineHost.RegisterPrefab("particles/new/Explosion", Particle("Explosion"));
     }
@@ -41,7 +44,7 @@ public static class GamePrefabs
             {
                 field.SetValue(component, Activator.CreateInstance(type));
             }
-            else if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && type.Namespace.StartsWith("UnityEngine")))
+            else if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && type.Namespace?.StartsWith("UnityEngine") == true))
             {
                 GameObject child = new GameObject(field.Name, typeof(RectTransform));
                 child.transform.SetParent(component.transform, false);

@@ -67,14 +67,27 @@ public static class GameScenes
     {
         new GameObject("MainController").AddComponent<MainController>();
         new GameObject("TimeController").AddComponent<TimeController>();
-        new GameObject("UILayersController").AddComponent<UILayersController>();
+        UILayersController layers = new GameObject("UILayersController").AddComponent<UILayersController>();
+        new GameObject("TutorialController").AddComponent<TutorialController>();
+        GameObject sfx = Inactive("SfxUIController");
+        GamePrefabs.Blanks(sfx.AddComponent<SfxUIController>()).clips = new AudioClip[6];
+        sfx.SetActive(true);
 
+        GameObject uiRoot = new GameObject("UIRoot", typeof(RectTransform));
+        uiRoot.AddComponent<Canvas>();
         GameObject mainUI = Inactive("UIController");
-        mainUI.AddComponent<CanvasGroup>();
+        mainUI.transform.SetParent(uiRoot.transform, false);
         UIController uiController = mainUI.AddComponent<UIController>();
-        uiController.canvasGroup = mainUI.GetComponent<CanvasGroup>();
-        GamePrefabs.Blanks(uiController);
+        uiController.canvasGroup = mainUI.AddComponent<CanvasGroup>();
+        GamePrefabs.Blanks(uiController).heroIcons = new GameObject[0];
         mainUI.SetActive(true);
+
+        GameObject manager = Inactive("UIManager");
+        UIManager uiManager = manager.AddComponent<UIManager>();
+        uiManager.uiRoot = uiRoot.transform;
+        uiManager.uiLayersController = layers;
+        uiManager.canvas = uiRoot.AddComponent<UnityEngine.UI.CanvasScaler>();
+        manager.SetActive(true);
 
         GameObject data = Inactive("GameData");
         data.AddComponent<TranslationsManager>().Asset_Translations = Resources.Load<TextAsset>("Xml/Translations");

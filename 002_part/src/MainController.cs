@@ -1,9 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// The base scene's game controller.
+/// The base scene's game controller: the screen the player is on and the city wall.
 /// </summary>
 public class MainController : MonoBehaviour
 {
     public static WorldScreen worldScreen = WorldScreen.Default;
+
+    public float wallBaseLife = 1000;
+    public float wallLife;
+
+    void Awake()
+    {
+        StationInjector.the.SetObject<MainController>(this);
+        SetWallLife();
+    }
+
+    /// <summary>
+    /// The wall's life with the bonus of the equipped cards.
+    /// </summary>
+    public void SetWallLife()
+    {
+        wallLife = wallBaseLife * CardsController.Power_Defence_WallLife;
+    }
+
+    /// <summary>
+    /// Called when a window closes over the base, where a pending special offer may show.
+    /// </summary>
+    public void ShowOffer()
+    {
+    }
 }

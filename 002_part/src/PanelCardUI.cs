@@ -53,7 +53,7 @@ public class PanelCardUI : MonoBehaviour
         
         selectNumber = 0;
         for (int i = 0; i < PlayerPrefsController.cardEffectActivated.Length; i++) {
-            if (PlayerPrefsController.cardEffectActivated[i] != CardEffectType.None) {
+            if (PlayerPrefsController.cardEffectActivated[i] != CardEffect.None) {
                 UnityEngine.GameObject obj = Instantiate(Resources.Load("UIWindows/MiniCard_Filled")) as GameObject;
                 RectTransform rect = obj.GetComponent<RectTransform>();
 
@@ -129,7 +129,7 @@ public class PanelCardUI : MonoBehaviour
         int num = 0;
         for (int i = 0; i < PlayerPrefsController.cardEffectActivated.Length; i++)
         {
-            if (PlayerPrefsController.cardEffectActivated[i] != CardEffectType.None) {
+            if (PlayerPrefsController.cardEffectActivated[i] != CardEffect.None) {
 				num++;
             }
         }

@@ -1,18 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The player's saved state, kept in PlayerPrefs.
+/// The player's saved state, kept in PlayerPrefs. Single values are read and written straight
+/// through; the lists and arrays are loaded once and written back by their Save methods.
 /// </summary>
 public static class PlayerPrefsController
 {
     public const string TUTORIAL_STEP_PREFIX = "tutorialStep_";
     public const int TUTORIAL_STEP_COUNT = 28;
+    public const int HERO_COUNT = 7;
+    public const int MERCENARY_COUNT = 9;
+    public const int CITY_COUNT = 80;
+    public const int CARD_SLOTS = 3;
+    public const int MONTH_GIFT_DAYS = 30;
 
-    public static bool isFastForward
-    {
-        get { return PlayerPrefs.GetInt("isFastForward", 0) == 1; }
-        set { PlayerPrefs.SetInt("isFastForward", value ? 1 : 0); }
-    }
+    public static bool isFastForward { get { return GetBool("isFastForward", false); } set { SetBool("isFastForward", value); } }
+    public static bool isSfx { get { return GetBool("isSfx", true); } set { SetBool("isSfx", value); } }
+    public static bool isMusic { get { return GetBool("isMusic", true); } set { SetBool("isMusic", value); } }
 
     public static int playerGems
     {
@@ -24,10 +31,61 @@ public static class PlayerPrefsController
         }
     }
 
-    public static int WallLvl
+    public static float playerMoney
     {
-        get { return PlayerPrefs.GetInt("WallLvl", 0); }
-        set { PlayerPrefs.SetInt("WallLvl", value); }
+        get { return PlayerPrefs.GetFloat("playerMoney", 0); }
+        set
+        {
+            PlayerPrefs.SetFloat("playerMoney", value);
+            NotificationManager.RaiseItemChanged(Items.Coin);
+        }
+    }
+
+    public static int playerWave { get { return PlayerPrefs.GetInt("playerWave", 0); } set { PlayerPrefs.SetInt("playerWave", value); } }
+    public static int playerLevel { get { return PlayerPrefs.GetInt("playerLevel", 0); } set { PlayerPrefs.SetInt("playerLevel", value); } }
+    public static int WallLvl { get { return PlayerPrefs.GetInt("WallLvl", 0); } set { PlayerPrefs.SetInt("WallLvl", value); } }
+
+    public static bool CardTutorialCompleted { get { return GetBool("CardTutorialCompleted", false); } set { SetBool("CardTutorialCompleted", value); } }
+    public static bool GemGiftBought { get { return GetBool("GemGiftBought", false); } set { SetBool("GemGiftBought", value); } }
+    public static bool NewGiftBought { get { return GetBool("NewGiftBought", false); } set { SetBool("NewGiftBought", value); } }
+    public static string GemGiftShowPrevDate { get { return PlayerPrefs.GetString("GemGiftShowPrevDate", ""); } set { PlayerPrefs.SetString("GemGiftShowPrevDate", value); } }
+    public static string MonthGiftCollectPrevDate { get { return PlayerPrefs.GetString("MonthGiftCollectPrevDate", ""); } set { PlayerPrefs.SetString("MonthGiftCollectPrevDate", value); } }
+
+    /// <summary>
+    /// Buying the month gift starts its days from today.
+    /// </summary>
+    public static bool MonthGiftBought
+    {
+        get { return GetBool("MonthGiftBought", false); }
+        set
+        {
+            SetBool("MonthGiftBought", value);
+            if (value)
+            {
+                PlayerPrefs.SetString("MonthGiftBuyDate", TimeManager.GetLocalTimeFormat());
+            }
+        }
+    }
+
+    public static int MonthGiftLeftDays
+    {
+        get
+        {
+            if (!MonthGiftBought)
+            {
+                return 0;
+            }
+            DateTime bought = DateTime.ParseExact(PlayerPrefs.GetString("MonthGiftBuyDate"), "yyyy-MM-dd", null);
+            return Mathf.Max(0, MONTH_GIFT_DAYS - (DateTime.Now.Date - bought).Days);
+        }
+    }
+
+    /// <summary>
+    /// True while the bought month gift has not been collected today.
+    /// </summary>
+    public static bool MonthGiftCollectToday()
+    {
+        return MonthGiftBought && MonthGiftCollectPrevDate != TimeManager.GetLocalTimeFormat();
     }
 
     /// <summary>
@@ -46,16 +104,67 @@ public static class PlayerPrefsController
         }
     }
 
-    public static bool GemGiftBought
+    public static List<CardEffect> cardEffectArray;
+    public static List<CardGrade> cardGradeArray;
+
+    // The equipped cards last for one battle and are not saved.
+    public static CardEffect[] cardEffectActivated;
+    public static CardGrade[] cardGradeActivated;
+
+    public static int[] heroeLvl;
+    public static bool[] UnitsTechMercenary;
+    public static bool[] CitiesConquered;
+
+    static PlayerPrefsController()
     {
-        get { return PlayerPrefs.GetInt("GemGiftBought", 0) == 1; }
-        set { PlayerPrefs.SetInt("GemGiftBought", value ? 1 : 0); }
+        Load();
     }
 
-    public static string GemGiftShowPrevDate
+    public static void SaveCards()
     {
-        get { return PlayerPrefs.GetString("GemGiftShowPrevDate", ""); }
-        set { PlayerPrefs.SetString("GemGiftShowPrevDate", value); }
+        SaveList("cardEffectArray", cardEffectArray.Select(v => (int)v));
+        SaveList("cardGradeArray", cardGradeArray.Select(v => (int)v));
+    }
+
+    public static void SaveJustCharacters()
+    {
+        SaveList("heroeLvl", heroeLvl);
+        SaveList("UnitsTechMercenary", UnitsTechMercenary.Select(v => v ? 1 : 0));
+    }
+
+    public static void SaveLevelUp(int levels)
+    {
+        playerLevel += levels;
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// Writes everything and flushes it to storage.
+    /// </summary>
+    public static void CheckpointSave()
+    {
+        SaveCards();
+        SaveJustCharacters();
+        SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// How many cities of the empire the player holds.
+    /// </summary>
+    public static int GetEmpireCompleted()
+    {
+        return CitiesConquered.Count(conquered => conquered);
+    }
+
+    public static long GetChestVideoCdEndTime(int chestIndex)
+    {
+        return long.Parse(PlayerPrefs.GetString("ChestVideoCdEndTime" + chestIndex, "0"));
+    }
+
+    public static void SetChestVideoCdEndTime(int chestIndex, long endTime)
+    {
+        PlayerPrefs.SetString("ChestVideoCdEndTime" + chestIndex, endTime.ToString());
     }
 
     /// <summary>
@@ -70,5 +179,38 @@ public static class PlayerPrefsController
         }
         PlayerPrefs.SetString("LastLoginDate", today);
         return true;
+    }
+
+    /// <summary>
+    /// Loads the lists and arrays from PlayerPrefs; the engine does it again when the game starts.
+    /// </summary>
+    public static void Load()
+    {
+        cardEffectArray = LoadList("cardEffectArray", v => (CardEffect)v);
+        cardGradeArray = LoadList("cardGradeArray", v => (CardGrade)v);
+        cardEffectActivated = new CardEffect[CARD_SLOTS];
+        cardGradeActivated = new CardGrade[CARD_SLOTS];
+        heroeLvl = LoadList("heroeLvl", v => v, HERO_COUNT).ToArray();
+        UnitsTechMercenary = LoadList("UnitsTechMercenary", v => v == 1, MERCENARY_COUNT).ToArray();
+        CitiesConquered = LoadList("CitiesConquered", v => v == 1, CITY_COUNT).ToArray();
+    }
+
+    static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }
+    static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
+
+    // Saved as comma-separated integers; a fixed-length array is padded with zeros.
+    static List<T> LoadList<T>(string key, Func<int, T> convert, int length = 0)
+    {
+        List<int> values = PlayerPrefs.GetString(key, "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+        while (values.Count < length)
+        {
+            values.Add(0);
+        }
+        return values.Select(convert).ToList();
+    }
+
+    static void SaveList(string key, IEnumerable<int> values)
+    {
+        PlayerPrefs.SetString(key, string.Join(",", values));
     }
 }

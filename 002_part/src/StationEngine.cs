@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Starts the game: it lives in the first scene beside its components, survives scene loads, and
-/// loads BaseScene once every component on it is INITIALIZED.
+/// Starts the game: it lives in the first scene beside its components, survives scene loads, loads
+/// the save and starts the publisher SDK, and loads BaseScene once every component on it is INITIALIZED.
 /// </summary>
 public class StationEngine : AbstractStationEngineComponent
 {
@@ -14,6 +14,8 @@ public class StationEngine : AbstractStationEngineComponent
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
+        PlayerPrefsController.Load();
+        GMGSDKAssist.InitSDK();
         StationInjector.the.SetObject<StationEngine>(this);
     }
 
@@ -27,5 +29,13 @@ public class StationEngine : AbstractStationEngineComponent
 
         SetInitialized();
         SceneManager.LoadScene(FIRST_SCENE);
+    }
+
+    /// <summary>
+    /// Saves the player's progress.
+    /// </summary>
+    public void AutoSave()
+    {
+        PlayerPrefsController.CheckpointSave();
     }
 }

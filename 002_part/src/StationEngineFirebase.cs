@@ -1,3 +1,6 @@
+using System.Linq;
+using UnityEngine;
+
 /// <summary>
 /// Analytics: game events are sent to the analytics service.
 /// </summary>
@@ -11,5 +14,13 @@ public class StationEngineFirebase : AbstractStationEngineComponent
     void Start()
     {
         SetInitialized();
+    }
+
+    /// <summary>
+    /// Sends an analytics event with its parameters (fields and values pair up by index).
+    /// </summary>
+    public void SendCustomAnalitic(string name, string[] eventFields, string[] fieldValues)
+    {
+        Debug.Log("Analytics event " + name + " {" + string.Join(", ", eventFields.Select((field, i) => field + "=" + fieldValues[i])) + "}");
     }
 }

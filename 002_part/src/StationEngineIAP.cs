@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// In-app purchases of gems and offers.
 /// </summary>
@@ -11,5 +13,13 @@ public class StationEngineIAP : AbstractStationEngineComponent
     void Start()
     {
         SetInitialized();
+    }
+
+    /// <summary>
+    /// Gives the gems of the bought gem pack.
+    /// </summary>
+    public void CollectIAPGems(int storeGemIndex)
+    {
+        IAPManager.Instance.GetRewards(new List<RewardData> { new RewardData { item = Items.Gem, number = IAPManager.Instance.GetStoreGemById(storeGemIndex).count } });
     }
 }

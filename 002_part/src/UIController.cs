@@ -1,15 +1,26 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The base scene's main UI: the counters and buttons that windows hide while they are open.
+/// The base scene's main UI: the counters and buttons that windows hide while they are open, and
+/// the buttons that open the store and the cards.
 /// </summary>
 public class UIController : MonoBehaviour
 {
     public static UIController instance;
 
+    // The next chest opened is a wave-win reward.
+    public static bool ISwinBox;
+
+    public Action freeGem;
+    public Action winOrLose;
+
     public CanvasGroup canvasGroup;
     public Text textGems;
+    public GameObject CardFight;
+    public GameObject[] heroIcons;
+    public UIInventoryMenu inventoryMenu;
 
     void Awake()
     {
@@ -33,5 +44,46 @@ public class UIController : MonoBehaviour
     public void UpdateUIGems(bool animate)
     {
         textGems.text = StationFormatter.FormatNumber(PlayerPrefsController.playerGems);
+    }
+
+    public void UpdateHeroeIcons()
+    {
+        for (int i = 0; i < heroIcons.Length; i++)
+        {
+            heroIcons[i].SetActive(PlayerPrefsController.heroeLvl[i] > 0);
+        }
+    }
+
+    public void ButtonPressStore(int tabIndex)
+    {
+        UIManager.Instance.OpenCanvas(CanvasName.CanvasStore).GetComponent<UIStoreMenu>()
+            .Initialize(tabIndex, SfxUIController.instance, StationInjector.the.InjectInstance<CardsController>());
+    }
+
+    /// <summary>
+    /// In a battle: the game stops while the cards panel is open over the fight.
+    /// </summary>
+    public void ButtonPressCardsActivation()
+    {
+        StationInjector.the.InjectInstance<TimeController>().FreezeGame();
+        CardFight.SetActive(true);
+        StationInjector.the.InjectInstance<UILayersController>().AddLayer(inventoryMenu.gameObject);
+        inventoryMenu.Initialize(StationInjector.the.InjectInstance<MainController>(), this, SfxUIController.instance, StationInjector.the.InjectInstance<CardsController>());
+    }
+
+    /// <summary>
+    /// The cards chosen for the fight take effect.
+    /// </summary>
+    public void MakeCard()
+    {
+        StationInjector.the.InjectInstance<CardsController>().SetActivatedPowers();
+    }
+
+    /// <summary>
+    /// The fight goes on at the game's speed.
+    /// </summary>
+    public void MakeTimeOK()
+    {
+        StationInjector.the.InjectInstance<TimeController>().SetGameSpeed();
     }
 }

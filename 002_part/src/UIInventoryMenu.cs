@@ -113,7 +113,7 @@ public class UIInventoryMenu : MonoBehaviour
         // the list and the slots are rebuilt so the new card shows up.
         if (cardsController.CardsArray.Count <= 0 && PlayerPrefsController.CardTutorialCompleted)
         {
-            UINewGift Gift = UIManager.Instance.OpenCanvas(name: CanvasName.CanvasNewGift, setAsNeedLastCanvas: true, closeLastCanvas: SceneManager.GetActiveScene().name != "BaseScene").GetComponent<UINewGift>();
+            UINewGift Gift = UIManager.Instance.OpenCanvas(CanvasName.CanvasNewGift, true, SceneManager.GetActiveScene().name != "BaseScene").GetComponent<UINewGift>();
             Gift.SetUp(GiftType.New);
             // This null check runs after SetUp has already been called on Gift, so a missing
             // component fails before reaching it.

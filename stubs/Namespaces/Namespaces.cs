@@ -1,5 +1,5 @@
 // Stand-ins for libraries the game imports but uses nothing from (DOTween, GameAnalytics, Arabic text
-// support, the Android manifest tool, ReadyGamerOne): one empty type each, so that their `using` lines resolve.
+// support, the Android manifest tool, ReadyGamerOne, Unity IAP): one empty type each, so that their `using` lines resolve.
 namespace DG.Tweening { public static class DOTweenNamespace { } }
 namespace GameAnalyticsSDK { public static class GameAnalyticsNamespace { } }
 namespace ArabicSupport { public static class ArabicSupportNamespace { } }
@@ -7,3 +7,5 @@ namespace SA.Android.Manifest { public static class AndroidManifestNamespace { }
 namespace ReadyGamerOne.FileManager { public static class FileManagerNamespace { } }
 namespace ReadyGamerOne.Utility { public static class UtilityNamespace { } }
 namespace ReadyGamerOne.Common { public static class CommonNamespace { } }
+namespace UnityEngine.Purchasing { public static class PurchasingNamespace { } }
+namespace UnityEngine.Purchasing.Security { public static class PurchasingSecurityNamespace { } }

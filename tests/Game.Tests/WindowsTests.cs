@@ -178,4 +178,63 @@ public class WindowsTests : GameTest
         Assert.True(window == null);
         Assert.Equal(0, Layers().currentLayerIndex);
     }
+
+    [Fact]
+    public void OpenCanvasStacksTheWindowOverTheHiddenMainUIAndClosingRestoresIt()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        UIManager ui = UIManager.Instance;
+        UIController main = StationInjector.the.InjectInstance<UIController>();
+        bool? touchingBackground = null;
+        ui.ChangeIsTouchingBackground = touching => touchingBackground = touching;
+
+        GameObject spinner = ui.OpenCanvas(CanvasName.CanvasPayWaitting);
+        GameObject levelUp = ui.OpenCanvas(CanvasName.CanvasLevelUp);
+        Assert.Equal("CanvasLevelUp", levelUp.name);
+        Assert.Same(ui.uiRoot, levelUp.transform.parent);
+        Assert.Equal(1.4f, levelUp.transform.localScale.x);
+        Assert.Equal(CanvasName.CanvasLevelUp, ui.GetCurrentCanvas());
+        Assert.True(ui.IsCanvasOpen(CanvasName.CanvasPayWaitting));
+        Assert.Equal(0f, main.canvasGroup.alpha);
+        Assert.False(touchingBackground);
+        Assert.Null(ui.OpenCanvas(CanvasName.CanvasStore));
+
+        ui.CloseCanvas(CanvasName.CanvasPayWaitting);
+        EngineHost.Step();
+        Assert.True(spinner == null);
+        Assert.Equal(CanvasName.CanvasLevelUp, ui.GetCurrentCanvas());
+
+        EngineHost.Run(1f);
+        Assert.True(levelUp == null, "the level-up window closes itself after its tween");
+        Assert.False(ui.IsCanvasOpen(CanvasName.CanvasLevelUp));
+        Assert.Equal(1f, main.canvasGroup.alpha);
+        Assert.True(touchingBackground);
+
+        ui.OpenCanvas(CanvasName.CanvasPayWaitting);
+        ui.OpenCanvas(CanvasName.CanvasLevelUp, true, true);
+        ui.CloseAllCanvas();
+        Assert.Equal(CanvasName.None, ui.GetCurrentCanvas());
+    }
+
+    [Fact]
+    public void AlertTipShowsOnceAndGoesAwayOnItsOwnAndTheSpinnerTurns()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        Time.timeScale = 0;
+        GameObject tip = UIManager.Instance.ShowAlertTips("Saved", false, 1f);
+        Assert.Equal("Saved", tip.GetComponent<UIAlertTips>().textTips.text);
+        Assert.Null(UIManager.Instance.ShowAlertTips("Again"));
+        EngineHost.Run(1.2f);
+        Assert.True(tip == null);
+        Assert.NotNull(UIManager.Instance.ShowAlertTips("Again"));
+        Time.timeScale = 1;
+
+        UIManager.Instance.OpenWaittingDialog();
+        EngineHost.Step();
+        GameObject spinner = UIManager.Instance.uiRoot.Find("CanvasPayWaitting").gameObject;
+        Assert.Equal(330f, spinner.transform.localEulerAngles.z, 1);
+        UIManager.Instance.CloseWaittingDialog();
+        EngineHost.Step();
+        Assert.True(spinner == null);
+    }
 }

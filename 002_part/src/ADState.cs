@@ -1,0 +1,5 @@
+public enum ADState
+{
+    Idle,
+    Playing
+}

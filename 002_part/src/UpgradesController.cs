@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets up the base's structure and troops from the player's upgrades; it sits beside MainController.
+/// </summary>
+public class UpgradesController : MonoBehaviour
+{
+    public StationSignal onHeroesSetted = new StationSignal();
+
+    void Awake()
+    {
+        StationInjector.the.SetObject<UpgradesController>(this);
+    }
+
+    /// <summary>
+    /// The troops fight with the power multipliers of the equipped cards.
+    /// </summary>
+    public void UpdateTroopsValues()
+    {
+        StationInjector.the.InjectInstance<CardsController>().SetActivatedPowers();
+    }
+
+    /// <summary>
+    /// The heroes the player owns take their places; listeners refresh what shows them.
+    /// </summary>
+    public void SetHeroes()
+    {
+        onHeroesSetted.Dispatch();
+    }
+}
