@@ -18,11 +18,9 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 
@@ -32,18 +30,10 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly HashSet<string> triggers = new HashSet<string>();
-
-        /// <summary>The state last asked for with Play.</summary>
-        public string playingState { get; private set; }
-
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
-        public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public bool IsTriggerSet(string name) { return triggers.Contains(name); }
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { playingState = stateName; }
+        public void SetBool(string name, bool value) { }
+        public void SetTrigger(string name) { }
+        public void ResetTrigger(string name) { }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
     }
 
     public class Material : Object

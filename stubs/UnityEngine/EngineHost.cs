@@ -25,7 +25,7 @@ namespace UnityEngine
 
         class Invocation
         {
-            public MonoBehaviour owner; public string method; public float at; public float repeat;
+            public MonoBehaviour owner; public string method; public float at;
         }
 
         /// <summary>Echo every Debug log line to the console.</summary>
@@ -98,9 +98,8 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in Live()) RunStart(b);
                 foreach (MonoBehaviour b in Live().Where(b => b.started)) Send(b, "Update");
                 RunInvocations();
-                RunCoroutines(false);
+                RunCoroutines();
                 foreach (MonoBehaviour b in Live().Where(b => b.started)) Send(b, "LateUpdate");
-                RunCoroutines(true);
                 ProcessDestroyQueue();
             }
             finally { inFrame = false; }
@@ -226,12 +225,12 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToList())
             {
                 if (c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) continue;
-                if (c.waitEndOfFrame != endOfFrame || (c.frame == Time.frameCount && !endOfFrame)) continue;
+                if (c.frame == Time.frameCount) continue;
                 if (c.waitUntil != null && !c.waitUntil()) continue;
                 Advance(c);
             }
@@ -240,7 +239,6 @@ namespace UnityEngine
         static void Advance(Coroutine c)
         {
             c.waitUntil = null;
-            c.waitEndOfFrame = false;
             c.frame = Time.frameCount;
             while (c.stack.Count > 0)
             {
@@ -255,8 +253,6 @@ namespace UnityEngine
                     case null: c.waitUntil = null; return;
                     case WaitForSeconds w: { float end = Time.time + w.seconds; c.waitUntil = () => Time.time >= end; return; }
                     case WaitForSecondsRealtime w: { float end = Time.realtimeSinceStartup + w.seconds; c.waitUntil = () => Time.realtimeSinceStartup >= end; return; }
-                    case WaitForEndOfFrame _: c.waitEndOfFrame = true; return;
-                    case WaitUntil w: c.waitUntil = w.predicate; return;
                     case Coroutine other: c.waitUntil = () => other.done; return;
                     case AsyncOperation op: c.waitUntil = () => op.isDone; return;
                     case IEnumerator nested: c.stack.Push(nested); continue;
@@ -269,19 +265,14 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void Invoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float delay)
         {
-            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + delay, repeat = repeat });
+            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Any(i => i.owner == (object)owner && i.method == method);
         }
 
         static void RunInvocations()
@@ -290,7 +281,7 @@ namespace UnityEngine
             {
                 if (i.owner.destroyed) { invocations.Remove(i); continue; }
                 if (Time.time < i.at || !i.owner.isActiveAndEnabled) continue;
-                if (i.repeat > 0) i.at += i.repeat; else invocations.Remove(i);
+                invocations.Remove(i);
                 Send(i.owner, i.method);
             }
         }
@@ -388,9 +379,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
+        internal void Complete() { isDone = true; }
     }
 }

@@ -109,8 +109,6 @@ namespace UnityEngine
             }
         }
 
-        public Scene scene { get { return new Scene(persistent ? "DontDestroyOnLoad" : sceneName); } }
-
         public void SetActive(bool value)
         {
             if (activeSelfFlag == value) return;
@@ -170,16 +168,6 @@ namespace UnityEngine
                 .SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public static GameObject Find(string name)
@@ -190,11 +178,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineHost.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
     }
 
@@ -213,7 +196,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -247,16 +229,8 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.Invoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time); }
     }
 
     public class ScriptableObject : Object
@@ -277,7 +251,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal Func<bool> waitUntil;
-        internal bool done, waitEndOfFrame;
+        internal bool done;
         internal int frame;
     }
 
@@ -293,14 +267,6 @@ namespace UnityEngine
     {
         internal float seconds;
         public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
-
-    public class WaitUntil : YieldInstruction
-    {
-        internal Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

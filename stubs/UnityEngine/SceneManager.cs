@@ -13,14 +13,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { this.name = name; }
         public string name { get; }
         public int buildIndex { get { return SceneManager.IndexOf(name); } }
-        public bool IsValid() { return name != null; }
-        public bool isLoaded { get { return name != null; } }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            string n = name;
-            return EngineHost.SceneObjects().Where(g => g.transform.parent == null && g.scene.name == n).ToArray();
-        }
     }
 
     public static class SceneManager

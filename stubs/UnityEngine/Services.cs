@@ -12,22 +12,15 @@ namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
-
     public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional, Unknown }
 
     public static class Debug
     {
         public static void Log(object message) { Write(message, LogType.Log); }
-        public static void Log(object message, Object context) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
-        public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
-        public static void LogError(object message, Object context) { Write(message, LogType.Error); }
         public static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace); }
-        public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
         static void Write(object message, LogType type, string stackTrace = null)
         {
@@ -63,10 +56,7 @@ namespace UnityEngine
 
         public static string version { get; internal set; } = "1.0.0";
         public static string identifier { get; internal set; } = "com.example.game";
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
-        public static bool isPlaying { get { return true; } }
-        public static string persistentDataPath { get { return PlayerPrefs.folder ?? Path.GetTempPath(); } }
 
         internal static void Raise(string condition, string stackTrace, LogType type)
         {
@@ -156,7 +146,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 
@@ -200,14 +189,6 @@ namespace UnityEngine
                 return asset;
             }
             return null;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            if (folder == null || !Directory.Exists(Path.Combine(folder, path))) return new T[0];
-            return Directory.GetFiles(Path.Combine(folder, path))
-                .Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/')))
-                .Where(a => a != null).Distinct().ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets()
@@ -256,7 +237,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Mouse0 }
+    public enum KeyCode { None, Escape }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -281,7 +262,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
-        public static bool GetMouseButton(int button) { return buttonsHeld.Contains(button); }
 
         internal static void PressKey(KeyCode key) { keysDown.Add(key); }
         internal static void SetTouches(Touch[] t) { touchList = t; }
