@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The prefabs the code loads from Resources, built as the saved prefab would hand them in.
 /// </summary>
-public static class GamePrefabs
+public static partial class GamePrefabs
 {
     public static void Register()
     {

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 /// Unity's part: the scenes the code names, built from the project's classes, with the values the
 /// inspector would hold. Tests build their scenes with these same methods.
 /// </summary>
-public static class GameScenes
+public static partial class GameScenes
 {
     public const string FirstScene = "StationEngineScene";
     public const string InjectorTestScene = "InjectorTestScene";
