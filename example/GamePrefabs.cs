@@ -12,6 +12,14 @@ public static partial class GamePrefabs
     public static void Register()
     {
         EngineHost.RegisterPrefab("UI/CanvasGenericDialogInteracteable", Prefab<UIInteractableDialog>("CanvasGenericDialogInteracteable"));
+        EngineHost.RegisterPrefab("UI/CanvasGenericDialogCloseable", Prefab<UIGenericDialog>("CanvasGenericDialogCloseable"));
+        EngineHost.RegisterPrefab("UI/CanvasGenericDialogTimed", Prefab<UIGenericDialog>("CanvasGenericDialogTimed"));
+        EngineHost.RegisterPrefab("UI/CanvasWhatsNew", EngineHost.CreatePrefab("CanvasWhatsNew", go =>
+        {
+            UIWhatsNewWindow window = go.AddComponent<UIWhatsNewWindow>();
+            window.whatsNewPrefab = EngineHost.CreatePrefab("WhatsNewText", text => text.AddComponent<Text>());
+            Blanks(window);
+        }));
         EngineHost.RegisterPrefab("UIWindows/CanvasTips", Prefab<UIAlertTips>("CanvasTips"));
         EngineHost.RegisterPrefab("UIWindows/CanvasPayWaitting", Prefab<PayWaittingSpinnerRotate>("CanvasPayWaitting"));
         EngineHost.RegisterPrefab("UIWindows/CanvasLevelUp", Prefab<AnimationLevelUp>("CanvasLevelUp"));

@@ -80,6 +80,11 @@ public static partial class GameScenes
         UIController uiController = mainUI.AddComponent<UIController>();
         uiController.canvasGroup = mainUI.AddComponent<CanvasGroup>();
         GamePrefabs.Blanks(uiController).heroIcons = new GameObject[0];
+        GamePrefabs.Blanks(mainUI.AddComponent<UIAdapter>()).type = UIAdapter.Type.Main;
+        AdaptRectTransforms adaptPanels = mainUI.AddComponent<AdaptRectTransforms>();
+        adaptPanels.objectsTransform = new[] { (RectTransform)uiController.textGems.transform };
+        adaptPanels.anchoredPosition = new Vector2(-30, 0);
+        GamePrefabs.Blanks(mainUI.AddComponent<PanelShipei>()).ScreenX = 40;
         mainUI.SetActive(true);
 
         GameObject manager = Inactive("UIManager");

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The untyped twin of StationTypedSignal: listeners take no value. Each callback is wrapped once, so
-/// adding, finding and removing it goes through the typed signal's list.
+/// adding, finding and removing it goes through the typed signal's list. The debug data records where the
+/// signal was made and where each callback was added.
 /// </summary>
 public class StationSignal
 {
@@ -10,6 +11,24 @@ public class StationSignal
 
     StationTypedSignal<bool> typedSignal = new StationTypedSignal<bool>();
     Dictionary<SignalCallback, StationTypedSignal<bool>.SignalTypedCallback> wrappedCallbacks = new Dictionary<SignalCallback, StationTypedSignal<bool>.SignalTypedCallback>();
+
+    public StationSignalDebugData debugData;
+
+    public StationSignal()
+    {
+        string className;
+        int classLine;
+        DebugUtils.GetParentClassAndLine(out className, out classLine);
+        debugData = new StationSignalDebugData(this, className, classLine);
+    }
+
+    void AddCallbackDebugData(SignalCallback callback)
+    {
+        string className;
+        int classLine;
+        DebugUtils.GetParentClassAndLine(out className, out classLine);
+        debugData.callbackDebug.Add(new StationSignalCallbackDebugData(this, callback, className, classLine));
+    }
 
     StationTypedSignal<bool>.SignalTypedCallback Wrap(SignalCallback callback)
     {
@@ -23,16 +42,19 @@ public class StationSignal
 
     public void AddSingleCallback(SignalCallback callback)
     {
+        AddCallbackDebugData(callback);
         typedSignal.AddSingleCallback(Wrap(callback));
     }
 
     public void AddCountedCallback(SignalCallback callback, int count)
     {
+        AddCallbackDebugData(callback);
         typedSignal.AddCountedCallback(Wrap(callback), count);
     }
 
     public void AddCallback(SignalCallback callback)
     {
+        AddCallbackDebugData(callback);
         typedSignal.AddCallback(Wrap(callback));
     }
 
@@ -44,11 +66,13 @@ public class StationSignal
     public void RemoveCallback(SignalCallback callback, bool removeAll = false)
     {
         typedSignal.RemoveCallback(Wrap(callback), removeAll);
+        debugData.callbackDebug.RemoveAll(data => data.callback.Equals(callback));
     }
 
     public void RemoveAllCallbacks()
     {
         typedSignal.RemoveAllCallbacks();
+        debugData.callbackDebug.Clear();
     }
 
     public void Dispatch()

@@ -13,6 +13,8 @@ public class UIController : MonoBehaviour
     // The next chest opened is a wave-win reward.
     public static bool ISwinBox;
 
+    const string WHATS_NEW_VERSION = "WhatsNewVersion";
+
     public Action freeGem;
     public Action winOrLose;
 
@@ -32,6 +34,20 @@ public class UIController : MonoBehaviour
     {
         // The main UI is the base layer that windows open over.
         StationInjector.the.InjectInstance<UILayersController>().SetBaseLayer(gameObject);
+        ShowWhatsNew();
+    }
+
+    /// <summary>
+    /// Once for each version that ships its changelog: the What's New window over the main UI.
+    /// </summary>
+    void ShowWhatsNew()
+    {
+        ChangelogData changelog = Resources.Load<ChangelogData>("UI/Changelog" + Application.version);
+        if (changelog == null || PlayerPrefs.GetString(WHATS_NEW_VERSION) == Application.version) return;
+        PlayerPrefs.SetString(WHATS_NEW_VERSION, Application.version);
+        GameObject window = Instantiate(Resources.Load<GameObject>("UI/CanvasWhatsNew"), transform.parent);
+        StationInjector.the.InjectInstance<UILayersController>().AddLayer(window);
+        window.GetComponent<UIWhatsNewWindow>().SetChangelog(changelog);
     }
 
     public void SetCanvasGroupVisable(bool visible)

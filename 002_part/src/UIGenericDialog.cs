@@ -27,11 +27,22 @@ public class UIGenericDialog : MonoBehaviour {
 
     #region Dialog Creator
     public static UIGenericDialog CreateGenericDialogCloseable(string textLocalizationKey = "", float width = 350, float height = 200, bool freezeGame = false) {
-        return null;
+        return CreateGenericDialog(DIALOG_PATH_CLOSEABLE, textLocalizationKey, -1, width, height, freezeGame);
     }
 
     public static UIGenericDialog CreateGenericDialogTimed(string textLocalizationKey = "", float time = 1f, float width = 500, float height = 100, bool freezeGame = false) {
-        return null;
+        return CreateGenericDialog(DIALOG_PATH_TIMED, textLocalizationKey, time, width, height, freezeGame);
+    }
+
+    private static UIGenericDialog CreateGenericDialog(string path, string textLocalizationKey, float time, float width, float height, bool freezeGame) {
+        UIGenericDialog dialog = Instantiate(Resources.Load<GameObject>(path)).GetComponent<UIGenericDialog>();
+
+        dialog.windowTransform.sizeDelta = new Vector2(width, height);
+        dialog.middleText.text = I2.Loc.ScriptLocalization.Get(textLocalizationKey);
+        dialog.closeTime = time;
+        // Set before Start runs, which happens after this method returns, so Start sees the value.
+        dialog.freezeGame = freezeGame;
+        return dialog;
     }
 
     #endregion

@@ -32,16 +32,20 @@ namespace UnityEngine
 
     public static class StackTraceUtility
     {
-        /// <summary>Managed frames in Unity's form: "Class:Method() (at file:line)".</summary>
+        /// <summary>
+        /// The script's managed frames in Unity's form: "Class:Method() (at file:line)", innermost first, up to
+        /// where the engine (or the host, or the runtime) called into the script.
+        /// </summary>
         public static string ExtractStackTrace()
         {
             var sb = new StringBuilder();
             foreach (var frame in new System.Diagnostics.StackTrace(1, true).GetFrames())
             {
                 var m = frame.GetMethod();
-                if (m == null || m.DeclaringType == null || m.DeclaringType.Namespace == "UnityEngine") continue;
-                sb.Append(m.DeclaringType.FullName).Append(':').Append(m.Name).Append("()");
-                if (frame.GetFileName() != null) sb.Append(" (at ").Append(frame.GetFileName()).Append(':').Append(frame.GetFileLineNumber()).Append(')');
+                bool script = m != null && m.DeclaringType != null && m.DeclaringType.Namespace != "UnityEngine" && frame.GetFileName() != null;
+                if (!script && sb.Length > 0) break;
+                if (!script) continue;
+                sb.Append(m.DeclaringType.FullName).Append(':').Append(m.Name).Append("() (at ").Append(frame.GetFileName()).Append(':').Append(frame.GetFileLineNumber()).Append(')');
                 sb.Append('\n');
             }
             return sb.ToString();

@@ -13,8 +13,10 @@ public class DataTests : GameTest
         var translations = StationInjector.the.InjectInstance<TranslationsController>();
         Assert.Equal("cn", LocalizationManager.CurrentLanguageCode);
         Assert.Equal(3, translations.ListLanguages.Count);
+        Assert.Equal("重新开始", ScriptLocalization.Get("TAVERN/ui_reset"));
 
         translations.ChangeLanguageByKey("zh");
+        Assert.Equal("重新開始", ScriptLocalization.Get("TAVERN/ui_reset"));
         Assert.Equal("zh", PlayerPrefs.GetString(TranslationsController.SELECTED_LANGUAGE));
         Assert.Same(translations.currentLanguage, StationInjector.the.InjectInstance<GameLanguage>());
 

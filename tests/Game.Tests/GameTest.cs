@@ -17,6 +17,8 @@ public abstract class GameTest : IDisposable
     {
         EngineHost.EchoLog = false;
         GameScenes.Boot();
+        // A returning player who has seen this version's What's New window; its own test clears this.
+        PlayerPrefs.SetString("WhatsNewVersion", Application.version);
         Application.logMessageReceived += (message, stack, type) => { log.Add(message); logTypes.Add(type); };
     }
 

@@ -156,6 +156,31 @@ public class StationFrameworkTests : GameTest
         EngineHost.Step();
         Assert.Same(b, pool.GetInstance());
         Assert.Equal(2, pool.poolObjects.Count);
+
+        a.gameObject.SetActive(false);
+        UnityEngine.Object.Destroy(a.gameObject);
+        EngineHost.Step();
+        PoolInstance c = pool.GetInstance();
+        Assert.True(c != null && c != a);
+        Assert.Equal(2, pool.poolObjects.Count);
+    }
+
+    [Fact]
+    public void SignalRecordsWhereItWasMadeAndWhereEachCallbackWasAdded()
+    {
+        int line = new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + 1;
+        var signal = new StationSignal();
+        StationSignal.SignalCallback callback = () => { };
+        signal.AddCallback(callback);
+        signal.AddSingleCallback(() => { });
+
+        Assert.Equal(line, signal.debugData.classLine);
+        Assert.Contains(nameof(StationFrameworkTests), signal.debugData.className);
+        Assert.Equal(new[] { line + 2, line + 3 }, signal.debugData.callbackDebug.Select(d => d.classLine));
+        Assert.Same(callback, signal.debugData.callbackDebug[0].callback);
+
+        signal.RemoveCallback(callback);
+        Assert.Single(signal.debugData.callbackDebug);
     }
 
     [Fact]

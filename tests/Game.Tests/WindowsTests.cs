@@ -72,29 +72,21 @@ public class WindowsTests : GameTest
     }
 
     [Fact]
-    public void AdaptersMovePanelsOnNotchedAndSmallScreensOnly()
+    public void BaseMainUIAdaptsItsPanelsOnNotchedAndSmallScreensOnly()
     {
         EngineHost.SetDevice(800, 600, "iPhone10,3");
-        var adapter = GamePrefabs.Blanks(Window("adapter").AddComponent<UIAdapter>());
-        adapter.AdaptMain();
+        Load(GameScenes.FirstScene, 0.5f);
+        var adapter = Find<UIAdapter>();
         Assert.Equal(-17f, adapter.panelTurn.anchoredPosition.x);
         Assert.Equal(56f, adapter.hpObject.anchoredPosition.x);
-
-        GameObject holder = Window("adapt");
-        holder.SetActive(false);
-        var adapt = holder.AddComponent<AdaptRectTransforms>();
-        adapt.anchoredPosition = new Vector2(5, 0);
-        adapt.objectsTransform = new[] { (RectTransform)Window("panel").transform };
-        var shipei = holder.AddComponent<PanelShipei>();
-        shipei.ScreenX = 42;
-        shipei.Img = Window("img");
-        holder.SetActive(true);
-        EngineHost.Step();
-        Assert.Equal(5f, adapt.objectsTransform[0].anchoredPosition.x);
-        Assert.Equal(42f, shipei.Img.transform.position.x);
+        Assert.Equal(-30f, Find<UIController>().textGems.rectTransform.anchoredPosition.x);
+        Assert.Equal(40f, Find<PanelShipei>().Img.transform.position.x);
 
         EngineHost.SetDevice(1920, 1080, "Pixel");
-        Assert.False(adapter.IsIPhoneX());
+        Load("BaseScene");
+        Assert.Equal(0f, Find<UIAdapter>().panelTurn.anchoredPosition.x);
+        Assert.Equal(0f, Find<UIController>().textGems.rectTransform.anchoredPosition.x);
+        Assert.Equal(0f, Find<PanelShipei>().Img.transform.position.x);
     }
 
     [Fact]
@@ -156,27 +148,54 @@ public class WindowsTests : GameTest
     }
 
     [Fact]
-    public void WhatsNewWindowListsTheChangelogAndClosesItsLayer()
+    public void WhatsNewWindowOpensOnceForTheShippedVersionAndClosesItsLayer()
     {
+        PlayerPrefs.DeleteKey("WhatsNewVersion");
         Load(GameScenes.FirstScene, 0.5f);
-        GameObject window = Window("whatsnew");
-        window.SetActive(false);
-        var whatsNew = GamePrefabs.Blanks(window.AddComponent<UIWhatsNewWindow>());
-        whatsNew.whatsNewPrefab = EngineHost.CreatePrefab("line", go => go.AddComponent<Text>());
-        window.SetActive(true);
-        Layers().AddLayer(window);
-        EngineHost.Step();
-        var data = ScriptableObject.CreateInstance<ChangelogData>();
-        data.whatsNewKeys = new[] { "TAVERN/ui_reset", "TAVERN/ui_back" };
-
-        whatsNew.SetChangelog(data);
-        Assert.Equal(new[] { "Restart", "Back" }, whatsNew.textContainer.GetComponentsInChildren<Text>().Select(t => t.text));
-        Assert.Equal(-50f, ((RectTransform)whatsNew.textContainer.transform.GetChild(1)).anchoredPosition.y);
+        var whatsNew = Find<UIWhatsNewWindow>();
+        Assert.Equal(new[] { "The tavern has a new daily challenge.", "Compose three cards into a better one.", "Send mercenaries on adventures from the map." },
+            whatsNew.textContainer.GetComponentsInChildren<Text>().Select(t => t.text));
+        Assert.Equal(-100f / 3, ((RectTransform)whatsNew.textContainer.transform.GetChild(1)).anchoredPosition.y, 3);
+        Assert.Equal(1, Layers().currentLayerIndex);
 
         whatsNew.CloseWindow();
         EngineHost.Step();
-        Assert.True(window == null);
+        Assert.True(whatsNew == null);
         Assert.Equal(0, Layers().currentLayerIndex);
+
+        Load("BaseScene");
+        Assert.Null(Find<UIWhatsNewWindow>());
+    }
+
+    [Fact]
+    public void CloseableDialogClosesByButtonOrBackKeyAndTimedOneByItselfWhileFrozen()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        var closeable = UIGenericDialog.CreateGenericDialogCloseable("TAVERN/ui_exit_confirm", 300, 150);
+        int closed = 0;
+        closeable.onCloseDialog.AddCallback(() => closed++);
+        EngineHost.Step();
+        Assert.Equal("Leave the challenge?", closeable.middleText.text);
+        Assert.Equal(new Vector2(300, 150), closeable.windowTransform.sizeDelta);
+        EngineHost.Run(2f);
+        Assert.False(closeable == null);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.Equal(1, closed);
+        Assert.True(closeable == null);
+
+        UIGenericDialog.CreateGenericDialogCloseable("TAVERN/ui_back").ButtonClose();
+        Assert.Equal(1, closed);
+
+        var timed = UIGenericDialog.CreateGenericDialogTimed("TAVERN/ui_back", 1f, freezeGame: true);
+        EngineHost.Step();
+        Assert.Equal(0f, Time.timeScale);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Run(0.5f);
+        Assert.False(timed == null);
+        EngineHost.Run(0.7f);
+        Assert.True(timed == null);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
