@@ -1,8 +1,10 @@
 // Stand-in for com.games.gp.sdks.pay.Payment, the Java payment side of the publisher SDK (Google Play
-// billing). Billing answers unpaid: every Buy and upgradeMonthCharge fails, subscriptions are never valid and
-// there are no store prices. It answers the named callback object with UnitySendMessage: "OnSuccess"(goodsId)
+// billing). Billing answers unpaid: every Buy and upgradeMonthCharge fails and subscriptions are never valid.
+// The store lists each product given to setProducts at the price in the game's charge data; details of a
+// product queried with GetChargesDetail are then kept for getChargeDetailImmediate. It answers the named callback object with UnitySendMessage: "OnSuccess"(goodsId)
 // or "OnFail"("goodsId|message"). Only a test's own call may set Payment.testPays to make charges succeed.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 
@@ -42,13 +44,41 @@ namespace AndroidJava
             UnityPlayer.UnitySendMessage(callbackName, "OnSuccess", "");
         }
 
-        /// <summary>No store connection: no details.</summary>
+        /// <summary>Details already queried, by product id.</summary>
+        static readonly Dictionary<string, string> details = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Answers {"productId": {"chargeIndex","productId","price"}} for each charge asked whose product the
+        /// store lists.
+        /// </summary>
         public static void GetChargesDetail(string chargesJson, string callbackName)
         {
-            UnityPlayer.UnitySendMessage(callbackName, "OnFail", "|billing service unavailable");
+            var answer = new Dictionary<string, object>();
+            using (JsonDocument doc = JsonDocument.Parse(chargesJson))
+            {
+                foreach (JsonElement charge in doc.RootElement.EnumerateArray())
+                {
+                    string id = charge.GetProperty("productId").GetString();
+                    if (!products.Contains(id) && !monthProducts.Contains(id)) continue;
+                    var detail = new Dictionary<string, object>
+                    {
+                        { "chargeIndex", charge.GetProperty("chargeIndex").GetInt32() },
+                        { "productId", id },
+                        { "price", "$ " + charge.GetProperty("chargeAmount").GetDouble().ToString("0.00", CultureInfo.InvariantCulture) }
+                    };
+                    details[id] = JsonSerializer.Serialize(detail);
+                    answer[id] = detail;
+                }
+            }
+            UnityPlayer.UnitySendMessage(callbackName, "OnSuccess", JsonSerializer.Serialize(answer));
         }
 
-        public static string getChargeDetailImmediate(string cid) { return ""; }
+        /// <summary>The detail of a product queried before, or "" when there is none yet.</summary>
+        public static string getChargeDetailImmediate(string cid)
+        {
+            string detail;
+            return details.TryGetValue(cid, out detail) ? detail : "";
+        }
 
         static void Answer(string callbackName, string goodsId)
         {

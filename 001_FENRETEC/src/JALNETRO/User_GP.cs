@@ -178,15 +178,12 @@ namespace JALNETRO
             var callObj = callGo.AddComponent<OnStringResult>();
             callObj.callback = (data) => {
 
-                // This checks the init callback field, not callbacks, so a null callbacks argument
-                // still throws once init has run.
-                if (this.callback == null)
+                if (callbacks == null)
                     return;
 
-                // A result that is not a number is reported as 0, since TryParse writes 0 on
-                // failure.
+                // A result that is not a number is reported as -1.
                 int type = -1;
-                int.TryParse(data,out type);
+                if (!int.TryParse(data,out type)) type = -1;
                 callbacks(type);
             };
 
