@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class AnimationUnlockCharacter : MonoBehaviour 
 {
-    public CardUnlock unlockType;
+    public ArmyType unlockType;
     public Text textName;
     public Image imagePortrait;
 
@@ -24,12 +24,12 @@ public class AnimationUnlockCharacter : MonoBehaviour
     {
         uiLayersController = StationInjector.the.InjectInstance<UILayersController>();
         this.characterIndex = characterIndex;
-        if (unlockType == CardUnlock.Hero)
+        if (unlockType == ArmyType.Heroe)
         {
             imagePortrait.sprite = spriteHeroes[this.characterIndex];
             textName.text = I2.Loc.ScriptLocalization.Get("MAP/invasion_unit_hero"+this.characterIndex.ToString());
         }
-        else if (unlockType == CardUnlock.Mercenary)
+        else if (unlockType == ArmyType.Mercenary)
         {
             imagePortrait.sprite = spriteMercenaries[this.characterIndex];
             textName.text = ConfigPrefsController.GetMercenaryName(this.characterIndex);

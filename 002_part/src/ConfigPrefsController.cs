@@ -42,4 +42,57 @@ public static class ConfigPrefsController
     {
         return baseStat * (1 + heroStatsPerLevel * UnityEngine.Mathf.Max(0, level - 1));
     }
+
+    // Damage of tower and catapult ammo: the base plus this much a level; each level of the general's
+    // tower/catapult technology adds this share of it.
+    public static int damageTowerAmmoSmallBase = 10;
+    public static int damageTowerAmmoSmallPerLevel = 2;
+    public static int damageTowerAmmoBigBase = 25;
+    public static int damageTowerAmmoBigPerLevel = 5;
+    public static int damageCatapultAmmoSmallBase = 30;
+    public static int damageCatapultAmmoSmallPerLevel = 6;
+    public static int damageCatapultAmmoBigBase = 80;
+    public static int damageCatapultAmmoBigPerLevel = 15;
+    public static float generalBaseTowerDamagePerLevel = 0.05f;
+    public static float generalBaseCatapultDamagePerLevel = 0.05f;
+
+    // Gems to reset the general's technologies, for each player level (up to 10).
+    public static int generalResetCostPerLevel = 10;
+
+    // Coins for each tier's level of each unit (rows follow CohortSubType from Melee), and the stats
+    // of a unit's first tier at level 0 (rows follow CohortType) with the share each subtype takes
+    // (rows follow CohortSubType).
+    public static float[][] upgradeUnitPrice =
+    {
+        new float[] { 100, 400, 1200, 3000 },
+        new float[] { 150, 500, 1500, 3500 },
+        new float[] { 150, 500, 1500, 3500 },
+        new float[] { 250, 800, 2000, 5000 },
+        new float[] { 400, 1200, 3000, 8000 }
+    };
+    public static float[] unitsBaseHealth = { 100, 70, 300 };
+    public static float[] unitsBaseAttack = { 10, 12, 40 };
+    public static float[] unitsBaseDefence = { 8, 4, 20 };
+    public static float[] unitsSubTypeShare = { 1f, 1f, 1.1f, 1f, 1.4f, 1f };
+    // Each tier doubles the first tier's stats; each level in a tier adds this share.
+    public static float unitsStatsPerTech = 0.1f;
+
+    public static float GetUpgradeUnitPrice(CohortType cohortType, CohortSubType subType, int tier)
+    {
+        return upgradeUnitPrice[(int)subType - 1][tier];
+    }
+
+    public static float GetUnitsRomanHealth(CohortType cohortType, CohortSubType subType, int tier, int tech) { return UnitStat(unitsBaseHealth, cohortType, subType, tier, tech); }
+    public static float GetUnitsRomanAttack(CohortType cohortType, CohortSubType subType, int tier, int tech) { return UnitStat(unitsBaseAttack, cohortType, subType, tier, tech); }
+    public static float GetUnitsRomanDefence(CohortType cohortType, CohortSubType subType, int tier, int tech) { return UnitStat(unitsBaseDefence, cohortType, subType, tier, tech); }
+
+    static float UnitStat(float[] baseStats, CohortType cohortType, CohortSubType subType, int tier, int tech)
+    {
+        return baseStats[(int)cohortType] * unitsSubTypeShare[(int)subType] * (1 + tier) * (1 + unitsStatsPerTech * tech);
+    }
+
+    public static string GetMercenaryName(int characterIndex)
+    {
+        return I2.Loc.ScriptLocalization.Get("MAP/invasion_unit_mercenary" + characterIndex);
+    }
 }

@@ -13,6 +13,8 @@ public class MainController : MonoBehaviour
     void Awake()
     {
         StationInjector.the.SetObject<MainController>(this);
+        // The base scene is the player's home.
+        worldScreen = WorldScreen.Home;
         SetWallLife();
     }
 

@@ -16,6 +16,10 @@ public static class PlayerPrefsController
     public const int CITY_COUNT = 80;
     public const int CARD_SLOTS = 3;
     public const int MONTH_GIFT_DAYS = 30;
+    public const int TOWER_SLOTS = 2;
+    public const int CATAPULT_SLOTS = 2;
+    public const int HERO_SLOTS = 2;
+    public const int UNIT_TIERS = 4;
 
     public static bool isFastForward { get { return GetBool("isFastForward", false); } set { SetBool("isFastForward", value); } }
     public static bool isSfx { get { return GetBool("isSfx", true); } set { SetBool("isSfx", value); } }
@@ -44,6 +48,21 @@ public static class PlayerPrefsController
     public static int playerWave { get { return PlayerPrefs.GetInt("playerWave", 0); } set { PlayerPrefs.SetInt("playerWave", value); } }
     public static int playerLevel { get { return PlayerPrefs.GetInt("playerLevel", 0); } set { PlayerPrefs.SetInt("playerLevel", value); } }
     public static int WallLvl { get { return PlayerPrefs.GetInt("WallLvl", 0); } set { PlayerPrefs.SetInt("WallLvl", value); } }
+    public static int ArchersLvl { get { return PlayerPrefs.GetInt("ArchersLvl", 0); } set { PlayerPrefs.SetInt("ArchersLvl", value); } }
+
+    // Towers, catapults and their ammo start at level 1 (their prices are indexed by level - 1).
+    public static int TowerLvl { get { return PlayerPrefs.GetInt("TowerLvl", 1); } set { PlayerPrefs.SetInt("TowerLvl", value); } }
+    public static int CatapultLvl { get { return PlayerPrefs.GetInt("CatapultLvl", 1); } set { PlayerPrefs.SetInt("CatapultLvl", value); } }
+    public static int TowerAmmoBigLvl { get { return PlayerPrefs.GetInt("TowerAmmoBigLvl", 1); } set { PlayerPrefs.SetInt("TowerAmmoBigLvl", value); } }
+    public static int TowerAmmoSmallLvl { get { return PlayerPrefs.GetInt("TowerAmmoSmallLvl", 1); } set { PlayerPrefs.SetInt("TowerAmmoSmallLvl", value); } }
+    public static int CatapultAmmoBigLvl { get { return PlayerPrefs.GetInt("CatapultAmmoBigLvl", 1); } set { PlayerPrefs.SetInt("CatapultAmmoBigLvl", value); } }
+    public static int CatapultAmmoSmallLvl { get { return PlayerPrefs.GetInt("CatapultAmmoSmallLvl", 1); } set { PlayerPrefs.SetInt("CatapultAmmoSmallLvl", value); } }
+
+    // The general's technologies, one level per point spent.
+    public static readonly string[] GeneralTechKeys = { "GeneralTechBase_TowerDamage", "GeneralTechBase_CatapultDamage" };
+    public static int GeneralTechBase_TowerDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_TowerDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_TowerDamage", value); } }
+    public static int GeneralTechBase_CatapultDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_CatapultDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_CatapultDamage", value); } }
+    public static int playerExpPoints { get { return PlayerPrefs.GetInt("playerExpPoints", 0); } set { PlayerPrefs.SetInt("playerExpPoints", value); } }
 
     public static bool CardTutorialCompleted { get { return GetBool("CardTutorialCompleted", false); } set { SetBool("CardTutorialCompleted", value); } }
     public static bool GemGiftBought { get { return GetBool("GemGiftBought", false); } set { SetBool("GemGiftBought", value); } }
@@ -112,6 +131,16 @@ public static class PlayerPrefsController
     public static CardGrade[] cardGradeActivated;
 
     public static int[] heroeLvl;
+    public static HeroeType[] heroeSelected;
+    public static TowerAmmoType[] TowerAmmo;
+    public static CatapultAmmoType[] CatapultAmmo;
+
+    // Levels bought in each tier of each unit (3 a tier).
+    public static int[] UnitsTechMelee;
+    public static int[] UnitsTechSpear;
+    public static int[] UnitsTechRanged;
+    public static int[] UnitsTechMounted;
+    public static int[] UnitsTechSiege;
     public static bool[] UnitsTechMercenary;
     public static bool[] CitiesConquered;
 
@@ -132,6 +161,47 @@ public static class PlayerPrefsController
         SaveList("UnitsTechMercenary", UnitsTechMercenary.Select(v => v ? 1 : 0));
     }
 
+    /// <summary>
+    /// Saves what was bought for the base: the ammo in each slot, the heroes in the slots and their levels.
+    /// </summary>
+    public static void SaveBoughtBuilding()
+    {
+        SaveList("TowerAmmo", TowerAmmo.Select(v => (int)v));
+        SaveList("CatapultAmmo", CatapultAmmo.Select(v => (int)v));
+        SaveList("heroeSelected", heroeSelected.Select(v => (int)v));
+        SaveJustCharacters();
+        PlayerPrefs.Save();
+    }
+
+    public static void SaveBoughtUnitTech()
+    {
+        SaveList("UnitsTechMelee", UnitsTechMelee);
+        SaveList("UnitsTechSpear", UnitsTechSpear);
+        SaveList("UnitsTechRanged", UnitsTechRanged);
+        SaveList("UnitsTechMounted", UnitsTechMounted);
+        SaveList("UnitsTechSiege", UnitsTechSiege);
+        PlayerPrefs.Save();
+    }
+
+    public static bool CheckHeroSelected(HeroeType heroType)
+    {
+        return heroeSelected.Contains(heroType);
+    }
+
+    /// <summary>
+    /// Takes the price in gems and gives back the points spent on the general's technologies.
+    /// </summary>
+    public static void ResetXP(int priceForReset)
+    {
+        playerGems -= priceForReset;
+        foreach (string key in GeneralTechKeys)
+        {
+            playerExpPoints += PlayerPrefs.GetInt(key, 0);
+            PlayerPrefs.SetInt(key, 0);
+        }
+        PlayerPrefs.Save();
+    }
+
     public static void SaveLevelUp(int levels)
     {
         playerLevel += levels;
@@ -144,7 +214,8 @@ public static class PlayerPrefsController
     public static void CheckpointSave()
     {
         SaveCards();
-        SaveJustCharacters();
+        SaveBoughtBuilding();
+        SaveBoughtUnitTech();
         SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
         PlayerPrefs.Save();
     }
@@ -193,6 +264,14 @@ public static class PlayerPrefsController
         heroeLvl = LoadList("heroeLvl", v => v, HERO_COUNT).ToArray();
         UnitsTechMercenary = LoadList("UnitsTechMercenary", v => v == 1, MERCENARY_COUNT).ToArray();
         CitiesConquered = LoadList("CitiesConquered", v => v == 1, CITY_COUNT).ToArray();
+        heroeSelected = LoadList("heroeSelected", v => (HeroeType)v, HERO_SLOTS).ToArray();
+        TowerAmmo = LoadList("TowerAmmo", v => (TowerAmmoType)v, TOWER_SLOTS).ToArray();
+        CatapultAmmo = LoadList("CatapultAmmo", v => (CatapultAmmoType)v, CATAPULT_SLOTS).ToArray();
+        UnitsTechMelee = LoadList("UnitsTechMelee", v => v, UNIT_TIERS).ToArray();
+        UnitsTechSpear = LoadList("UnitsTechSpear", v => v, UNIT_TIERS).ToArray();
+        UnitsTechRanged = LoadList("UnitsTechRanged", v => v, UNIT_TIERS).ToArray();
+        UnitsTechMounted = LoadList("UnitsTechMounted", v => v, UNIT_TIERS).ToArray();
+        UnitsTechSiege = LoadList("UnitsTechSiege", v => v, UNIT_TIERS).ToArray();
     }
 
     static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }

@@ -23,4 +23,17 @@ public class StationEngineFirebase : AbstractStationEngineComponent
     {
         Debug.Log("Analytics event " + name + " {" + string.Join(", ", eventFields.Select((field, i) => field + "=" + fieldValues[i])) + "}");
     }
+
+    /// <summary>
+    /// Sends an event only the first time this player reaches it (kept in PlayerPrefs).
+    /// </summary>
+    public void SendUniqueAnalitic(string eventName, float value)
+    {
+        string key = "uniqueAnalytic_" + eventName;
+        if (PlayerPrefs.GetInt(key, 0) == 0)
+        {
+            PlayerPrefs.SetInt(key, 1);
+            Debug.Log("Analytics unique event " + eventName + " = " + value);
+        }
+    }
 }

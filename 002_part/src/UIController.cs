@@ -22,6 +22,15 @@ public class UIController : MonoBehaviour
     public GameObject[] heroIcons;
     public UIInventoryMenu inventoryMenu;
 
+    // The base's upgrades: coins, the red mark on the units button, and the tower and catapult slot
+    // buttons, which show the ammo chosen for them.
+    public Text textMoney;
+    public GameObject exclamationUnits;
+    public Button[] buttonUpgradeTower;
+    public Button[] buttonUpgradeCatapult;
+    public Sprite[] spriteTowerAmmo;
+    public Sprite[] spriteCatapultAmmo;
+
     void Awake()
     {
         instance = this;
@@ -85,5 +94,150 @@ public class UIController : MonoBehaviour
     public void MakeTimeOK()
     {
         StationInjector.the.InjectInstance<TimeController>().SetGameSpeed();
+    }
+
+    public void ButtonPressTrain()
+    {
+        OpenUpgradeWindow(CanvasName.CanvasTrain);
+    }
+
+    /// <summary>
+    /// At tutorial step 8 the window opens with the step's text, and only its melee upgrade can be touched.
+    /// </summary>
+    public void ButtonPressUnits()
+    {
+        GameObject window = OpenUpgradeWindow(CanvasName.CanvasUnitsTree);
+        TutorialController tutorialController = StationInjector.the.InjectInstance<TutorialController>();
+        if (tutorialController.GetActualIndex() == 8)
+        {
+            tutorialController.CreateTutorial(8);
+            window.GetComponent<UIUnitsUpgrade>().UIUnitPanel_btnMeleeUpgrade_Alert();
+        }
+    }
+
+    /// <summary>
+    /// The heroes window chooses the hero for this slot.
+    /// </summary>
+    public void ButtonPressHeroes(int heroSlot)
+    {
+        OpenUpgradeWindow(CanvasName.CanvasHeroes).GetComponent<UIHeroesMenu>().Initialize(heroSlot, this, SfxUIController.instance);
+    }
+
+    GameObject OpenUpgradeWindow(CanvasName canvasName)
+    {
+        SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
+        return UIManager.Instance.OpenCanvas(canvasName);
+    }
+
+    /// <summary>
+    /// An upgrade window closes: the base shows what was bought there.
+    /// </summary>
+    public void BackFromUpgradeWindow()
+    {
+        UpdateUIGems(false);
+        UpdateUIUpgrade();
+        UpdateExclamationUnits();
+    }
+
+    public void ButtonPressUpgradeWall()
+    {
+        if (PlayerPrefsController.WallLvl < BalancePrefsController.price_Walls.Length
+            && PayUpgrade(BalancePrefsController.price_Walls[PlayerPrefsController.WallLvl], AnaliticConstants.softSpendSourceBuyWalls))
+        {
+            PlayerPrefsController.WallLvl++;
+            StationEventHandler.onUpgradeWall.Dispatch();
+            SaveBaseUpgrade();
+        }
+    }
+
+    public void ButtonPressUpgradeArcher()
+    {
+        if (PlayerPrefsController.ArchersLvl < BalancePrefsController.price_Archers.Length
+            && PayUpgrade(BalancePrefsController.price_Archers[PlayerPrefsController.ArchersLvl], AnaliticConstants.softSpendSourceBuyArchers))
+        {
+            PlayerPrefsController.ArchersLvl++;
+            StationEventHandler.onUpgradeWallArcher.Dispatch();
+            SaveBaseUpgrade();
+        }
+    }
+
+    public void ButtonPressUpgradeBallista()
+    {
+        if (PlayerPrefsController.TowerLvl - 1 < BalancePrefsController.price_Towers.Length
+            && PayUpgrade(BalancePrefsController.price_Towers[PlayerPrefsController.TowerLvl - 1], AnaliticConstants.softSpendSourceBuyTowers))
+        {
+            PlayerPrefsController.TowerLvl++;
+            SaveBaseUpgrade();
+        }
+    }
+
+    public void ButtonPressUpgradeCatapult()
+    {
+        if (PlayerPrefsController.CatapultLvl - 1 < BalancePrefsController.price_Catapults.Length
+            && PayUpgrade(BalancePrefsController.price_Catapults[PlayerPrefsController.CatapultLvl - 1], AnaliticConstants.softSpendSourceBuyCatapults))
+        {
+            PlayerPrefsController.CatapultLvl++;
+            SaveBaseUpgrade();
+        }
+    }
+
+    /// <summary>
+    /// Takes the price in coins; too few coins take nothing and tell the player.
+    /// </summary>
+    bool PayUpgrade(int price, string spendSource)
+    {
+        if (PlayerPrefsController.playerMoney < price)
+        {
+            NotificationManager.RaiseItemLack(Items.Coin, price);
+            return false;
+        }
+        SfxUIController.instance.PlaySound(SfxUI.ClickBuy);
+        PlayerPrefsController.playerMoney -= price;
+        AnaliticConstants.SendSpendSoftAnalitic(spendSource, price);
+        return true;
+    }
+
+    void SaveBaseUpgrade()
+    {
+        StationInjector.the.InjectInstance<UpgradesController>().SetInitialStructure(false);
+        UpdateUIUpgrade();
+        PlayerPrefsController.SaveBoughtBuilding();
+        UpdateExclamationUnits();
+    }
+
+    /// <summary>
+    /// The coins, and the slot buttons of the towers and catapults the wall level has unlocked.
+    /// </summary>
+    public void UpdateUIUpgrade()
+    {
+        textMoney.text = StationFormatter.FormatNumber(PlayerPrefsController.playerMoney);
+        UpgradesController upgradesController = StationInjector.the.InjectInstance<UpgradesController>();
+        for (int i = 0; i < buttonUpgradeTower.Length; i++)
+        {
+            buttonUpgradeTower[i].gameObject.SetActive(PlayerPrefsController.WallLvl >= upgradesController.towersUnlockWallLvl);
+            buttonUpgradeTower[i].GetComponent<Image>().sprite = spriteTowerAmmo[(int)PlayerPrefsController.TowerAmmo[i]];
+        }
+        for (int i = 0; i < buttonUpgradeCatapult.Length; i++)
+        {
+            buttonUpgradeCatapult[i].gameObject.SetActive(PlayerPrefsController.WallLvl >= upgradesController.catapultsUnlockWallLvl);
+            buttonUpgradeCatapult[i].GetComponent<Image>().sprite = spriteCatapultAmmo[(int)PlayerPrefsController.CatapultAmmo[i]];
+        }
+    }
+
+    /// <summary>
+    /// The units button is marked while the coins pay for the next level of any unit.
+    /// </summary>
+    public void UpdateExclamationUnits()
+    {
+        int[][] techs = { PlayerPrefsController.UnitsTechMelee, PlayerPrefsController.UnitsTechSpear, PlayerPrefsController.UnitsTechRanged, PlayerPrefsController.UnitsTechMounted, PlayerPrefsController.UnitsTechSiege };
+        CohortType[] types = { CohortType.Mixed, CohortType.Mixed, CohortType.Ranged, CohortType.Mixed, CohortType.Siege };
+        CohortSubType[] subTypes = { CohortSubType.Melee, CohortSubType.Spear, CohortSubType.Javaline, CohortSubType.Mounted, CohortSubType.Siege };
+        bool affordable = false;
+        for (int unit = 0; unit < techs.Length; unit++)
+        {
+            int tier = System.Array.FindIndex(techs[unit], level => level < 3);
+            affordable |= tier >= 0 && PlayerPrefsController.playerMoney >= ConfigPrefsController.GetUpgradeUnitPrice(types[unit], subTypes[unit], tier);
+        }
+        exclamationUnits.SetActive(affordable);
     }
 }

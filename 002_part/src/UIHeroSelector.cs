@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices.ComTypes;
-using DalveRo.GMG;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;

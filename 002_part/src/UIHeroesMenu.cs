@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DalveRo.GMG;
 
 /// <summary>
 /// Horizontal hero list. It is registered with StationInjector while it exists.

@@ -47,4 +47,10 @@ public class UIMapController : MonoBehaviour
         }
         mercenaryNotification.SetActive(mercenaryToHire);
     }
+
+    public void ButtonPressStore(int tabIndex)
+    {
+        UIManager.Instance.OpenCanvas(CanvasName.CanvasStore).GetComponent<UIStoreMenu>()
+            .Initialize(tabIndex, SfxUIController.instance, StationInjector.the.InjectInstance<CardsController>());
+    }
 }

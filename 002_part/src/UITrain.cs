@@ -659,7 +659,7 @@ public class UITrain : MonoBehaviour
             upgradeCatapultTextBigDamageNew.text = ScriptLocalization.Get("NORMAL/max_big");
             upgradeCatapultTextBigPrice.text = ScriptLocalization.Get("NORMAL/max_big");
         }
-        if (PlayerPrefsController.CatapultAmmoSmallLvl-1 < BalancePrefsController.price_CatapultAmmoBig.Length)
+        if (PlayerPrefsController.CatapultAmmoSmallLvl-1 < BalancePrefsController.price_CatapultAmmoSmall.Length)
         {
             upgradeCatapultButtonSmallLvl.interactable = true;
         }

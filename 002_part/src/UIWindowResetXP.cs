@@ -34,14 +34,14 @@ public class UIWindowResetXP : MonoBehaviour
         if (PlayerPrefsController.playerGems >= priceForReset)
             PlayerPrefsController.ResetXP(priceForReset);
         else
-            NotificationManager.RaiseItemLack(NotificationManager.Items.Gem, priceForReset);
+            NotificationManager.RaiseItemLack(Items.Gem, priceForReset);
 
         this.uiGeneralTechnology.UpdateWindow();
     }
 
     void CloseWindow()
     {
-        UIManager.Instance.CloseCanvas(UIManager.CanvasName.CanvasResetXP, true, true);
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasResetXP, true, true);
     }
 
     void Update()

@@ -7,9 +7,40 @@ public class UpgradesController : MonoBehaviour
 {
     public StationSignal onHeroesSetted = new StationSignal();
 
+    // The base's tower and catapult slots; towers stand from wall level 3, catapults from wall level 21.
+    public GameObject[] towersController;
+    public GameObject[] catapultsController;
+    public int towersUnlockWallLvl = 3;
+    public int catapultsUnlockWallLvl = 21;
+
     void Awake()
     {
         StationInjector.the.SetObject<UpgradesController>(this);
+    }
+
+    void Start()
+    {
+        SetInitialStructure(true);
+    }
+
+    /// <summary>
+    /// Puts up the towers and catapults the wall level allows (they fire the ammo saved for their
+    /// slot); with setHeroes, the selected heroes take their places too.
+    /// </summary>
+    public void SetInitialStructure(bool setHeroes = false)
+    {
+        for (int i = 0; i < towersController.Length; i++)
+        {
+            towersController[i].SetActive(PlayerPrefsController.WallLvl >= towersUnlockWallLvl);
+        }
+        for (int i = 0; i < catapultsController.Length; i++)
+        {
+            catapultsController[i].SetActive(PlayerPrefsController.WallLvl >= catapultsUnlockWallLvl);
+        }
+        if (setHeroes)
+        {
+            SetHeroes();
+        }
     }
 
     /// <summary>
