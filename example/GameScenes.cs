@@ -103,6 +103,7 @@ public static partial class GameScenes
         GameObject particles = Inactive("ParticleEffectManager");
         particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");
         particles.SetActive(true);
+        BuildUnitsBase();
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

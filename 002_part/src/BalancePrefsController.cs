@@ -9,9 +9,9 @@ public static class BalancePrefsController
     public static int[] price_Towers = Progression(10, 2000, 1.5f);
     public static int[] price_Catapults = Progression(10, 20000, 1.5f);
     public static int[] price_TowerAmmoBig = Progression(10, 1500, 1.4f);
-    public static int[] price_TowerAmmoSmall = Progression(10, 800, 1.4f);
+    public static int[] price_TowerAmmoSmall = Progression(8, 800, 1.4f);
     public static int[] price_CatapultAmmoBig = Progression(10, 15000, 1.4f);
-    public static int[] price_CatapultAmmoSmall = Progression(10, 8000, 1.4f);
+    public static int[] price_CatapultAmmoSmall = Progression(8, 8000, 1.4f);
 
     /// <summary>
     /// count prices from first, each growth times the one before, rounded to tens.
