@@ -41,6 +41,8 @@ public class UIController : MonoBehaviour
     {
         // The main UI is the base layer that windows open over.
         StationInjector.the.InjectInstance<UILayersController>().SetBaseLayer(gameObject);
+        UpdateUIUpgrade();
+        UpdateExclamationUnits();
     }
 
     public void SetCanvasGroupVisable(bool visible)

@@ -17,6 +17,8 @@ public abstract class GameTest : IDisposable
     {
         EngineHost.EchoLog = false;
         GameScenes.Boot();
+        // The game's static screen starts as in a fresh process (BaseScene sets it to Home).
+        MainController.worldScreen = WorldScreen.Default;
         Application.logMessageReceived += (message, stack, type) => { log.Add(message); logTypes.Add(type); };
     }
 
