@@ -19,6 +19,8 @@ public abstract class GameTest : IDisposable
         GameScenes.Boot();
         // A returning player who has seen this version's What's New window; its own test clears this.
         PlayerPrefs.SetString("WhatsNewVersion", Application.version);
+        // The game's static screen starts as in a fresh process (BaseScene sets it to Home).
+        MainController.worldScreen = WorldScreen.Default;
         Application.logMessageReceived += (message, stack, type) => { log.Add(message); logTypes.Add(type); };
     }
 

@@ -78,7 +78,7 @@ public class WindowsTests : GameTest
         Load(GameScenes.FirstScene, 0.5f);
         var adapter = Find<UIAdapter>();
         Assert.Equal(-17f, adapter.panelTurn.anchoredPosition.x);
-        Assert.Equal(56f, adapter.hpObject.anchoredPosition.x);
+        Assert.Equal(0f, adapter.hpObject.anchoredPosition.x);
         Assert.Equal(-30f, Find<UIController>().textGems.rectTransform.anchoredPosition.x);
         Assert.Equal(40f, Find<PanelShipei>().Img.transform.position.x);
 
