@@ -76,6 +76,19 @@ public static class GMGSDK
             return defaultValue;
         return mUser.getRemoteBooleanParam(paramKey, defaultValue);
     }
+
+    /// <summary>
+    /// Redeems a gift code; callback(answer, items) with items null when it was refused (or before Init).
+    /// </summary>
+    public static void GetCDKey(string cdkey, Action<string, List<GRewardItem>> callback)
+    {
+        if (mUser == null)
+        {
+            callback("", null);
+            return;
+        }
+        mUser.getCDKey(cdkey, callback);
+    }
     #endregion
 
     #region ads

@@ -20,6 +20,9 @@ public static class ConfigPrefsController
     public static int[] storePriceMercenary = { 100, 150, 200, 150, 200, 250, 300, 300, 350 };
     public static int[] storeRequirementMercenary = { 1, 3, 5, 8, 10, 12, 15, 18, 20 };
 
+    // The rate prompt shows from this wave on.
+    public static int rateMinWave = 6;
+
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;
     public static float heroStatsPerLevel = 0.1f;

@@ -29,5 +29,8 @@ public class MainController : MonoBehaviour
     /// </summary>
     public void ShowOffer()
     {
+        OfferController offerController = StationInjector.the.InjectInstance<OfferController>();
+        if (offerController != null)
+            offerController.ShowOffer();
     }
 }

@@ -42,6 +42,9 @@ public static class PlayerPrefsController
     }
 
     public static int playerWave { get { return PlayerPrefs.GetInt("playerWave", 0); } set { PlayerPrefs.SetInt("playerWave", value); } }
+    public static float playerExp { get { return PlayerPrefs.GetFloat("playerExp", 0); } set { PlayerPrefs.SetFloat("playerExp", value); } }
+    // Discount of the running offer, in percent.
+    public static int offerRatio { get { return PlayerPrefs.GetInt("offerRatio", 0); } set { PlayerPrefs.SetInt("offerRatio", value); } }
     public static int playerLevel { get { return PlayerPrefs.GetInt("playerLevel", 0); } set { PlayerPrefs.SetInt("playerLevel", value); } }
     public static int WallLvl { get { return PlayerPrefs.GetInt("WallLvl", 0); } set { PlayerPrefs.SetInt("WallLvl", value); } }
 

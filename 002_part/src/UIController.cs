@@ -41,6 +41,14 @@ public class UIController : MonoBehaviour
         canvasGroup.blocksRaycasts = visible;
     }
 
+    /// <summary>
+    /// Back from a window that hid the main UI.
+    /// </summary>
+    public void BackFromUpgradeWindow()
+    {
+        SetCanvasGroupVisable(true);
+    }
+
     public void UpdateUIGems(bool animate)
     {
         textGems.text = StationFormatter.FormatNumber(PlayerPrefsController.playerGems);

@@ -83,6 +83,7 @@ public class UIShowOfferController : MonoBehaviour {
 
     public void OpenOffer()
     {
+        offerController.OpenOfferMenu();
     }
 
     /// <summary>

@@ -8,6 +8,7 @@ public class UIStoreGifts : MonoBehaviour
 
     void Start()
     {
+        updateMsg();
     }
 
     private void updateMsg()

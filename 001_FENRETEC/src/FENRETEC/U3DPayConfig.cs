@@ -19,6 +19,10 @@ namespace FENRETEC
             new GP_ChargeItem(8, "com.example.game.charge8", 99.99f),
             new GP_ChargeItem(9, "com.example.game.charge9", 4.99f),
             new GP_ChargeItem(10, "com.example.game.charge10", 9.99f),
+            new GP_ChargeItem(11, "com.example.game.charge11", 4.99f, true),
+            new GP_ChargeItem(12, "com.example.game.charge12", 1.99f),
+            new GP_ChargeItem(13, "com.example.game.charge13", 2.99f),
+            new GP_ChargeItem(14, "com.example.game.charge14", 19.99f),
         };
 
         /// <summary>
