@@ -107,7 +107,8 @@ public class OfferController : MonoBehaviour
 
     void ShowBar()
     {
-        if (offerBar != null)
+        // The bar resets isShowing when it goes.
+        if (isShowing)
         {
             offerBar.UnhideButton();
             return;
