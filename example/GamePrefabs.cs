@@ -27,6 +27,7 @@ public static partial class GamePrefabs
         EngineHost.RegisterPrefab("particles/new/Explosion", Particle("Explosion"));
         RegisterSdk();
         RegisterUnits();
+        RegisterGifts();
     }
 
     /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>

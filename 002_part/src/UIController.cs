@@ -148,10 +148,11 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
-    /// An upgrade window closes: the base shows what was bought there.
+    /// An upgrade window closes: the main UI shows again, with what was bought there.
     /// </summary>
     public void BackFromUpgradeWindow()
     {
+        SetCanvasGroupVisable(true);
         UpdateUIGems(false);
         UpdateUIUpgrade();
         UpdateExclamationUnits();
