@@ -103,6 +103,8 @@ public static partial class GameScenes
         GameObject particles = Inactive("ParticleEffectManager");
         particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");
         particles.SetActive(true);
+
+        BuildStoreCards();
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

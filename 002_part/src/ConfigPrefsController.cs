@@ -19,6 +19,16 @@ public static class ConfigPrefsController
     public static int[] storeChestVideoCD = { 3600, 14400, 43200, 86400 };
     public static int[] storePriceMercenary = { 100, 150, 200, 150, 200, 250, 300, 300, 350 };
     public static int[] storeRequirementMercenary = { 1, 3, 5, 8, 10, 12, 15, 18, 20 };
+    // Hero prices in gems, by hero slot (as the heroes' purchasePrice in ConfigHeroesData).
+    public static int[] storePriceHero = { 0, 200, 300, 400, 500, 600, 800 };
+
+    /// <summary>
+    /// A mercenary's name, by slot.
+    /// </summary>
+    public static string GetMercenaryName(int characterIndex)
+    {
+        return AnaliticConstants.analiticMercenaryNames[characterIndex];
+    }
 
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;

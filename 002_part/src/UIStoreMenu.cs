@@ -84,6 +84,8 @@ public class UIStoreMenu : MonoBehaviour
 		//check panel
 		panelSelected = (WindowPanel)indexPanelStart; 
 		UpdatePanel();
+		// The store's layer, for the back key in Update.
+		layer = StationInjector.the.InjectInstance<UILayersController>().currentLayer;
 	}
 
     /// <summary>
@@ -546,7 +548,7 @@ public class UIStoreMenu : MonoBehaviour
         {
             for (int i = 0; i < buttonPanel.Length; i++)
             {
-                buttonPanel[i].gameObject.SetActive(true);
+                buttonPanel[i].gameObject.SetActive(i != (int)WindowPanel.Heroes || PlayerPrefsController.heroeLvl[0] > 0);
             }
             Title.text = I2.Loc.ScriptLocalization.Get("STORE/title");
             GuanggaoText.SetActive(false);

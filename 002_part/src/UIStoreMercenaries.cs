@@ -493,7 +493,7 @@ public class UIStoreMercenaries : MonoBehaviour
         }
         else
         {
-            NotificationManager.RaiseItemLack(Items.Gem, CostBackGem, nameof(ButtonBuyMercenary));
+            NotificationManager.RaiseItemLack(Items.Gem, CostBackGem, nameof(CostGemsToCallBack));
 
         }
     }

@@ -45,14 +45,14 @@ public class UIWindowStoreChest : MonoBehaviour
     public void ButtonCancel()
     {
         this.sfxUIController.PlaySound(SfxUI.ClickClose);
-        this.uiLayersController.CloseLastLayer(false, UIManager.CanvasName.None, true);
+        this.uiLayersController.CloseLastLayer(false, CanvasName.None, true);
         GameObject.Destroy(gameObject);
     }
 
     public void ButtonOk()
     {
         this.sfxUIController.PlaySound(SfxUI.ClickDefault);
-        this.uiLayersController.CloseLastLayer(false, UIManager.CanvasName.None, true);
+        this.uiLayersController.CloseLastLayer(false, CanvasName.None, true);
         this.uiStoreMenu.BuyChest(chestIndex);
         GameObject.Destroy(gameObject);
     }

@@ -48,7 +48,7 @@ public class UIWindowStoreHero : MonoBehaviour
             case 3: this.textHeroDescription.text = I2.Loc.ScriptLocalization.Get("HEROES/hero_description_barbariancommander"); break;
         }
 
-        this.uiLayersController.AddLayer(gameObject, false, UIManager.CanvasName.None, true);
+        this.uiLayersController.AddLayer(gameObject, false, CanvasName.None, true);
     }
 
     void Update()
@@ -64,7 +64,7 @@ public class UIWindowStoreHero : MonoBehaviour
     public void ButtonCancel()
     {
         this.sfxUIController.PlaySound(SfxUI.ClickClose);
-        this.uiLayersController.CloseLastLayer(true, UIManager.CanvasName.None, true);
+        this.uiLayersController.CloseLastLayer(true, CanvasName.None, true);
     }
 
     public void ButtonOk()
@@ -74,14 +74,14 @@ public class UIWindowStoreHero : MonoBehaviour
         {
             UIStoreHeroes.IsUnlockingTutorial = false;
         }
-        this.uiLayersController.CloseLastLayer(true, UIManager.CanvasName.None, true);
+        this.uiLayersController.CloseLastLayer(true, CanvasName.None, true);
         if(PlayerPrefsController.playerGems >= ConfigPrefsController.storePriceHero[heroIndex])
         {
             this.sfxUIController.PlaySound(SfxUI.ClickBuy);
             this.uiStoreMenu.BuyHero(heroIndex);
             engine.AutoSave();
         }else{
-            NotificationManager.RaiseItemLack(NotificationManager.Items.Gem, ConfigPrefsController.storePriceHero[heroIndex]);
+            NotificationManager.RaiseItemLack(Items.Gem, ConfigPrefsController.storePriceHero[heroIndex]);
         }
     }
 }

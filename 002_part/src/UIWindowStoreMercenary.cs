@@ -54,6 +54,6 @@ public class UIWindowStoreMercenary : MonoBehaviour
 
     void CloseWindow()
     {
-        this.uiLayersController.CloseLastLayer(true, UIManager.CanvasName.None, true);
+        this.uiLayersController.CloseLastLayer(true, CanvasName.None, true);
     }
 }
