@@ -197,7 +197,7 @@ public class WindowsTests : GameTest
         Assert.True(ui.IsCanvasOpen(CanvasName.CanvasPayWaitting));
         Assert.Equal(0f, main.canvasGroup.alpha);
         Assert.False(touchingBackground);
-        Assert.Null(ui.OpenCanvas(CanvasName.CanvasStore));
+        Assert.Null(ui.OpenCanvas(CanvasName.None));
 
         ui.CloseCanvas(CanvasName.CanvasPayWaitting);
         EngineHost.Step();
