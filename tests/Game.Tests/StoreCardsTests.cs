@@ -191,4 +191,190 @@ public class StoreCardsTests : GameTest
         Assert.True(PlayerPrefsController.UnitsTechMercenary[1]);
         Assert.Equal(250, PlayerPrefsController.playerGems);
     }
+
+    static void GiveCards(CardEffect effect, CardGrade grade, int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            PlayerPrefsController.cardEffectArray.Add(effect);
+            PlayerPrefsController.cardGradeArray.Add(grade);
+        }
+    }
+
+    static int CardsOf(CardEffect effect, CardGrade grade)
+    {
+        return Enumerable.Range(0, PlayerPrefsController.cardEffectArray.Count)
+            .Count(i => PlayerPrefsController.cardEffectArray[i] == effect && PlayerPrefsController.cardGradeArray[i] == grade);
+    }
+
+    [Fact]
+    public void ChestsDrawTheirGradesAndWaveWinsFollowTheDropTable()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        CardsController cards = StationInjector.the.InjectInstance<CardsController>();
+        CardGrade[] Grades(System.Func<CardBase> draw) { return Enumerable.Range(0, 300).Select(i => draw()).Select(c => { Assert.NotEqual(CardEffect.None, c.CardEffect); return c.CardGrade; }).Distinct().OrderBy(g => g).ToArray(); }
+
+        Assert.Equal(new[] { CardGrade.Iron, CardGrade.Tin }, Grades(() => cards.DrawCard(ChestGrade.Tin)));
+        Assert.Equal(new[] { CardGrade.Bronze }, Grades(() => cards.DrawCard(ChestGrade.Silver)));
+        Assert.Equal(new[] { CardGrade.Silver, CardGrade.Gold }, Grades(() => cards.DrawCard(ChestGrade.Gold)));
+        Assert.Equal(new[] { CardGrade.Bronze, CardGrade.Iron, CardGrade.Tin }, Grades(cards.UpdateTheAward).Except(new[] { CardGrade.Silver }).ToArray());
+
+        CardData table = CardData.self;
+        CardBase first = table.WinWaveDrawCard(7, 1, 7);
+        Assert.Equal(CardGrade.Iron, first.CardGrade);
+        Assert.True(PlayerPrefs.HasKey("LastWaveGetCard7"));
+        CardBase[] next = Enumerable.Range(0, 200).Select(i => table.WinWaveDrawCard(8, 0, 8)).ToArray();
+        Assert.InRange(next.Count(c => c.CardEffect == first.CardEffect), 140, 200);
+        Assert.All(next, c => Assert.Contains(c.CardGrade, new[] { CardGrade.Iron, CardGrade.Tin, CardGrade.Bronze }));
+        Assert.Equal(CardGrade.None, table.WinWaveDrawCard(3, 0, 3).CardGrade);
+    }
+
+    [Fact]
+    public void ChestFromTheStoreRevealsItsCardsSavesThemAndClosesUnfrozen()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        PlayerPrefsController.playerGems = 2000;
+        UIStoreChests chests = Panel<UIStoreChests>(OpenStore(1));
+        chests.ButtonBuyChest(1);
+        EngineHost.Run(2f);
+        ChestUI reward = Find<ChestUI>();
+        Assert.True(reward.twoCard.activeSelf);
+
+        reward.PressCardFlip(0);
+        reward.PressCardFlip(0);
+        EngineHost.Run(1f);
+        reward.PressCardFlip(0);
+        Assert.Equal(new[] { CardGrade.Bronze }, PlayerPrefsController.cardGradeArray);
+        reward.PressCardFlip(1);
+        Assert.Equal("0,0", PlayerPrefs.GetString("cardGradeArray"));
+        Assert.Equal(0f, Time.timeScale);
+        EngineHost.Run(3f);
+        Assert.True(reward == null);
+        Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.SilverChest));
+        Assert.Equal(1f, Time.timeScale);
+
+        chests.ButtonBuyChest(3);
+        EngineHost.Run(2f);
+        Assert.True(Find<ChestUI>().tenCard.activeSelf);
+        EngineHost.Run(10f);
+        Assert.Equal(12, PlayerPrefsController.cardGradeArray.Count);
+        Assert.All(PlayerPrefsController.cardGradeArray.Skip(2), g => Assert.Contains(g, new[] { CardGrade.Silver, CardGrade.Gold }));
+        Assert.Null(Find<ChestUI>());
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void InventoryListsFiltersAndEquipsCardsAndOffersTheNewGiftWhenEmpty()
+    {
+        PlayerPrefsController.Load();
+        GiveCards(CardEffect.MeleeDamage, CardGrade.Iron, 2);
+        GiveCards(CardEffect.TowerDamage, CardGrade.Iron, 1);
+        GiveCards(CardEffect.HeroesDamage, CardGrade.Bronze, 1);
+        PlayerPrefsController.SaveCards();
+        Load(GameScenes.FirstScene, 0.5f);
+        UIController.instance.ButtonPressCardsActivation();
+        EngineHost.Step();
+        UIInventoryMenu inventory = UIController.instance.inventoryMenu;
+        CardUI[] Listed() { return inventory.scrollContentTransform.GetComponentsInChildren<CardUI>().ToArray(); }
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(new[] { "2", "1" }, Listed().Select(c => c.textCounter.text));
+
+        inventory.ButtonCardsGradeFilter((int)CardGrade.Bronze);
+        EngineHost.Step();
+        Assert.Equal(CardEffect.HeroesDamage, Listed().Single().CardEffect);
+
+        inventory.ButtonCardsGradeFilter((int)CardGrade.Iron);
+        inventory.SelectCard(CardEffect.MeleeDamage, CardGrade.Iron);
+        inventory.ButtonSlot(0);
+        Assert.Equal(CardEffect.MeleeDamage, PlayerPrefsController.cardEffectActivated[0]);
+        Assert.True(PlayerPrefsController.CardTutorialCompleted);
+        inventory.SelectCard(CardEffect.MeleeDamage, CardGrade.Iron);
+        inventory.ButtonSlot(1);
+        Assert.True(inventory.RemindText.activeSelf);
+        Assert.Equal(CardEffect.None, PlayerPrefsController.cardEffectActivated[1]);
+
+        inventory.ButtonClose();
+        EngineHost.Step();
+        Assert.False(inventory.gameObject.activeSelf);
+        Assert.Equal(1.02f, CardsController.Power_Attack_DamageMelee, 3);
+        Assert.Single(Find<PanelCardUI>().rectContent.GetComponentsInChildren<CardMiniUI>());
+        Assert.Equal(1f, Time.timeScale);
+
+        PlayerPrefsController.cardEffectArray.Clear();
+        PlayerPrefsController.cardGradeArray.Clear();
+        StationInjector.the.InjectInstance<CardsController>().ClearSelectedCards();
+        UIController.instance.ButtonPressCardsActivation();
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasNewGift));
+    }
+
+    [Fact]
+    public void ThreeEqualCardsFuseIntoTheNextGradeWhenTheCostIsPaid()
+    {
+        PlayerPrefsController.Load();
+        GiveCards(CardEffect.ArcherDamage, CardGrade.Iron, 3);
+        GiveCards(CardEffect.TowerDamage, CardGrade.Tin, 3);
+        PlayerPrefsController.SaveCards();
+        Load(GameScenes.FirstScene, 0.5f);
+        var videoGift = GamePrefabs.Prefab<UIVideoGift>("CanvasVideoGift");
+        videoGift.GetComponent<UIVideoGift>().spritesRewardBig = videoGift.GetComponent<UIVideoGift>().spritesRewardSmall = GamePrefabs.Sprites(2);
+        EngineHost.RegisterPrefab("UIWindows/CanvasVideoGift", videoGift);
+        var lacks = new List<(Items, int)>();
+        NotificationManager.ItemLack += (item, amount, reason) => lacks.Add((item, amount));
+        PlayerPrefsController.playerMoney = 600;
+        UIController.instance.ButtonPressCardsActivation();
+        EngineHost.Step();
+        UIController.instance.inventoryMenu.OpenComposePanel();
+        CardCompose compose = UIController.instance.inventoryMenu.compose;
+        void FuseShown()
+        {
+            for (int i = 0; i < 3; i++) compose.cardScripts[0].OnPointerClick(null);
+            compose.ComposeCard();
+            compose.ComposeCardCost();
+        }
+
+        compose.selectCardGrade(1);
+        FuseShown();
+        Assert.Equal((Items.Coin, 1500), lacks.Single());
+        Assert.Equal(600f, PlayerPrefsController.playerMoney);
+        Assert.Equal(3, CardsOf(CardEffect.TowerDamage, CardGrade.Tin));
+
+        for (int i = 0; i < 3; i++) compose.ReturnCard(i);
+        compose.selectCardGrade(0);
+        FuseShown();
+        Assert.Equal(100f, PlayerPrefsController.playerMoney);
+        Assert.Equal(0, CardsOf(CardEffect.ArcherDamage, CardGrade.Iron));
+        Assert.Equal(1, CardsOf(CardEffect.ArcherDamage, CardGrade.Tin));
+        Assert.Contains("4,4,4,4", PlayerPrefs.GetString("cardGradeArray"));
+        EngineHost.Run(6f);
+        Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.CardsMix));
+    }
+
+    [Fact]
+    public void BattleShowsTheEquippedCardsAndHidingThemAppliesAndConsumesThem()
+    {
+        PlayerPrefsController.Load();
+        GiveCards(CardEffect.MeleeDamage, CardGrade.Iron, 1);
+        GiveCards(CardEffect.TowerDamage, CardGrade.Bronze, 2);
+        PlayerPrefsController.SaveCards();
+        PlayerPrefs.SetInt(PlayerPrefsController.TUTORIAL_STEP_PREFIX + 27, 1);
+        MainController.worldScreen = WorldScreen.Defend;
+        try
+        {
+            Load(GameScenes.FirstScene, 0.5f);
+            PanelCardUI panel = Find<PanelCardUI>();
+            Assert.Single(panel.rectSelect.GetComponentsInChildren<CardMiniUI>());
+            CardsController cards = StationInjector.the.InjectInstance<CardsController>();
+            cards.ActivateCard(CardEffect.MeleeDamage, CardGrade.Iron, 0);
+            cards.ActivateCard(CardEffect.TowerDamage, CardGrade.Bronze, 1);
+            panel.UpdateMiniCards();
+            Assert.Equal(new[] { "2%", "6%" }, panel.rectContent.GetComponentsInChildren<CardMiniUI>().Select(m => m.textEffectAmount.text));
+
+            panel.HideMiniCards();
+            Assert.Equal(1.02f, CardsController.Power_Attack_DamageMelee, 3);
+            Assert.Equal(1.06f, CardsController.Power_Defence_DamageTower, 3);
+            Assert.Equal(new[] { CardEffect.TowerDamage }, PlayerPrefsController.cardEffectArray);
+            Assert.Equal("7", PlayerPrefs.GetString("cardEffectArray"));
+        }
+        finally { MainController.worldScreen = WorldScreen.Default; }
+    }
 }
