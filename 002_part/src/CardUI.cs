@@ -229,7 +229,7 @@ public class CardUI : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, 
         {
             if (timeToMakeClickCounter <= timeToMakeClick)
             {
-                if (uiInventoryMenu.CardComposePanel == null)
+                if (uiInventoryMenu.CardComposePanel == null || !uiInventoryMenu.CardComposePanel.activeSelf)
                 {
 
                     uiInventoryMenu.SelectCard(cardEffect, cardGrade);

@@ -269,7 +269,7 @@ public class StoreCardsTests : GameTest
         PlayerPrefsController.Load();
         GiveCards(CardEffect.MeleeDamage, CardGrade.Iron, 2);
         GiveCards(CardEffect.TowerDamage, CardGrade.Iron, 1);
-        GiveCards(CardEffect.HeroesDamage, CardGrade.Bronze, 1);
+        GiveCards(CardEffect.MeleeDamage, CardGrade.Bronze, 1);
         PlayerPrefsController.SaveCards();
         Load(GameScenes.FirstScene, 0.5f);
         UIController.instance.ButtonPressCardsActivation();
@@ -279,17 +279,15 @@ public class StoreCardsTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(new[] { "2", "1" }, Listed().Select(c => c.textCounter.text));
 
-        inventory.ButtonCardsGradeFilter((int)CardGrade.Bronze);
-        EngineHost.Step();
-        Assert.Equal(CardEffect.HeroesDamage, Listed().Single().CardEffect);
-
-        inventory.ButtonCardsGradeFilter((int)CardGrade.Iron);
-        inventory.SelectCard(CardEffect.MeleeDamage, CardGrade.Iron);
-        inventory.ButtonSlot(0);
+        Listed()[0].OnPointerClick(null);
         Assert.Equal(CardEffect.MeleeDamage, PlayerPrefsController.cardEffectActivated[0]);
         Assert.True(PlayerPrefsController.CardTutorialCompleted);
-        inventory.SelectCard(CardEffect.MeleeDamage, CardGrade.Iron);
-        inventory.ButtonSlot(1);
+
+        inventory.ButtonCardsGradeFilter((int)CardGrade.Bronze);
+        EngineHost.Step();
+        CardUI bronze = Listed().Single();
+        Assert.Equal(CardGrade.Bronze, bronze.CardGrade);
+        bronze.OnPointerClick(null);
         Assert.True(inventory.RemindText.activeSelf);
         Assert.Equal(CardEffect.None, PlayerPrefsController.cardEffectActivated[1]);
 
