@@ -36,9 +36,9 @@ public class UIWindowStoreHero : MonoBehaviour
         textHeroTitle.text = I2.Loc.ScriptLocalization.Get("MAP/invasion_unit_hero" + heroIndex);
 
         // stats
-        this.textStatsHp.text = ConfigPrefsController.GetUnitsRomanHeroHealth(heroIndex, 1).ToString("###,###,##0");
-        this.textStatsAttack.text = ConfigPrefsController.GetUnitsRomanHeroAttack(heroIndex, 1).ToString("###,###,##0");
-        this.textStatsDefence.text = ConfigPrefsController.GetUnitsRomanHeroDefence(heroIndex, 1).ToString("###,###,##0");
+        this.textStatsHp.text = ConfigPrefsController.GetUnitsRomanHeroHealth(uiStoreMenu.configHeroesData.heroes[heroIndex].baseHealthPoints, 1).ToString("###,###,##0");
+        this.textStatsAttack.text = ConfigPrefsController.GetUnitsRomanHeroAttack(uiStoreMenu.configHeroesData.heroes[heroIndex].baseAttack, 1).ToString("###,###,##0");
+        this.textStatsDefence.text = ConfigPrefsController.GetUnitsRomanHeroDefence(uiStoreMenu.configHeroesData.heroes[heroIndex].baseDefence, 1).ToString("###,###,##0");
 
         switch (heroIndex)
         {
