@@ -36,14 +36,14 @@ public static partial class GamePrefabs
         {
             UIHeroesMenu heroes = go.AddComponent<UIHeroesMenu>();
             heroes.heroItemPrefab = heroItem;
-            heroes.configHeroesData = Resources.Load<ConfigHeroesData>("Data/ConfigHeroesData");
+            heroes.configHeroesData = Resources.Load<ConfigHeroesData>(GameScenes.ConfigHeroesDataPath);
             Blanks(heroes);
         }));
 
         EngineHost.RegisterPrefab("UIWindows/CanvasNewCharacter", EngineHost.CreatePrefab("CanvasNewCharacter", go =>
         {
             UIUnlockCharacter unlock = go.AddComponent<UIUnlockCharacter>();
-            unlock.heroesData = Resources.Load<ConfigHeroesData>("Data/ConfigHeroesData");
+            unlock.heroesData = Resources.Load<ConfigHeroesData>(GameScenes.ConfigHeroesDataPath);
             BlankArrays(Blanks(unlock), PlayerPrefsController.MERCENARY_COUNT);
         }));
         EngineHost.RegisterPrefab("UIWindows/CanvasInfoBonusWeapon", EngineHost.CreatePrefab("CanvasInfoBonusWeapon", go => go.AddComponent<Canvas>()));

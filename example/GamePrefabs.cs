@@ -28,6 +28,7 @@ public static partial class GamePrefabs
         RegisterSdk();
         RegisterUnits();
         RegisterGifts();
+        RegisterStoreCards();
     }
 
     /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>

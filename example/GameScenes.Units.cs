@@ -9,11 +9,11 @@ public static partial class GameScenes
 {
     public static void BuildUnitsBase()
     {
-        GameObject upgradesObject = Inactive("UpgradesController");
+        // Beside MainController, where the cards window looks for it; its slots are set before it starts.
+        GameObject upgradesObject = Object.FindObjectOfType<MainController>().gameObject;
         UpgradesController upgrades = upgradesObject.AddComponent<UpgradesController>();
         upgrades.towersController = Children(upgradesObject.transform, "Tower", PlayerPrefsController.TOWER_SLOTS);
         upgrades.catapultsController = Children(upgradesObject.transform, "Catapult", PlayerPrefsController.CATAPULT_SLOTS);
-        upgradesObject.SetActive(true);
 
         new GameObject("AchievementsController").AddComponent<AchievementsController>();
 

@@ -109,6 +109,7 @@ public static partial class GameScenes
         particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");
         particles.SetActive(true);
         BuildUnitsBase();
+        BuildStoreCards();
         BuildGifts();
     }
 

@@ -13,8 +13,8 @@ public class MainController : MonoBehaviour
     void Awake()
     {
         StationInjector.the.SetObject<MainController>(this);
-        // The base scene is the player's home.
-        worldScreen = WorldScreen.Home;
+        // The base scene is the player's home, unless it was loaded for a battle.
+        if (worldScreen == WorldScreen.Default) worldScreen = WorldScreen.Home;
         SetWallLife();
     }
 

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.SetString("WhatsNewVersion", Application.version);
         // The game's static screen starts as in a fresh process (BaseScene sets it to Home).
         MainController.worldScreen = WorldScreen.Default;
+        UIController.ISwinBox = false;
         Application.logMessageReceived += (message, stack, type) => { log.Add(message); logTypes.Add(type); };
     }
 

@@ -110,10 +110,10 @@ public class UnitsTests : GameTest, System.IDisposable
     public void HeroesWindowBuysUpgradesAndSelectsHeroesForGems()
     {
         LoadBase();
-        PlayerPrefsController.playerGems = 320;
+        PlayerPrefsController.playerGems = 220;
         Press("ButtonHeroSlot1");
         UIHeroSelector commander = Find<UIHeroesMenu>().heroSelectors[1].GetComponent<UIHeroSelector>();
-        Assert.Equal("300", commander.buyPrice.text);
+        Assert.Equal("200", commander.buyPrice.text);
 
         commander.buttonBuy.onClick.Invoke();
         Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[1], PlayerPrefsController.playerGems));
@@ -139,7 +139,7 @@ public class UnitsTests : GameTest, System.IDisposable
         LoadBase();
         var popup = UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, false, true).GetComponent<UIUnlockCharacter>();
         popup.Initialize(ArmyType.Mercenary, 1);
-        Assert.Equal(("New mercenary unlocked", "Numidian Riders"), (popup.textTitle.text, popup.textName.text));
+        Assert.Equal(("New mercenary unlocked", "Italian Swordsman"), (popup.textTitle.text, popup.textName.text));
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial_mercenary_1"));
         popup.ButtonPressClose();
         EngineHost.Step();
