@@ -33,5 +33,6 @@ public enum CanvasName
     CanvasLoadingInvasion,
     CanvasLevelUp,
     CanvasInfoBonusWeapon,
-    CanvasCrystalReward
+    CanvasCrystalReward,
+    CanvasDefendColony
 }

@@ -120,7 +120,7 @@ public class CityIcon : MonoBehaviour
 			ISexploreText.GetComponent<Text>().text = "";
 			// On the first refresh after conquest the time is only recorded, and no bubble is
 			// shown until a later refresh finds it old enough.
-			if (PlayerPrefs.HasKey("CityISConquered" + cityStrength.ToString()))
+			if (PlayerPrefs.HasKey("CityISConquered" + cityIndex.ToString()))
 			{
 				if(Goldbubble != null)
 				{
@@ -140,7 +140,7 @@ public class CityIcon : MonoBehaviour
 			}
 			else
 			{
-				PlayerPrefs.SetString("CityISConquered" + cityStrength.ToString(), DateTime.Now.ToString());
+				PlayerPrefs.SetString("CityISConquered" + cityIndex.ToString(), DateTime.Now.ToString());
 			}
 
 			if (MapController.mapMode == MapMode.Invasion)
@@ -269,7 +269,7 @@ public class CityIcon : MonoBehaviour
 					);
 
 					//OPEN PACK (General Package)
-					if (PlayerPrefs.GetInt ("HeroPackageNextDay", 1) == 0 && PlayerPrefsController.heroeLvl [(int)HeroType.HeroGeneral] < 1 && TutorialController.Instance.GetActualIndex() >= 28)
+					if (PlayerPrefs.GetInt ("HeroPackageNextDay", 1) == 0 && PlayerPrefsController.heroeLvl [(int)HeroeType.HeroGeneral - 1] < 1 && TutorialController.Instance.GetActualIndex() >= 28)
 					{
 						UIGeneralGift uiGeneralGift = UIManager.Instance.OpenCanvas (CanvasName.CanvasGeneralGift, true, true).GetComponent<UIGeneralGift> ();
 						uiGeneralGift.SetUp (GiftType.General);
@@ -367,7 +367,7 @@ public class CityIcon : MonoBehaviour
 	/// </summary>
 	public bool CheckGoldbubble() {
 		DateTime dateTimeNow = DateTime.Now;
-		DateTime dateTimeBig = DateTime.Parse (PlayerPrefs.GetString ("CityISConquered" + cityStrength.ToString (), DateTime.Now.ToString ())); //现在用该地区最高难度 为UI id
+		DateTime dateTimeBig = DateTime.Parse (PlayerPrefs.GetString ("CityISConquered" + cityIndex.ToString (), DateTime.Now.ToString ()));
 		TimeSpan timeSpanTest = dateTimeNow - dateTimeBig;
 		if (timeSpanTest.TotalMinutes >= 3){
 			return true;

@@ -20,6 +20,18 @@ public static class ConfigPrefsController
     public static int[] storePriceMercenary = { 100, 150, 200, 150, 200, 250, 300, 300, 350 };
     public static int[] storeRequirementMercenary = { 1, 3, 5, 8, 10, 12, 15, 18, 20 };
 
+    // The world map. Cost index of each city's invasion, from city 1 on; gold bonus by bank level;
+    // gems for defending a colony, by its stars; gold to raise a colony from each level (max 4).
+    public static int[] colonyCostIndex_hardcoded = { 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 2, 2, 2, 2, 2, 2, 2, 2, 3, 3, 3, 3, 3, 3, 3, 3, 4, 4, 4, 4, 4, 4, 4, 4, 5, 5, 5, 5, 5, 5, 5, 5, 6, 6, 6, 6, 6, 6, 6, 6, 7, 7, 7, 7, 7, 7, 7, 7, 8, 8, 8, 8, 8, 8, 8, 8, 9, 9, 9, 9, 9, 9, 9 };
+    public static float[] bankMultiplier = { 0f, 0.1f, 0.2f, 0.3f, 0.4f, 0.5f };
+    public static int[] colonyCrystalsReward = { 5, 10, 20, 40 };
+    public static int[] colonyUpgradePrice = { 500, 1000, 2000, 4000 };
+
+    public static string GetMercenaryName(int mercenaryIndex)
+    {
+        return I2.Loc.ScriptLocalization.Get("MAP/invasion_unit_mercenary" + mercenaryIndex);
+    }
+
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;
     public static float heroStatsPerLevel = 0.1f;

@@ -98,8 +98,8 @@ public class GateAnimationController : MonoBehaviour
 
     public void MakeMaterial()
     {
-        leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190, 0, 0, 255);
-        RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190, 0, 0, 255);
+        leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190 / 255f, 0, 0, 1);
+        RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190 / 255f, 0, 0, 1);
         // Stopping the running fade first means a repeated hit restarts the flash from full red
         // instead of stacking two fades.
         if (fadeInred != null)
@@ -127,14 +127,14 @@ public class GateAnimationController : MonoBehaviour
         while (doorMet > 0)
         {
             doorMet -= 100;
-            leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190, 0, 0, doorMet);
-            RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190, 0, 0, doorMet);            
+            leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190 / 255f, 0, 0, doorMet / 255f);
+            RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190 / 255f, 0, 0, doorMet / 255f);            
             yield return new WaitForSeconds(0.1f);
         }
         if(doorMet < 0)
         {
-            leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190, 0, 0, 0);
-            RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190, 0, 0, 0);
+            leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190 / 255f, 0, 0, 0);
+            RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190 / 255f, 0, 0, 0);
         }
 
         // Cleared so that MakeMaterial knows no fade is running.

@@ -5,5 +5,7 @@ public enum HeroeType
 {
     None,
     Arcani,
-    BarbarianCommander
+    BarbarianCommander,
+    // The General of the general gift (UIGeneralGift, hero slot 4).
+    HeroGeneral = 5
 }

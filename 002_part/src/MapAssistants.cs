@@ -23,8 +23,8 @@ public class MapAssistants : MonoBehaviour
 		{
 			for (int i = 0; i < componentsInChildren.Length; i++)
 			{
-				// Markers whose faction is none are never collected.
-				if (componentsInChildren[i].cityFaction != CityIcon.CityFactionType.none)
+				// Markers of the player's own cities (Human) are never collected.
+				if (componentsInChildren[i].cityFaction != Faction.Human)
 				{
 					lstCitysIcon.Add(componentsInChildren[i]);
 				}

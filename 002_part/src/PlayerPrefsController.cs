@@ -114,6 +114,9 @@ public static class PlayerPrefsController
     public static int[] heroeLvl;
     public static bool[] UnitsTechMercenary;
     public static bool[] CitiesConquered;
+    // Each city's colony level (0-4) and defence stars, by city index.
+    public static int[] CitiesLevel;
+    public static int[] CitiesStars;
 
     static PlayerPrefsController()
     {
@@ -146,6 +149,8 @@ public static class PlayerPrefsController
         SaveCards();
         SaveJustCharacters();
         SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
+        SaveList("CitiesLevel", CitiesLevel);
+        SaveList("CitiesStars", CitiesStars);
         PlayerPrefs.Save();
     }
 
@@ -193,6 +198,8 @@ public static class PlayerPrefsController
         heroeLvl = LoadList("heroeLvl", v => v, HERO_COUNT).ToArray();
         UnitsTechMercenary = LoadList("UnitsTechMercenary", v => v == 1, MERCENARY_COUNT).ToArray();
         CitiesConquered = LoadList("CitiesConquered", v => v == 1, CITY_COUNT).ToArray();
+        CitiesLevel = LoadList("CitiesLevel", v => v, CITY_COUNT).ToArray();
+        CitiesStars = LoadList("CitiesStars", v => v, CITY_COUNT).ToArray();
     }
 
     static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }

@@ -28,4 +28,15 @@ public class TutorialController : MonoBehaviour
         }
         return steps.Length;
     }
+
+    /// <summary>
+    /// The tutorial goes on at the given step: the steps before it count as done.
+    /// </summary>
+    public void ActivateStep(int step)
+    {
+        for (int i = 0; i < step && i < PlayerPrefsController.TUTORIAL_STEP_COUNT; i++)
+        {
+            PlayerPrefs.SetInt(PlayerPrefsController.TUTORIAL_STEP_PREFIX + i, 1);
+        }
+    }
 }

@@ -54,6 +54,16 @@ public class UIController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The map button: the world map opens.
+    /// </summary>
+    public void ButtonMap()
+    {
+        SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
+        MainController.worldScreen = WorldScreen.Map;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
+    }
+
     public void ButtonPressStore(int tabIndex)
     {
         UIManager.Instance.OpenCanvas(CanvasName.CanvasStore).GetComponent<UIStoreMenu>()

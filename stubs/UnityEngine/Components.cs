@@ -9,6 +9,7 @@ namespace UnityEngine
         public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>(); } }
         public float fieldOfView = 60f;
         public float orthographicSize = 5f;
+        public bool orthographic;
         public float nearClipPlane = 0.3f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public int pixelHeight { get { return Screen.height; } }

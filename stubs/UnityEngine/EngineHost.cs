@@ -76,6 +76,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invocations.Clear(); toDestroy.Clear();
             Time.Reset();
             Input.Reset();
+            MouseEvents.Reset();
             Resources.Reset();
             PlayerPrefs.Reset();
             SceneManager.Reset();
@@ -96,6 +97,7 @@ namespace UnityEngine
                     foreach (MonoBehaviour b in Live().Where(b => b.started)) Send(b, "FixedUpdate");
                 }
                 foreach (MonoBehaviour b in Live()) RunStart(b);
+                MouseEvents.Process();
                 foreach (MonoBehaviour b in Live().Where(b => b.started)) Send(b, "Update");
                 RunInvocations();
                 RunCoroutines();

@@ -8,6 +8,8 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current;
 
+        void OnEnable() { current = this; }
+
         /// <summary>No UI is drawn, so a pointer hits nothing.</summary>
         public void RaycastAll(PointerEventData eventDataCurrentPosition, List<RaycastResult> raycastResults) { }
     }

@@ -262,6 +262,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
+        internal static bool mouseHeld { get { return buttonsHeld.Contains(0); } }
 
         internal static void PressKey(KeyCode key) { keysDown.Add(key); }
         internal static void SetTouches(Touch[] t) { touchList = t; }

@@ -1,0 +1,9 @@
+/// <summary>
+/// How a cohort fights.
+/// </summary>
+public enum CohortType
+{
+    Mixed,
+    Ranged,
+    Siege
+}
