@@ -30,6 +30,7 @@ public static partial class GameScenes
         SceneManager.RegisterScene(FirstScene, 0, BuildFirstScene);
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
+        SceneManager.RegisterScene(MapScene, 3, BuildMapScene);
         GamePrefabs.Register();
     }
 
@@ -80,6 +81,7 @@ public static partial class GameScenes
         UIController uiController = mainUI.AddComponent<UIController>();
         uiController.canvasGroup = mainUI.AddComponent<CanvasGroup>();
         GamePrefabs.Blanks(uiController).heroIcons = new GameObject[0];
+        AddMapButton(uiController);
         mainUI.SetActive(true);
 
         GameObject manager = Inactive("UIManager");

@@ -61,6 +61,7 @@ public class UIController : MonoBehaviour
     {
         SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
         MainController.worldScreen = WorldScreen.Map;
+        Touch_Map.ResetCameraPosition();
         UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
     }
 
