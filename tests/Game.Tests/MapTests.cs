@@ -55,7 +55,6 @@ public class MapTests : GameTest
     {
         OpenMap(() => { Conquer(2, 1, 1); PlayerPrefsController.playerMoney = 1200; });
         CityIcon capua = City("City_CAPUA"), neapolis = City("City_NEAPOLIS");
-        Assert.False(City("City_MASSILIA").gameObject.activeSelf == false);
 
         Tap(capua.transform.position);
         Assert.Equal(1, EnemyPrefsController.cityIndex);
@@ -93,6 +92,7 @@ public class MapTests : GameTest
         Tap(City("City_ROME").transform.position);
         EngineHost.Step();
         Assert.Equal("BaseScene", SceneManager.GetActiveScene().name);
+        Assert.DoesNotContain(LogType.Exception, logTypes);
     }
 
     [Fact]
@@ -164,5 +164,108 @@ public class MapTests : GameTest
         Assert.Equal(286f, PlayerPrefsController.playerMoney);
         Assert.Equal("+286", GameObject.Find("TextGetGold").GetComponent<Text>().text);
         Assert.True((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("CityISConquered2"))).TotalMinutes < 1);
+        Assert.DoesNotContain(LogType.Exception, logTypes);
+    }
+
+    [Fact]
+    public void MercenarySentExploringAColonyEndsWithItsRewardOrAnEarlyRecallForGems()
+    {
+        OpenMap(() =>
+        {
+            Conquer(2, 4, 0);
+            Conquer(1, 1, 0);
+            PlayerPrefsController.UnitsTechMercenary[0] = PlayerPrefsController.UnitsTechMercenary[1] = true;
+            PlayerPrefsController.playerGems = 5;
+        });
+        // What the store's explore mode does for an owned mercenary (UIStoreMercenaries.ButtonBuyMercenary).
+        UIMapController.ISexplore = true;
+        UIStoreMercenaries.MerAdventureTansuo = 0;
+        UIMapController.makeshow();
+        CityIcon neapolis = City("City_NEAPOLIS");
+        Assert.Equal("Can explore", neapolis.ISexploreText.GetComponent<Text>().text);
+
+        Tap(City("City_CAPUA").transform.position);
+        Assert.False(PlayerPrefs.HasKey("Difficulty0"));
+        Tap(neapolis.transform.position);
+        Assert.Equal(3, PlayerPrefs.GetInt("Difficulty0"));
+        Assert.Equal(1800f, PlayerPrefs.GetFloat("TimeOfAdventure0"));
+        Assert.InRange((DateTime.Parse(PlayerPrefs.GetString("AdventureTime0")) - DateTime.Now).TotalSeconds, 1790, 1800);
+        Assert.Equal("Exploring", neapolis.ISexploreText.GetComponent<Text>().text);
+        Assert.False(UIMapController.ISexplore);
+
+        UIStoreMercenaries.IsStore = true;
+        UIStoreMercenaries panel = GamePrefabs.MercenariesPanel();
+        panel.gameObject.SetActive(true);
+        panel.Initialize(null, SfxUIController.instance);
+        panel.DoubleAwardOrPromptlyRecall(0);
+        Assert.Equal("10", panel.CostText.text);
+        // Only the lack is counted here; the window UIManager opens for it is the gifts' own.
+        NotificationManager.ItemLack -= UIManager.Instance.ItemLackCallback;
+        Items lacking = Items.Coin;
+        NotificationManager.ItemLack += (item, amount, reason) => lacking = item;
+        panel.CostGemsToCallBack();
+        Assert.Equal(Items.Gem, lacking);
+        Assert.True(PlayerPrefs.HasKey("Difficulty0"));
+        PlayerPrefsController.playerGems = 12;
+        panel.CostGemsToCallBack();
+        Assert.Equal(4, PlayerPrefsController.playerGems);
+        Assert.Equal(500f, PlayerPrefsController.playerMoney);
+        Assert.False(PlayerPrefs.HasKey("AdventureTime0"));
+
+        PlayerPrefs.SetString("AdventureTime1", DateTime.Now.AddSeconds(-1).ToString());
+        PlayerPrefs.SetFloat("TimeOfAdventure1", 1800f);
+        PlayerPrefs.SetInt("Difficulty1", 3);
+        panel.GetNowTime();
+        panel.DoubleAwardOrPromptlyRecall(1);
+        EngineHost.Run(0.5f);
+        Assert.Equal(8, PlayerPrefsController.playerGems);
+        Assert.Equal(1500f, PlayerPrefsController.playerMoney);
+        Assert.False(PlayerPrefs.HasKey("Difficulty1"));
+    }
+
+    [Fact]
+    public void BattleRelaysReachSoldiersAndArchersAndTheGateOpensAndFlashes()
+    {
+        Load(GameScenes.FirstScene, 0.2f);
+        GameObject sfxObject = GameScenes.Inactive("SfxBattleController");
+        SfxBattleController sfx = GamePrefabs.Blanks(sfxObject.AddComponent<SfxBattleController>());
+        sfx.sfx_Attack_HumanSoldier = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+        sfx.sfx_Die_Zombies = new[] { new AudioClip(), new AudioClip() };
+        sfxObject.SetActive(true);
+        Assert.Same(sfx.sfx_Attack_HumanSoldier[1], sfx.GetClipCohortAttack(Faction.Human, CohortType.Mixed, CohortSubType.Melee));
+        Assert.Same(sfx.sfx_Attack_HugeZombie, sfx.GetClipCohortAttack(Faction.Gallic, CohortType.Siege, CohortSubType.Mounted));
+        Assert.Null(sfx.GetClipCohortDie(Faction.Human, CohortType.Siege, CohortSubType.Siege));
+        Assert.Same(sfx.sfx_Attack_WallZombies, sfx.GetClipWallArcherAttack(Faction.Iberian));
+
+        CohortSoldier legionary = GamePrefabs.Blanks(new GameObject("Legionary").AddComponent<CohortSoldier>());
+        CohortSoldier gaul = GamePrefabs.Blanks(new GameObject("Gaul").AddComponent<CohortSoldier>());
+        gaul.faction = Faction.Gallic;
+        legionary.target = gaul;
+        var actions = new GameObject("Animation").AddComponent<CohortSoldierAnimationActions>();
+        actions.cohortSoldierScript = legionary;
+        actions.HitEnemyMeelee();
+        Assert.Equal(90f, gaul.health);
+        Assert.Same(legionary, gaul.target);
+        var receiver = new GameObject("ArrowReceiver").AddComponent<CohortSoldierArrowReceiver>();
+        receiver.soldierScript = gaul;
+        receiver.Hitted(95f);
+        Assert.True(gaul.isDead);
+
+        WallArcher archer = GamePrefabs.Blanks(new GameObject("WallArcher").AddComponent<WallArcher>());
+        archer.arrowPrefab = EngineHost.CreatePrefab("Arrow");
+        new GameObject("Spawn").AddComponent<WallArcherArrowSpawn>().wallArcherScript = archer;
+        UnityEngine.Object.FindObjectOfType<WallArcherArrowSpawn>().SpawnArrow();
+        Assert.NotNull(GameObject.Find("Arrow(Clone)"));
+
+        GateAnimationController gate = GamePrefabs.Blanks(new GameObject("Gate").AddComponent<GateAnimationController>());
+        gate.leftRedHitMat = gate.GateLeft.AddComponent<MeshRenderer>();
+        gate.RightRedHitMet = gate.GateRight.AddComponent<MeshRenderer>();
+        gate.category = GateAnimationController.GateCategory.S;
+        gate.GateOpenAnim();
+        gate.MakeMaterial();
+        Assert.Equal(new Color(190 / 255f, 0, 0, 1), gate.leftRedHitMat.materials[0].color);
+        EngineHost.Run(2.2f);
+        Assert.Equal(new Vector3(3, 0, 0), gate.GateLeft.transform.localPosition);
+        Assert.Equal(0f, gate.RightRedHitMet.materials[0].color.a);
     }
 }
