@@ -267,5 +267,18 @@ public class MapTests : GameTest
         EngineHost.Run(2.2f);
         Assert.Equal(new Vector3(3, 0, 0), gate.GateLeft.transform.localPosition);
         Assert.Equal(0f, gate.RightRedHitMet.materials[0].color.a);
+
+        GameObject adCamera = GameScenes.Inactive("AdCamera");
+        adCamera.transform.position = new Vector3(0, 0, -10);
+        AdCamera orbit = adCamera.AddComponent<AdCamera>();
+        orbit.touchPad = new GameObject("TouchPad").AddComponent<SimpleTouchPad>();
+        orbit.target = new GameObject("Target");
+        adCamera.SetActive(true);
+        EngineHost.SetTouches(new Touch { fingerId = 0, position = new Vector2(500, 500), phase = TouchPhase.Began });
+        EngineHost.Step();
+        EngineHost.SetTouches(new Touch { fingerId = 0, position = new Vector2(500, 800), phase = TouchPhase.Moved });
+        EngineHost.Run(0.5f);
+        Assert.Equal(1, orbit.touchPad.GetDirection().y);
+        Assert.InRange(adCamera.transform.position.x, -0.9f, -0.8f);
     }
 }
