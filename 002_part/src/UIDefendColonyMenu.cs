@@ -25,6 +25,7 @@ public class UIDefendColonyMenu : MonoBehaviour
         this.sfxUIController = sfxUIController;
         musicController = StationInjector.the.InjectInstance<MusicController>();
         uiLayersController = StationInjector.the.InjectInstance<UILayersController>();
+        layer = uiLayersController.currentLayer;
 
         // Conquered colonies skip this block, so the stars, reward and difficulty keep whatever
         // the prefab already shows.

@@ -77,8 +77,10 @@ public class MapTests : GameTest
         Assert.Equal("Medium", menu.textDifficulty.text);
         Assert.Equal("10", menu.textReward.text);
         Assert.False(GameObject.Find("UIMapController").GetComponent<UIMapController>().mainMenu.activeSelf);
-        menu.ButtonClose();
+        EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();
+        EngineHost.Step();
+        Assert.True(menu == null);
         Assert.True(GameObject.Find("MainMenu") != null);
         UnityEngine.Object.FindObjectOfType<MapController>().SetMapMode(MapMode.DefendColony);
         Tap(neapolis.transform.position);
