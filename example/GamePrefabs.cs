@@ -29,6 +29,7 @@ public static partial class GamePrefabs
         RegisterUnits();
         RegisterGifts();
         RegisterStoreCards();
+        RegisterMap();
     }
 
     /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>

@@ -30,6 +30,7 @@ public static partial class GameScenes
         SceneManager.RegisterScene(FirstScene, 0, BuildFirstScene);
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
+        SceneManager.RegisterScene(MapScene, 3, BuildMapScene);
         GamePrefabs.Register();
     }
 
@@ -85,6 +86,7 @@ public static partial class GameScenes
         adaptPanels.objectsTransform = new[] { (RectTransform)uiController.textGems.transform };
         adaptPanels.anchoredPosition = new Vector2(-30, 0);
         GamePrefabs.Blanks(mainUI.AddComponent<PanelShipei>()).ScreenX = 40;
+        AddMapButton(uiController);
         mainUI.SetActive(true);
 
         GameObject manager = Inactive("UIManager");

@@ -146,6 +146,9 @@ public static class PlayerPrefsController
     public static int[] UnitsTechSiege;
     public static bool[] UnitsTechMercenary;
     public static bool[] CitiesConquered;
+    // Each city's colony level (0-4) and defence stars, by city index.
+    public static int[] CitiesLevel;
+    public static int[] CitiesStars;
 
     static PlayerPrefsController()
     {
@@ -220,6 +223,8 @@ public static class PlayerPrefsController
         SaveBoughtBuilding();
         SaveBoughtUnitTech();
         SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
+        SaveList("CitiesLevel", CitiesLevel);
+        SaveList("CitiesStars", CitiesStars);
         PlayerPrefs.Save();
     }
 
@@ -275,6 +280,8 @@ public static class PlayerPrefsController
         UnitsTechRanged = LoadList("UnitsTechRanged", v => v, UNIT_TIERS).ToArray();
         UnitsTechMounted = LoadList("UnitsTechMounted", v => v, UNIT_TIERS).ToArray();
         UnitsTechSiege = LoadList("UnitsTechSiege", v => v, UNIT_TIERS).ToArray();
+        CitiesLevel = LoadList("CitiesLevel", v => v, CITY_COUNT).ToArray();
+        CitiesStars = LoadList("CitiesStars", v => v, CITY_COUNT).ToArray();
     }
 
     static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }

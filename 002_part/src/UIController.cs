@@ -81,6 +81,17 @@ public class UIController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The map button: the world map opens.
+    /// </summary>
+    public void ButtonMap()
+    {
+        SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
+        MainController.worldScreen = WorldScreen.Map;
+        Touch_Map.ResetCameraPosition();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
+    }
+
     public void ButtonPressStore(int tabIndex)
     {
         UIManager.Instance.OpenCanvas(CanvasName.CanvasStore).GetComponent<UIStoreMenu>()

@@ -81,6 +81,8 @@ public class WindowsTests : GameTest
         Assert.Equal(0f, adapter.hpObject.anchoredPosition.x);
         Assert.Equal(-30f, Find<UIController>().textGems.rectTransform.anchoredPosition.x);
         Assert.Equal(40f, Find<PanelShipei>().Img.transform.position.x);
+        Load(GameScenes.MapScene);
+        Assert.Equal(-130f, Find<UIAdapter>().defendButton.anchoredPosition.x);
 
         EngineHost.SetDevice(1920, 1080, "Pixel");
         Load("BaseScene");
