@@ -33,5 +33,7 @@ public enum CanvasName
     CanvasLoadingInvasion,
     CanvasLevelUp,
     CanvasInfoBonusWeapon,
-    CanvasCrystalReward
+    CanvasCrystalReward,
+    CanvasChallengePause,
+    CanvasChallengeLose
 }

@@ -205,6 +205,9 @@ public class ChallengeEnemyBehaviour : MonoBehaviour
                 LeanTween.delayedCall(deathDelay, PlayDeathSound);
             }
 
+            // Taken before Die replaces the trigger name: a unit still reeling from a head hit
+            // falls with the head shot.
+            bool headHit = lastTriggerName == ANIMATOR_HEAD_HIT;
             // The pending trigger is reset before Die so a hit reaction set earlier does not play
             // after death.
             ResetLastAnimationTrigger();
@@ -213,9 +216,7 @@ public class ChallengeEnemyBehaviour : MonoBehaviour
             DestroyBodyColliders();
             DestroyShieldCollider();
 
-            // lastTriggerName still holds the previous hit here only if HitKnockback left it
-            // unchanged; as written, Die was just stored, so this branch compares against Die.
-            if (lastTriggerName == ANIMATOR_HEAD_HIT)
+            if (headHit)
                 HitKnockback(0f, ANIMATOR_HEADSHOT);
 
             // The death count is raised once per death, because colliders are destroyed above.

@@ -147,10 +147,11 @@ public class ChallengeGameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets waveFinished without dispatching onGameEnd itself.
+	/// Opens the lose screen and sets waveFinished without dispatching onGameEnd itself.
 	/// </summary>
 	public void SetDefeat()
 	{
+		UIManager.Instance.OpenCanvas(CanvasName.CanvasChallengeLose);
 		stationEngineFirebase.SendCustomAnalitic("miniGameFail", new string[2] { "questNumber", "currentWave" }, new string[2] { (tavernController.challengeWaveIndex + 1).ToString(), PlayerPrefsController.playerWave.ToString() });
 
 		if (PlayerPrefsController.isSfx) audioSource.PlayOneShot(lossSound.GetRandomSound(), AudioPrefsController.volumeUI * AudioPrefsController.volumeMaster * lossSound.volumeModifier);
@@ -212,7 +213,12 @@ public class ChallengeGameManager : MonoBehaviour
 			SetVictory();
 		}
 
-		// Checked again because SetVictory above may have just set the flag.
+		if (_playerLives <= 0)
+		{
+			SetDefeat();
+		}
+
+		// Checked again because SetVictory or SetDefeat above may have just set the flag.
 		if (waveFinished)
 		{
 			onGameEnd.Dispatch();

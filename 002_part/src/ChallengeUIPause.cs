@@ -20,6 +20,7 @@ public class ChallengeUIPause : MonoBehaviour
         timeController.FreezeGame();
 
         invertToggle.isOn = ChallengeGameManager.invertInput;
+        layer = uiLayersController.currentLayer;
     }
 
     public void SetInvertInput(Toggle toggle)

@@ -20,6 +20,41 @@ public static class ConfigPrefsController
     public static int[] storePriceMercenary = { 100, 150, 200, 150, 200, 250, 300, 300, 350 };
     public static int[] storeRequirementMercenary = { 1, 3, 5, 8, 10, 12, 15, 18, 20 };
 
+    // Tavern: wall levels that open the tavern and move the bartender, daily missions per weekly
+    // (the last one pays a hero), weeklies, gems per daily by weekly tier, archer challenge lives.
+    public static int[] tavernWallUnlockCondition = { 3, 10, 20 };
+    public static int maxAmountOfDailies = 7;
+    public static int maxAmountOfWeeklies = 3;
+    public static int[] dailiesGemBaseReward = { 10, 15, 20, 25, 30, 40, 50 };
+    public static int dailiesGemMinModifier = 5;
+    public static int dailiesGemMaxModifier = 10;
+    public static int challengeLives = 3;
+
+    // Barbarian waves on the base: units of each cohort (0 melee, 1 ranged, 2 mounted) and the gold
+    // each unit pays, growing with the wave.
+    public static int[] barbarianUnitsBase = { 6, 3, 1 };
+    public static float[] barbarianUnitsPerWave = { 1f, 0.5f, 0.25f };
+    public static float barbarianIncomeBase = 10f;
+    public static float barbarianIncomePerWave = 1.5f;
+
+    public static int GetUnitsBarbarianAmount(int wave, int cohort)
+    {
+        return barbarianUnitsBase[cohort] + UnityEngine.Mathf.FloorToInt(barbarianUnitsPerWave[cohort] * wave);
+    }
+
+    public static float GetWaveBarbarianIncomeMoney(int wave, int unitAmount)
+    {
+        return unitAmount * (barbarianIncomeBase + barbarianIncomePerWave * wave);
+    }
+
+    /// <summary>
+    /// A mercenary's name in the player's language.
+    /// </summary>
+    public static string GetMercenaryName(int characterIndex)
+    {
+        return I2.Loc.ScriptLocalization.Get("MAP/invasion_unit_mercenary" + characterIndex);
+    }
+
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;
     public static float heroStatsPerLevel = 0.1f;

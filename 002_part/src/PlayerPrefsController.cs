@@ -111,6 +111,9 @@ public static class PlayerPrefsController
     public static CardEffect[] cardEffectActivated;
     public static CardGrade[] cardGradeActivated;
 
+    // The game ships for Android, where interstitials are shown through the SDK.
+    public static AdModel gameAdModel = AdModel.Android;
+
     public static int[] heroeLvl;
     public static bool[] UnitsTechMercenary;
     public static bool[] CitiesConquered;

@@ -32,6 +32,14 @@ public class StationEngine : AbstractStationEngineComponent
     }
 
     /// <summary>
+    /// Logs a line for the developers.
+    /// </summary>
+    public void PostDebugInfo(string info)
+    {
+        Debug.Log("[StationEngine] " + info);
+    }
+
+    /// <summary>
     /// Saves the player's progress.
     /// </summary>
     public void AutoSave()

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Ads: interstitials, banners and rewarded videos.
 /// </summary>
@@ -11,5 +13,17 @@ public class StationEngineAds : AbstractStationEngineComponent
     void Start()
     {
         SetInitialized();
+    }
+
+    /// <summary>
+    /// Shows a full-screen ad through the SDK, unless the player is VIP or bought the removal of ads.
+    /// </summary>
+    public void ShowInterstitial(StationEngineFirebase.AnalyticsAdsPosition position)
+    {
+        if (PlayerPrefs.GetInt("vipUser") == 1 || PlayerPrefs.GetInt("IsRemoveADs") == 1)
+        {
+            return;
+        }
+        GMGSDKAssist.ShowAdAndVideo((int)position, null);
     }
 }

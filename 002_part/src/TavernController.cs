@@ -166,7 +166,9 @@ public class TavernController : MonoBehaviour {
 
 	void Awake() {
 		stationTimeManager = StationInjector.the.InjectInstance<StationTimeManager>();
-		stationTimeManager.onTimeSave.AddCallback( SetNotification );
+		if( stationTimeManager != null ) {
+			stationTimeManager.onTimeSave.AddCallback( SetNotification );
+		}
 		stationEngineLocalNotifications = StationInjector.the.InjectInstance<StationEngineLocalNotifications>();
 		stationEngineFirebase = StationInjector.the.InjectInstance<StationEngineFirebase>();
 		tavernTimer.onFinish.AddCallback( OnFinish );
@@ -174,7 +176,7 @@ public class TavernController : MonoBehaviour {
 		// fires once.
 		if( stationTimeManager != null && stationTimeManager.status == AbstractStationEngineComponent.ComponentStatus.INITIALIZED ) {
 			TryInitializeTavern();
-		} else {
+		} else if( stationTimeManager != null ) {
 			stationTimeManager.onTimeManagerStart.AddSingleCallback( TryInitializeTavern );
 		}
 		StationInjector.the.SetObject<TavernController>( this );

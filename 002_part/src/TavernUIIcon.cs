@@ -13,6 +13,7 @@ public class TavernUIIcon : MonoBehaviour
     public bool isInitialized;
     #endregion
     #region Cache
+    public const string TAVERN_WINDOW_PATH = "UIWindows/CanvasTavern";
     private GameObject tavernWindow;
     private TavernController tavernController;
     private StationEngineTimeRetriever timeRetriever;
@@ -130,6 +131,7 @@ public class TavernUIIcon : MonoBehaviour
     }
     public void OpenMissionUI()
     {
+        tavernWindow = Instantiate(Resources.Load<GameObject>(TAVERN_WINDOW_PATH), UIManager.Instance.uiRoot);
     }
     #endregion
     #region Methods
@@ -205,7 +207,7 @@ public class TavernUIIcon : MonoBehaviour
     public void TryIconGlow()
     {
 		// No glow while the tavern window is open or outside the defence screen.
-		if (timeRetriever.status == AbstractStationEngineComponent.ComponentStatus.INITIALIZED && CheckTavernGlow() && tavernWindow == null && MainController.worldScreen == WorldScreen.DEFENSE)
+		if (timeRetriever.status == AbstractStationEngineComponent.ComponentStatus.INITIALIZED && CheckTavernGlow() && tavernWindow == null && MainController.worldScreen == WorldScreen.Defend)
         {
             glowImage.enabled = true;
             float time = 0.4f;
@@ -220,7 +222,7 @@ public class TavernUIIcon : MonoBehaviour
     }
     public void TryMoveToIcon()
     {
-        if(MainController.worldScreen == WorldScreen.DEFENSE && tavernController.moveToIcon)
+        if(MainController.worldScreen == WorldScreen.Defend && tavernController.moveToIcon)
         {
             StationInjector.the.InjectInstance<Touch_Battle>().MoveCameraToEdge();
         }

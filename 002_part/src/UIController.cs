@@ -41,6 +41,14 @@ public class UIController : MonoBehaviour
         canvasGroup.blocksRaycasts = visible;
     }
 
+    /// <summary>
+    /// Back on the base once a window over it is closed: the main UI shows again.
+    /// </summary>
+    public void BackFromUpgradeWindow()
+    {
+        SetCanvasGroupVisable(true);
+    }
+
     public void UpdateUIGems(bool animate)
     {
         textGems.text = StationFormatter.FormatNumber(PlayerPrefsController.playerGems);

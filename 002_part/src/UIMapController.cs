@@ -21,6 +21,12 @@ public class UIMapController : MonoBehaviour
         StationInjector.the.SetObject<UIMapController>(this);
     }
 
+    public void ButtonPressStore(int tabIndex)
+    {
+        UIManager.Instance.OpenCanvas(CanvasName.CanvasStore).GetComponent<UIStoreMenu>()
+            .Initialize(tabIndex, SfxUIController.instance, StationInjector.the.InjectInstance<CardsController>());
+    }
+
     public void UpdateUIGems(bool animate)
     {
         textGems.text = StationFormatter.FormatNumber(PlayerPrefsController.playerGems);

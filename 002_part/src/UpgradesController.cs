@@ -21,6 +21,21 @@ public class UpgradesController : MonoBehaviour
     }
 
     /// <summary>
+    /// The tavern and its bartender show in the base while the tavern is open (wall level reached,
+    /// weeklies left).
+    /// </summary>
+    public void TrySetTavern()
+    {
+        TavernController tavernController = StationInjector.the.InjectInstance<TavernController>();
+        TavernUIIcon tavernUIIcon = StationInjector.the.InjectInstance<TavernUIIcon>();
+        if (tavernController != null && tavernUIIcon != null)
+        {
+            tavernUIIcon.tavernIcon.SetActive(tavernController.CheckCondition());
+            tavernUIIcon.bartender.SetActive(tavernController.CheckCondition());
+        }
+    }
+
+    /// <summary>
     /// The heroes the player owns take their places; listeners refresh what shows them.
     /// </summary>
     public void SetHeroes()

@@ -19,6 +19,7 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public float volume = 1f;
+        public AudioClip clip;
         public void Play() { }
         public void Stop() { }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }

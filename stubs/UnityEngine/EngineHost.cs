@@ -94,6 +94,7 @@ namespace UnityEngine
                 {
                     Time.fixedTime += Time.fixedDeltaTime;
                     foreach (MonoBehaviour b in Live().Where(b => b.started)) Send(b, "FixedUpdate");
+                    Physics.Simulate();
                 }
                 foreach (MonoBehaviour b in Live()) RunStart(b);
                 foreach (MonoBehaviour b in Live().Where(b => b.started)) Send(b, "Update");
