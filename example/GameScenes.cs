@@ -30,6 +30,7 @@ public static partial class GameScenes
         SceneManager.RegisterScene(FirstScene, 0, BuildFirstScene);
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
+        RegisterTavernScenes();
         GamePrefabs.Register();
     }
 
@@ -103,6 +104,7 @@ public static partial class GameScenes
         GameObject particles = Inactive("ParticleEffectManager");
         particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");
         particles.SetActive(true);
+        BuildTavern();
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

@@ -175,9 +175,10 @@ namespace UnityEngine
                 string file = Path.Combine(folder, path + ext);
                 if (!File.Exists(file)) continue;
                 Object asset = null;
-                if (ext == ".json" && typeof(ScriptableObject).IsAssignableFrom(type))
+                Type script = ext == ".json" ? JsonFields.ScriptType(file, type) : null;
+                if (script != null)
                 {
-                    var so = ScriptableObject.CreateInstance(type);
+                    var so = ScriptableObject.CreateInstance(script);
                     JsonFields.Populate(so, JsonDocument.Parse(File.ReadAllText(file)).RootElement);
                     asset = so;
                 }
@@ -202,6 +203,18 @@ namespace UnityEngine
     /// <summary>Fills a ScriptableObject's serialized fields from its JSON asset file.</summary>
     internal static class JsonFields
     {
+        /// <summary>
+        /// The ScriptableObject class of a JSON asset: the type asked for, or the class its "m_Script"
+        /// field names (as a Unity asset file names its script) when loaded without a type.
+        /// </summary>
+        internal static Type ScriptType(string file, Type type)
+        {
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return type;
+            if (!JsonDocument.Parse(File.ReadAllText(file)).RootElement.TryGetProperty("m_Script", out JsonElement name)) return null;
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name.GetString()))
+                .FirstOrDefault(t => t != null && type.IsAssignableFrom(t) && typeof(ScriptableObject).IsAssignableFrom(t));
+        }
+
         internal static void Populate(object target, JsonElement json)
         {
             foreach (JsonProperty p in json.EnumerateObject())

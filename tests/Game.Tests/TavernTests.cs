@@ -1,0 +1,292 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class TavernTests : GameTest
+{
+    // A touch at this height aims the archer 10° down from the middle of its range: the arrow flies
+    // low over the field, through any enemy between the archer and x ≈ 4.
+    const float AimY = 491f;
+
+    TavernController Base(int wallLvl = 3, bool tutorialDone = true)
+    {
+        PlayerPrefs.SetInt("WallLvl", wallLvl);
+        PlayerPrefs.SetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE, tutorialDone ? 1 : 0);
+        Load(GameScenes.FirstScene, 1f);
+        return Find<TavernController>();
+    }
+
+    TavernUIController OpenTavern()
+    {
+        Find<TavernUIIcon>().tavernIcon.GetComponent<Button>().onClick.Invoke();
+        EngineHost.Step();
+        return Find<TavernUIController>();
+    }
+
+    ChallengeGameManager Challenge(bool tutorialDone = true)
+    {
+        Base(tutorialDone: tutorialDone);
+        OpenTavern().PlayButton();
+        EngineHost.Run(0.5f);
+        Assert.Equal(GameScenes.DailyMissionScene, SceneManager.GetActiveScene().name);
+        return Find<ChallengeGameManager>();
+    }
+
+    /// <summary>A UI press, handled during a frame as Unity's event system does.</summary>
+    static void Click(System.Action press)
+    {
+        new GameObject("Click").AddComponent<Clicker>().press = press;
+        EngineHost.Step();
+    }
+
+    class Clicker : MonoBehaviour
+    {
+        public System.Action press;
+        void Update() { press?.Invoke(); press = null; Destroy(gameObject); }
+    }
+
+    static void Touch(TouchPhase phase)
+    {
+        EngineHost.SetTouches(new Touch { position = new Vector2(900, AimY), phase = phase });
+        EngineHost.Step();
+    }
+
+    /// <summary>Press, hold to full power and release, then wait for the arrow to land.</summary>
+    static void Shoot()
+    {
+        Touch(TouchPhase.Began);
+        for (int i = 0; i < 30; i++) Touch(TouchPhase.Stationary);
+        Touch(TouchPhase.Ended);
+        EngineHost.SetTouches();
+        EngineHost.Run(1.2f);
+    }
+
+    static void CompleteAnyCondition()
+    {
+        for (int i = 0; i < 200; i++)
+        {
+            StationEventHandler.onConquerCity.Dispatch();
+            StationEventHandler.onEnemyKill.Dispatch();
+            StationEventHandler.onColonyUpgrade.Dispatch();
+            StationEventHandler.onUpgradeWall.Dispatch();
+            StationEventHandler.onUpgradeWallArcher.Dispatch();
+            StationEventHandler.onWaveWon.Dispatch();
+            StationEventHandler.onMoneyGained.Dispatch(1000f);
+        }
+    }
+
+    [Fact]
+    public void TavernSetsASavedMissionWhenTheTimerEndsAndMarksItDone()
+    {
+        GameScenes.tavernTimer.currentValue = 2f;
+        TavernController tavern = Base();
+        var notifications = StationInjector.the.InjectInstance<StationEngineLocalNotifications>();
+
+        EngineHost.Pause(true);
+        var reminder = Assert.Single(notifications.scheduled);
+        Assert.Equal("The tavern", reminder.title);
+        Assert.Equal(1, reminder.delay);
+        Assert.Equal(86400, reminder.interval);
+        Assert.Null(tavern.challengeSelected);
+
+        EngineHost.Run(1.5f);
+        Assert.NotNull(tavern.challengeSelected);
+        Assert.Equal(1, tavern.challengeActive);
+        Assert.Same(tavern.challenges[PlayerPrefs.GetInt(TavernController.currentChallengeKey)], tavern.challengeSelected);
+        Assert.True(tavern.newMissionAvailable && tavern.moveToIcon);
+
+        CompleteAnyCondition();
+        Assert.Equal(0, tavern.challengeActive);
+        Assert.False(tavern.CheckChallengeRunning());
+        Assert.Contains(log, line => line.StartsWith("Analytics event questCompleted"));
+        EngineHost.Pause(true);
+        Assert.Empty(notifications.scheduled);
+    }
+
+    [Fact]
+    public void LockedTavernSetsNoMission()
+    {
+        TavernController tavern = Base(wallLvl: 1);
+        Assert.Null(tavern.challengeSelected);
+        Assert.False(PlayerPrefs.HasKey(TavernController.currentChallengeKey));
+    }
+
+    [Fact]
+    public void ConditionsCountTheirOwnEventAndDescribeWhatIsLeft()
+    {
+        TavernController tavern = Base();
+        var kills = tavern.challenges.OfType<EnemyKillsChallengeCondition>().Single();
+        kills.Init(true);
+        Assert.Equal(30, kills.GetValueNeeded());
+        for (int i = 0; i < 29; i++) StationEventHandler.onEnemyKill.Dispatch();
+        StationEventHandler.onWaveWon.Dispatch();
+        Assert.Equal("Kill 1 enemy", kills.GetDescriptionText());
+        Assert.Equal(29f / 30f, kills.GetProgress(), 3);
+        Assert.Equal(29, PlayerPrefs.GetInt(AbstractChallengeCondition.SAVED_VALUE_KEY_INT));
+
+        int completed = 0;
+        kills.onCompleted.AddCallback(() => completed++);
+        StationEventHandler.onEnemyKill.Dispatch();
+        StationEventHandler.onEnemyKill.Dispatch();
+        Assert.Equal(1, completed);
+        Assert.True(kills.CheckCondition());
+
+        var money = tavern.challenges.OfType<MoneyGainedChallengeCondition>().Single();
+        money.Init(true);
+        StationEventHandler.onMoneyGained.Dispatch(250f);
+        Assert.Equal("Earn 50 gold", money.GetDescriptionText());
+        money.Init(false);
+        Assert.Equal(250f / 300f, money.GetProgress(), 3);
+    }
+
+    [Fact]
+    public void WallConditionsAreSetOnlyWithinTheirWallLevels()
+    {
+        TavernController tavern = Base(wallLvl: 12);
+        Assert.True(tavern.challenges.OfType<UpgradeWallChallengeCondition>().Single().CheckCanBeSet());
+        Assert.True(tavern.challenges.OfType<UpgradeWallArcherChallengeCondition>().Single().CheckCanBeSet());
+        Assert.False(tavern.challenges.OfType<ConquerCityChallengeCondition>().Single().CheckCanBeSet());
+        PlayerPrefsController.WallLvl = 4;
+        Assert.False(tavern.challenges.OfType<UpgradeWallChallengeCondition>().Single().CheckCanBeSet());
+        Assert.False(tavern.challenges.OfType<UpgradeWallArcherChallengeCondition>().Single().CheckCanBeSet());
+    }
+
+    [Fact]
+    public void IconShowsItsStateMovesTheCameraAndATapOpensTheTavern()
+    {
+        Base();
+        TavernUIIcon icon = Find<TavernUIIcon>();
+        Assert.Same(icon.missionIconSprite, icon.icon.sprite);
+
+        var retriever = StationInjector.the.InjectInstance<StationEngineTimeRetriever>();
+        retriever.status = AbstractStationEngineComponent.ComponentStatus.NOT_INITIALIZED;
+        icon.UpdateTavernIcon();
+        Assert.Same(icon.noConnectionIconSprite, icon.icon.sprite);
+        retriever.status = AbstractStationEngineComponent.ComponentStatus.INITIALIZED;
+
+        MainController.worldScreen = WorldScreen.Defend;
+        icon.UpdateTavernIcon();
+        Assert.True(icon.glowImage.enabled);
+        icon.TryMoveToIcon();
+        EngineHost.Run(1f);
+        Assert.Equal(-8f, GameObject.FindGameObjectWithTag("CameraDefence").transform.position.x, 2);
+
+        Assert.NotNull(OpenTavern());
+        icon.UpdateTavernIcon();
+        Assert.False(icon.glowImage.enabled);
+        MainController.worldScreen = WorldScreen.Default;
+    }
+
+    [Fact]
+    public void TavernWindowPlaysAndCloses()
+    {
+        Base();
+        TavernUIController window = OpenTavern();
+        Assert.True(window.challengeProgressBar.activeSelf);
+        window.CloseButton();
+        EngineHost.Step();
+        Assert.Null(Find<TavernUIController>());
+
+        OpenTavern().PlayButton();
+        EngineHost.Run(0.5f);
+        Assert.Equal(GameScenes.DailyMissionScene, SceneManager.GetActiveScene().name);
+        Assert.Equal(3, MusicController.instance.currentTrack);
+    }
+
+    [Fact]
+    public void ClaimPaysTheDaysGemsOnceAndStartsTheTimer()
+    {
+        TavernController tavern = Base();
+        tavern.hasWonDaily = 1;
+        TavernUIController window = OpenTavern();
+        Assert.True(window.claimButtonParentObject.activeSelf);
+
+        window.ClaimRewardButton();
+        Assert.False(window.claimRewardButton.interactable);
+        Assert.Equal(10, PlayerPrefsController.playerGems);
+        Assert.Equal(1, tavern.dailiesCompleted);
+        Assert.Equal(86400f, tavern.tavernTimer.currentValue, 0);
+        EngineHost.Run(1f);
+        Assert.Equal(10, Object.FindObjectsOfType<AnimationCrystalIAP>().Length);
+        Assert.Equal("Next mission in", window.descriptionText.text);
+    }
+
+    [Fact]
+    public void ArrowsKillTheWaveAndTheWinReturnsToTheBase()
+    {
+        ChallengeGameManager game = Challenge();
+        TavernController tavern = StationInjector.the.InjectInstance<TavernController>();
+        EngineHost.Run(7f);
+        for (int i = 0; i < 20 && !game.waveFinished; i++) Shoot();
+
+        Assert.True(game.waveFinished);
+        Assert.Equal(3, game.playerLives);
+        Assert.Equal(1, tavern.hasWonDaily);
+        Assert.Equal(1, tavern.challengesCompleted);
+        Assert.Contains(log, line => line.StartsWith("Analytics event miniGameCompleted"));
+        EngineHost.Run(3f);
+        Assert.Equal("BaseScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void EnemiesPastTheBarrierTakeTheLivesAndTheLoseScreenLeads()
+    {
+        ChallengeGameManager game = Challenge();
+        EngineHost.Run(45f);
+
+        Assert.Equal(0, game.playerLives);
+        Assert.True(game.waveFinished);
+        Assert.Contains(log, line => line.StartsWith("Analytics event miniGameFail"));
+        ChallengeLose lose = Find<ChallengeLose>();
+        Assert.NotNull(lose);
+        lose.ResetChallenge();
+        EngineHost.Run(0.5f);
+        Assert.Equal(3, Find<ChallengeGameManager>().playerLives);
+    }
+
+    [Fact]
+    public void PauseAsksBeforeRestartingOrLeaving()
+    {
+        Challenge();
+        Find<ChallengeUIController>().pauseButton.GetComponent<Button>().onClick.Invoke();
+        EngineHost.Step();
+        ChallengeUIPause pause = Find<ChallengeUIPause>();
+        Assert.Equal(0f, Time.timeScale);
+
+        pause.ButtonResetPause();
+        EngineHost.Step();
+        Click(Find<UIInteractableDialog>().ButtonCancel);
+        Assert.NotNull(Find<ChallengeUIPause>());
+
+        pause.ButtonBackPause();
+        EngineHost.Step();
+        Click(Find<UIInteractableDialog>().ButtonAccept);
+        EngineHost.Run(0.5f);
+        Assert.Equal("BaseScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void FirstChallengeRunsTheTutorialOnceThenTheSpawner()
+    {
+        Challenge(tutorialDone: false);
+        var spawner = Object.FindObjectsOfType<ChallengeConfigurableSpawner>();
+        Assert.Empty(spawner);
+        ChallengeTutorialTouch touch = Find<ChallengeTutorialTouch>();
+        Assert.Equal(ChallengeTutorialTouch.TutorialState.TOUCH, touch.state);
+        EngineHost.Run(1f);
+        Touch(TouchPhase.Began);
+        Assert.Equal(ChallengeTutorialTouch.TutorialState.HOLD, touch.state);
+        EngineHost.SetTouches();
+        EngineHost.Run(7f);
+        Assert.Null(Find<ChallengeTutorialTouch>());
+
+        for (int i = 0; i < 8 && PlayerPrefs.GetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE) == 0; i++) Shoot();
+        Assert.Equal(1, PlayerPrefs.GetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE));
+        EngineHost.Run(1.5f);
+        Assert.NotNull(Find<ChallengeConfigurableSpawner>());
+        Assert.Null(Find<ChallengeTutorialController>());
+    }
+}
