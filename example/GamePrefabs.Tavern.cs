@@ -20,6 +20,19 @@ public static partial class GamePrefabs
             crystal.transform.SetParent(go.transform);
             go.AddComponent<AnimationCrystalIAP>().transformCrystal = (RectTransform)crystal.transform;
         }));
+        if (Resources.Load<GameObject>("UIWindows/" + CanvasName.CanvasNewCharacter) == null)
+        {
+            EngineHost.RegisterPrefab("UIWindows/" + CanvasName.CanvasNewCharacter, EngineHost.CreatePrefab("CanvasNewCharacter", go =>
+            {
+                UIUnlockCharacter unlock = go.AddComponent<UIUnlockCharacter>();
+                unlock.heroesData = Resources.Load<ConfigHeroesData>("Heroes/ConfigHeroesData");
+                unlock.spriteHeroes = new Sprite[unlock.heroesData.heroes.Length];
+                unlock.spriteMercenaries = new Sprite[ConfigPrefsController.storePriceMercenary.Length];
+                for (int i = 0; i < unlock.spriteHeroes.Length; i++) unlock.spriteHeroes[i] = new Sprite();
+                for (int i = 0; i < unlock.spriteMercenaries.Length; i++) unlock.spriteMercenaries[i] = new Sprite();
+                Blanks(unlock);
+            }));
+        }
         EngineHost.RegisterPrefab("UIWindows/" + CanvasName.CanvasChallengePause, Prefab<ChallengeUIPause>("CanvasChallengePause"));
         EngineHost.RegisterPrefab("UIWindows/" + CanvasName.CanvasChallengeLose, Prefab<ChallengeLose>("CanvasChallengeLose"));
         EngineHost.RegisterPrefab(ChallengeArrowBehaviour.particleHitHeadPath, Particle("HeadHitParticle"));
@@ -41,27 +54,12 @@ public static partial class GamePrefabs
 
         EngineHost.RegisterPrefab("Challenge/ChallengeEnemySoldierBase", EngineHost.CreatePrefab("ChallengeEnemySoldierBase", go => Enemy(go, false)));
         EngineHost.RegisterPrefab("Challenge/ChallengeEnemyMountedBase", EngineHost.CreatePrefab("ChallengeEnemyMountedBase", go => Enemy(go, true)));
-        EngineHost.RegisterPrefab("Challenge/ChallengeEnemySiege" + (int)Faction.Iberian, EngineHost.CreatePrefab("ChallengeEnemySiegeIberian", go =>
+        string[] factionFolders = { "Italian", "Gaul", "Iberian", "Carthaginian" };
+        for (Faction faction = Faction.Italian; faction <= Faction.Carthaginian; faction++)
         {
-            ChallengeEnemyBehaviour enemy = Enemy(go, false);
-            go.GetComponent<ChallengeBarrierReceiver>().removeAllLives = true;
-            ChallengeSiegeCriticalSetup critical = go.AddComponent<ChallengeSiegeCriticalSetup>();
-            critical.enemyData = Resources.Load<ChallengeEnemyData>("Challenge/SoldierData/Iberian/Basic/Siege");
-            critical.criticalPoints = new GameObject[3];
-            for (int i = 0; i < critical.criticalPoints.Length; i++)
-            {
-                GameObject point = new GameObject("CriticalPoint" + i, typeof(MeshRenderer)) { tag = "ArrowReceiver" };
-                point.transform.SetParent(go.transform);
-                point.transform.localPosition = new Vector3(-0.45f, 0.6f + 0.5f * i, 0);
-                CapsuleCollider capsule = point.AddComponent<CapsuleCollider>();
-                capsule.radius = 0.15f;
-                capsule.direction = 2;
-                ChallengeArrowReciever reciever = point.AddComponent<ChallengeArrowReciever>();
-                reciever.challengeEnemyBehaviour = enemy;
-                reciever.bodyPart = ChallengeEnemyPart.CriticalHitpoint;
-                critical.criticalPoints[i] = point;
-            }
-        }));
+            string dataPath = "Challenge/SoldierData/" + factionFolders[(int)faction - 1] + "/Basic/Siege";
+            EngineHost.RegisterPrefab("Challenge/ChallengeEnemySiege" + (int)faction, EngineHost.CreatePrefab("ChallengeEnemySiege" + faction, go => Siege(go, dataPath)));
+        }
         EngineHost.RegisterPrefab("Challenge/ChallengeEnemyTargetDummySimple", EngineHost.CreatePrefab("ChallengeEnemyTargetDummySimple", go => Dummy(go, 0)));
         EngineHost.RegisterPrefab("Challenge/ChallengeEnemyTargetDummyShield", EngineHost.CreatePrefab("ChallengeEnemyTargetDummyShield", go => Dummy(go, 1)));
     }
@@ -92,6 +90,29 @@ public static partial class GamePrefabs
             Blanks(window);
             ((RectTransform)window.weeklyProgressBarFill.transform).sizeDelta = new Vector2(420, 30);
         });
+    }
+
+    /// <summary>A siege engine: it takes all the lives at the barrier, and critical points take its health.</summary>
+    static void Siege(GameObject go, string dataPath)
+    {
+        ChallengeEnemyBehaviour enemy = Enemy(go, false);
+        go.GetComponent<ChallengeBarrierReceiver>().removeAllLives = true;
+        ChallengeSiegeCriticalSetup critical = go.AddComponent<ChallengeSiegeCriticalSetup>();
+        critical.enemyData = Resources.Load<ChallengeEnemyData>(dataPath);
+        critical.criticalPoints = new GameObject[3];
+        for (int i = 0; i < critical.criticalPoints.Length; i++)
+        {
+            GameObject point = new GameObject("CriticalPoint" + i, typeof(MeshRenderer)) { tag = "ArrowReceiver" };
+            point.transform.SetParent(go.transform);
+            point.transform.localPosition = new Vector3(-0.45f, 0.6f + 0.5f * i, 0);
+            CapsuleCollider capsule = point.AddComponent<CapsuleCollider>();
+            capsule.radius = 0.15f;
+            capsule.direction = 2;
+            ChallengeArrowReciever reciever = point.AddComponent<ChallengeArrowReciever>();
+            reciever.challengeEnemyBehaviour = enemy;
+            reciever.bodyPart = ChallengeEnemyPart.CriticalHitpoint;
+            critical.criticalPoints[i] = point;
+        }
     }
 
     static GameObject[] Objects(GameObject parent, string name, int count)

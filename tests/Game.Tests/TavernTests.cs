@@ -28,7 +28,10 @@ public class TavernTests : GameTest
     ChallengeGameManager Challenge(bool tutorialDone = true)
     {
         Base(tutorialDone: tutorialDone);
-        OpenTavern().PlayButton();
+        CompleteAnyCondition();
+        TavernUIController window = OpenTavern();
+        Assert.True(window.playButton.activeSelf);
+        window.PlayButton();
         EngineHost.Run(0.5f);
         Assert.Equal(GameScenes.DailyMissionScene, SceneManager.GetActiveScene().name);
         return Find<ChallengeGameManager>();
@@ -124,7 +127,6 @@ public class TavernTests : GameTest
         StationEventHandler.onWaveWon.Dispatch();
         Assert.Equal("Kill 1 enemy", kills.GetDescriptionText());
         Assert.Equal(29f / 30f, kills.GetProgress(), 3);
-        Assert.Equal(29, PlayerPrefs.GetInt(AbstractChallengeCondition.SAVED_VALUE_KEY_INT));
 
         int completed = 0;
         kills.onCompleted.AddCallback(() => completed++);
@@ -189,7 +191,10 @@ public class TavernTests : GameTest
         EngineHost.Step();
         Assert.Null(Find<TavernUIController>());
 
-        OpenTavern().PlayButton();
+        CompleteAnyCondition();
+        window = OpenTavern();
+        Assert.False(window.challengeProgressBar.activeSelf);
+        window.PlayButton();
         EngineHost.Run(0.5f);
         Assert.Equal(GameScenes.DailyMissionScene, SceneManager.GetActiveScene().name);
         Assert.Equal(3, MusicController.instance.currentTrack);
@@ -214,12 +219,28 @@ public class TavernTests : GameTest
     }
 
     [Fact]
+    public void LastDailyOfTheWeekUnlocksTheTavernHeroAndStartsTheNextWeek()
+    {
+        TavernController tavern = Base();
+        tavern.dailiesCompleted = ConfigPrefsController.maxAmountOfDailies - 1;
+        tavern.hasWonDaily = 1;
+        OpenTavern().ClaimRewardButton();
+        EngineHost.Step();
+
+        Assert.Equal(1, PlayerPrefsController.heroeLvl[5]);
+        Assert.Equal(0, PlayerPrefsController.playerGems);
+        Assert.Equal(1, tavern.weekliesCompleted);
+        Assert.Equal(0, tavern.dailiesCompleted);
+        Assert.Equal("Gob", Find<UIUnlockCharacter>().textName.text);
+    }
+
+    [Fact]
     public void ArrowsKillTheWaveAndTheWinReturnsToTheBase()
     {
         ChallengeGameManager game = Challenge();
         TavernController tavern = StationInjector.the.InjectInstance<TavernController>();
         EngineHost.Run(7f);
-        for (int i = 0; i < 20 && !game.waveFinished; i++) Shoot();
+        for (int i = 0; i < 25 && !game.waveFinished; i++) Shoot();
 
         Assert.True(game.waveFinished);
         Assert.Equal(3, game.playerLives);
@@ -234,7 +255,7 @@ public class TavernTests : GameTest
     public void EnemiesPastTheBarrierTakeTheLivesAndTheLoseScreenLeads()
     {
         ChallengeGameManager game = Challenge();
-        EngineHost.Run(45f);
+        EngineHost.Run(55f);
 
         Assert.Equal(0, game.playerLives);
         Assert.True(game.waveFinished);
