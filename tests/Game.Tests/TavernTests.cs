@@ -248,6 +248,8 @@ public class TavernTests : GameTest
         Assert.Equal(1, tavern.challengesCompleted);
         Assert.Contains(log, line => line.StartsWith("Analytics event miniGameCompleted"));
         EngineHost.Run(3f);
+        Assert.Contains("[StationEngine] SHOULD SHOW INTERSTITIAL", log);
+        Assert.True(PlayerPrefsController.isSfx);
         Assert.Equal("BaseScene", SceneManager.GetActiveScene().name);
     }
 
@@ -280,7 +282,14 @@ public class TavernTests : GameTest
         EngineHost.Step();
         Click(Find<UIInteractableDialog>().ButtonCancel);
         Assert.NotNull(Find<ChallengeUIPause>());
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.Null(Find<ChallengeUIPause>());
+        Assert.Equal(1f, Time.timeScale);
 
+        Find<ChallengeUIController>().pauseButton.GetComponent<Button>().onClick.Invoke();
+        EngineHost.Step();
+        pause = Find<ChallengeUIPause>();
         pause.ButtonBackPause();
         EngineHost.Step();
         Click(Find<UIInteractableDialog>().ButtonAccept);
