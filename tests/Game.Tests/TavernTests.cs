@@ -10,6 +10,14 @@ public class TavernTests : GameTest
     // low over the field, through any enemy between the archer and x ≈ 4.
     const float AimY = 491f;
 
+    public TavernTests()
+    {
+        // The tavern's pool of missions is static and lives as long as the process, as in a Unity
+        // session; each test is a fresh session.
+        ((System.Collections.IList)typeof(TavernController).GetField("availableChallenges",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+    }
+
     TavernController Base(int wallLvl = 3, bool tutorialDone = true)
     {
         PlayerPrefs.SetInt("WallLvl", wallLvl);
@@ -98,6 +106,7 @@ public class TavernTests : GameTest
         Assert.NotNull(tavern.challengeSelected);
         Assert.Equal(1, tavern.challengeActive);
         Assert.Same(tavern.challenges[PlayerPrefs.GetInt(TavernController.currentChallengeKey)], tavern.challengeSelected);
+        Assert.True(tavern.challengeSelected.CheckCanBeSet());
         Assert.True(tavern.newMissionAvailable && tavern.moveToIcon);
 
         CompleteAnyCondition();
