@@ -30,6 +30,7 @@ public static partial class GamePrefabs
         RegisterGifts();
         RegisterStoreCards();
         RegisterMap();
+        RegisterTavern();
     }
 
     /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>

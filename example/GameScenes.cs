@@ -31,6 +31,7 @@ public static partial class GameScenes
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
         SceneManager.RegisterScene(MapScene, 3, BuildMapScene);
+        RegisterTavernScenes();
         GamePrefabs.Register();
     }
 
@@ -113,6 +114,7 @@ public static partial class GameScenes
         BuildUnitsBase();
         BuildStoreCards();
         BuildGifts();
+        BuildTavern();
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

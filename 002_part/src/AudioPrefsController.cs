@@ -1,9 +1,11 @@
 /// <summary>
-/// The volumes the battle's sounds play at.
+/// The volume of each kind of sound, as a factor of the master volume.
 /// </summary>
-public static class AudioPrefsController
+public class AudioPrefsController
 {
     public static float volumeMaster = 1f;
-    public static float volumeBattle = 1f;
-    public static float volumeBattleRanged = 1f;
+    public static float volumeUI = 0.8f;
+    public static float volumeBattle = 0.7f;
+    public static float volumeBattleRanged = 0.5f;
+    public static float volumeMusicChallenge = 0.6f;
 }

@@ -34,5 +34,7 @@ public enum CanvasName
     CanvasLevelUp,
     CanvasInfoBonusWeapon,
     CanvasCrystalReward,
-    CanvasDefendColony
+    CanvasDefendColony,
+    CanvasChallengePause,
+    CanvasChallengeLose
 }

@@ -32,6 +32,33 @@ public static class ConfigPrefsController
     public static int[] colonyCrystalsReward = { 5, 10, 20, 40 };
     public static int[] colonyUpgradePrice = { 500, 1000, 2000, 4000 };
 
+    // Tavern: wall levels that open the tavern and move the bartender, daily missions per weekly
+    // (the last one pays a hero), weeklies, gems per daily by weekly tier, archer challenge lives.
+    public static int[] tavernWallUnlockCondition = { 3, 10, 20 };
+    public static int maxAmountOfDailies = 7;
+    public static int maxAmountOfWeeklies = 3;
+    public static int[] dailiesGemBaseReward = { 10, 15, 20, 25, 30, 40, 50 };
+    public static int dailiesGemMinModifier = 5;
+    public static int dailiesGemMaxModifier = 10;
+    public static int challengeLives = 3;
+
+    // Barbarian waves on the base: units of each cohort (0 melee, 1 ranged, 2 mounted) and the gold
+    // each unit pays, growing with the wave.
+    public static int[] barbarianUnitsBase = { 6, 3, 1 };
+    public static float[] barbarianUnitsPerWave = { 1f, 0.5f, 0.25f };
+    public static float barbarianIncomeBase = 10f;
+    public static float barbarianIncomePerWave = 1.5f;
+
+    public static int GetUnitsBarbarianAmount(int wave, int cohort)
+    {
+        return barbarianUnitsBase[cohort] + UnityEngine.Mathf.FloorToInt(barbarianUnitsPerWave[cohort] * wave);
+    }
+
+    public static float GetWaveBarbarianIncomeMoney(int wave, int unitAmount)
+    {
+        return unitAmount * (barbarianIncomeBase + barbarianIncomePerWave * wave);
+    }
+
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;
     public static float heroStatsPerLevel = 0.1f;

@@ -8,6 +8,9 @@ public class MusicController : MonoBehaviour
     public static MusicController instance;
 
     public AudioSource audioSource;
+    public AudioClip[] tracks = new AudioClip[0];
+    public float defaultVolume = 1f;
+    public int currentTrack;
 
     void Awake()
     {
@@ -15,14 +18,15 @@ public class MusicController : MonoBehaviour
         StationInjector.the.SetObject<MusicController>(this);
     }
 
-    public int currentTrack;
-
     /// <summary>
-    /// Music for a screen: the track is kept and played while music is on.
+    /// Plays another track (an index of tracks) at the given volume; a volume of 0 or less keeps the
+    /// default volume.
     /// </summary>
-    public void ChangeTrack(int track, float fadeTime = 0)
+    public void ChangeTrack(int track, float volume = 0)
     {
         currentTrack = track;
+        audioSource.clip = track < tracks.Length ? tracks[track] : null;
+        audioSource.volume = (volume > 0 ? volume : defaultVolume) * AudioPrefsController.volumeMaster;
         if (PlayerPrefsController.isMusic)
         {
             audioSource.Play();
