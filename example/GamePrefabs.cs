@@ -17,6 +17,7 @@ public static partial class GamePrefabs
         EngineHost.RegisterPrefab("UIWindows/CanvasLevelUp", Prefab<AnimationLevelUp>("CanvasLevelUp"));
         EngineHost.RegisterPrefab("particles/new/Hit", Particle("Hit"));
         EngineHost.RegisterPrefab("particles/new/Explosion", Particle("Explosion"));
+        RegisterDebug();
     }
 
     /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>

@@ -31,6 +31,7 @@ public static partial class GameScenes
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
         GamePrefabs.Register();
+        RegisterDebugScenes();
     }
 
     /// <summary>Build index 0: the engine and its services, and the objects that live for the whole run.</summary>
@@ -61,6 +62,7 @@ public static partial class GameScenes
             new GameLanguage { languageKey = "ja", systemLanguage = SystemLanguage.Japanese }
         };
         translations.SetActive(true);
+        BuildDebugConsole();
     }
 
     public static void BuildBaseScene()
@@ -103,6 +105,7 @@ public static partial class GameScenes
         GameObject particles = Inactive("ParticleEffectManager");
         particles.AddComponent<ParticleEffectManager>().Asset_ParticleEffect = Resources.Load<TextAsset>("Xml/ParticleEffect");
         particles.SetActive(true);
+        BuildBaseSceneDebug();
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

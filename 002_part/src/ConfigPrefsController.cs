@@ -20,6 +20,12 @@ public static class ConfigPrefsController
     public static int[] storePriceMercenary = { 100, 150, 200, 150, 200, 250, 300, 300, 350 };
     public static int[] storeRequirementMercenary = { 1, 3, 5, 8, 10, 12, 15, 18, 20 };
 
+    // Highest level of the general's technologies, by group; experience the player needs for each level.
+    public static int generalBaseMaxUpgrade = 10;
+    public static int generalArmyMaxUpgrade = 5;
+    public static int generalPowerMaxUpgrade = 3;
+    public static int playerExperiencePointsPerLevel = 100;
+
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;
     public static float heroStatsPerLevel = 0.1f;

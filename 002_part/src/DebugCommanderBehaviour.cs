@@ -139,13 +139,12 @@ public class DebugCommanderBehaviour : MonoBehaviour
 
             // Shows the first tab. With no holders this does nothing.
             ChangeTab(0);
+            StationInjector.the.SetObject<DebugCommanderBehaviour>(this);
         }
         else
         {
             Destroy(gameObject);
         }
-
-        StationInjector.the.SetObject<DebugCommanderBehaviour>(this);
     }
 
     private void CreateCommandButton(ref DebugTab tab, MethodInfo method, AbstractCommanderHolder holder)

@@ -179,23 +179,23 @@ public class DebugGameplayCommand : AbstractCommanderHolder
     /// </summary>
     public void CMD_AllHeroHabilities(int level)
     {
-        PlayerPrefsController.GeneralTechBase_TowerDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_CatapultDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_WallHp = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_ArchersDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_ArchersRange = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_IncomeColony = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_IncomeKill = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
-        PlayerPrefsController.GeneralTechBase_ExperienceKill = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_TowerDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_CatapultDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_WallHp = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_ArchersDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_ArchersRange = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_IncomeColony = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_IncomeKill = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechBase_ExperienceKill = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
 
-        PlayerPrefsController.GeneralTechArmy_MeleeDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_RangedDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_SiegeDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_SiegeHealth = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_SpawnCooldown = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_HeroHealth = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_HeroDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
-        PlayerPrefsController.GeneralTechArmy_MercenaryCost = Mathf.Clamp(level, 0, ConfigPrefsController.generalBaseMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_MeleeDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_RangedDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_SiegeDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_SiegeHealth = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_SpawnCooldown = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_HeroHealth = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_HeroDamage = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
+        PlayerPrefsController.GeneralTechArmy_MercenaryCost = Mathf.Clamp(level, 0, ConfigPrefsController.generalArmyMaxUpgrade);
 
         PlayerPrefsController.GeneralTechPowers_WarCry = Mathf.Clamp(level, 0, ConfigPrefsController.generalPowerMaxUpgrade);
         PlayerPrefsController.GeneralTechPowers_CatapultsShower = Mathf.Clamp(level, 0, ConfigPrefsController.generalPowerMaxUpgrade);

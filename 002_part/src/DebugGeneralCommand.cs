@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using GMGSDK;
 
 using Core.GameInitializer.Extensions;
 using DG.Tweening;

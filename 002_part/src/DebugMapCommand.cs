@@ -50,7 +50,7 @@ public class DebugMapCommand : AbstractCommanderHolder
     /// </summary>
     public void CMD_ReleaseCitiesTo(int cityIndex)
     {
-        for (int i = 1; i < Mathf.Clamp(cityIndex, 1, PlayerPrefsController.CitiesStars.Length); i++)
+        for (int i = 1; i < Mathf.Clamp(cityIndex, 1, PlayerPrefsController.CitiesConquered.Length); i++)
         {
             PlayerPrefsController.CitiesConquered[i] = false;
         }
@@ -85,7 +85,7 @@ public class DebugMapCommand : AbstractCommanderHolder
     /// </summary>
     public void CMD_RemoveDefenceTo(int cityIndex)
     {
-        for (int i = 0; i < Mathf.Clamp(cityIndex, 0, PlayerPrefsController.CitiesConquered.Length); i++)
+        for (int i = 0; i < Mathf.Clamp(cityIndex, 0, PlayerPrefsController.CitiesStars.Length); i++)
         {
             PlayerPrefsController.CitiesStars[i] = 0;
         }

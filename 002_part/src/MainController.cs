@@ -25,6 +25,26 @@ public class MainController : MonoBehaviour
     }
 
     /// <summary>
+    /// Adds experience; each full playerExperiencePointsPerLevel of it gives a level.
+    /// </summary>
+    public void AddExpAndTryLevelUp(float experience)
+    {
+        PlayerPrefsController.playerExp += experience;
+        PlayerPrefsController.playerExpPoints += (int)experience;
+        while (PlayerPrefsController.playerExp >= ConfigPrefsController.playerExperiencePointsPerLevel)
+        {
+            PlayerPrefsController.playerExp -= ConfigPrefsController.playerExperiencePointsPerLevel;
+            LevelUp();
+        }
+    }
+
+    public void LevelUp()
+    {
+        PlayerPrefsController.SaveLevelUp(1);
+        Debug.Log("Level up: " + PlayerPrefsController.playerLevel);
+    }
+
+    /// <summary>
     /// Called when a window closes over the base, where a pending special offer may show.
     /// </summary>
     public void ShowOffer()

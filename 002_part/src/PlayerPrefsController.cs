@@ -44,6 +44,30 @@ public static class PlayerPrefsController
     public static int playerWave { get { return PlayerPrefs.GetInt("playerWave", 0); } set { PlayerPrefs.SetInt("playerWave", value); } }
     public static int playerLevel { get { return PlayerPrefs.GetInt("playerLevel", 0); } set { PlayerPrefs.SetInt("playerLevel", value); } }
     public static int WallLvl { get { return PlayerPrefs.GetInt("WallLvl", 0); } set { PlayerPrefs.SetInt("WallLvl", value); } }
+    public static int ArchersLvl { get { return PlayerPrefs.GetInt("ArchersLvl", 0); } set { PlayerPrefs.SetInt("ArchersLvl", value); } }
+    public static float playerExp { get { return PlayerPrefs.GetFloat("playerExp", 0); } set { PlayerPrefs.SetFloat("playerExp", value); } }
+    public static int playerExpPoints { get { return PlayerPrefs.GetInt("playerExpPoints", 0); } set { PlayerPrefs.SetInt("playerExpPoints", value); } }
+
+    // The general's technologies, kept in generalTech and saved by SaveBoughtGeneralTech.
+    public static int GeneralTechBase_TowerDamage { get { return generalTech[0]; } set { generalTech[0] = value; } }
+    public static int GeneralTechBase_CatapultDamage { get { return generalTech[1]; } set { generalTech[1] = value; } }
+    public static int GeneralTechBase_WallHp { get { return generalTech[2]; } set { generalTech[2] = value; } }
+    public static int GeneralTechBase_ArchersDamage { get { return generalTech[3]; } set { generalTech[3] = value; } }
+    public static int GeneralTechBase_ArchersRange { get { return generalTech[4]; } set { generalTech[4] = value; } }
+    public static int GeneralTechBase_IncomeColony { get { return generalTech[5]; } set { generalTech[5] = value; } }
+    public static int GeneralTechBase_IncomeKill { get { return generalTech[6]; } set { generalTech[6] = value; } }
+    public static int GeneralTechBase_ExperienceKill { get { return generalTech[7]; } set { generalTech[7] = value; } }
+    public static int GeneralTechArmy_MeleeDamage { get { return generalTech[8]; } set { generalTech[8] = value; } }
+    public static int GeneralTechArmy_RangedDamage { get { return generalTech[9]; } set { generalTech[9] = value; } }
+    public static int GeneralTechArmy_SiegeDamage { get { return generalTech[10]; } set { generalTech[10] = value; } }
+    public static int GeneralTechArmy_SiegeHealth { get { return generalTech[11]; } set { generalTech[11] = value; } }
+    public static int GeneralTechArmy_SpawnCooldown { get { return generalTech[12]; } set { generalTech[12] = value; } }
+    public static int GeneralTechArmy_HeroHealth { get { return generalTech[13]; } set { generalTech[13] = value; } }
+    public static int GeneralTechArmy_HeroDamage { get { return generalTech[14]; } set { generalTech[14] = value; } }
+    public static int GeneralTechArmy_MercenaryCost { get { return generalTech[15]; } set { generalTech[15] = value; } }
+    public static int GeneralTechPowers_WarCry { get { return generalTech[16]; } set { generalTech[16] = value; } }
+    public static int GeneralTechPowers_CatapultsShower { get { return generalTech[17]; } set { generalTech[17] = value; } }
+    public static int GeneralTechPowers_ArchersShower { get { return generalTech[18]; } set { generalTech[18] = value; } }
 
     public static bool CardTutorialCompleted { get { return GetBool("CardTutorialCompleted", false); } set { SetBool("CardTutorialCompleted", value); } }
     public static bool GemGiftBought { get { return GetBool("GemGiftBought", false); } set { SetBool("GemGiftBought", value); } }
@@ -114,6 +138,9 @@ public static class PlayerPrefsController
     public static int[] heroeLvl;
     public static bool[] UnitsTechMercenary;
     public static bool[] CitiesConquered;
+    public static int[] CitiesStars;
+    public static HeroeType[] heroeSelected;
+    static int[] generalTech;
 
     static PlayerPrefsController()
     {
@@ -136,6 +163,61 @@ public static class PlayerPrefsController
     {
         playerLevel += levels;
         PlayerPrefs.Save();
+    }
+
+    public static void SaveBoughtBuilding()
+    {
+        SaveJustCharacters();
+        SaveList("heroeSelected", heroeSelected.Select(v => (int)v));
+        PlayerPrefs.Save();
+    }
+
+    public static void SaveBoughtGeneralTech()
+    {
+        SaveList("generalTech", generalTech);
+        PlayerPrefs.Save();
+    }
+
+    public static void SaveCitiesConquered()
+    {
+        SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
+        SaveList("CitiesStars", CitiesStars);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// The general's technologies take effect: the base is set up again with them.
+    /// </summary>
+    public static void UpdateSkills()
+    {
+        UpgradesController upgrades = StationInjector.the.InjectInstance<UpgradesController>();
+        if (upgrades != null)
+        {
+            upgrades.SetInitialStructure();
+        }
+    }
+
+    /// <summary>
+    /// The progress the cloud save keeps, saved first: one "key=value" line per saved value.
+    /// </summary>
+    public static string CloudSaveWrite()
+    {
+        CheckpointSave();
+        SaveBoughtBuilding();
+        SaveBoughtGeneralTech();
+        SaveCitiesConquered();
+        var lines = new List<string>
+        {
+            "playerGems=" + playerGems,
+            "playerMoney=" + playerMoney.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            "playerWave=" + playerWave, "playerLevel=" + playerLevel, "playerExpPoints=" + playerExpPoints,
+            "WallLvl=" + WallLvl, "ArchersLvl=" + ArchersLvl
+        };
+        foreach (string key in new[] { "cardEffectArray", "cardGradeArray", "heroeLvl", "heroeSelected", "UnitsTechMercenary", "CitiesConquered", "CitiesStars", "generalTech" })
+        {
+            lines.Add(key + "=" + PlayerPrefs.GetString(key, ""));
+        }
+        return string.Join("\n", lines);
     }
 
     /// <summary>
@@ -193,6 +275,9 @@ public static class PlayerPrefsController
         heroeLvl = LoadList("heroeLvl", v => v, HERO_COUNT).ToArray();
         UnitsTechMercenary = LoadList("UnitsTechMercenary", v => v == 1, MERCENARY_COUNT).ToArray();
         CitiesConquered = LoadList("CitiesConquered", v => v == 1, CITY_COUNT).ToArray();
+        CitiesStars = LoadList("CitiesStars", v => v, CITY_COUNT).ToArray();
+        heroeSelected = LoadList("heroeSelected", v => (HeroeType)v, 2).ToArray();
+        generalTech = LoadList("generalTech", v => v, 19).ToArray();
     }
 
     static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }

@@ -2,6 +2,9 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 
 /// <summary>
 /// Starts the game: it lives in the first scene beside its components, survives scene loads, loads
@@ -37,5 +40,28 @@ public class StationEngine : AbstractStationEngineComponent
     public void AutoSave()
     {
         PlayerPrefsController.CheckpointSave();
+    }
+
+    private string cloudSaveData;
+
+    /// <summary>
+    /// Writes data (with none, the current progress) to the Google Play Games saved game.
+    /// </summary>
+    public void CloudSaveGame(string data)
+    {
+        cloudSaveData = data ?? PlayerPrefsController.CloudSaveWrite();
+        ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(Application.identifier + "_nv", DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseUnmerged, CloudSaveOpened);
+    }
+
+    void CloudSaveOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
+    {
+        if (status != SavedGameRequestStatus.Success)
+        {
+            Debug.Log("Cloud save failed: " + status);
+            return;
+        }
+        SavedGameMetadataUpdate update = new SavedGameMetadataUpdate.Builder().WithUpdatedDescription(string.Empty).Build();
+        ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, update, System.Text.Encoding.UTF8.GetBytes(cloudSaveData),
+            (written, metadata) => Debug.Log("Cloud save: " + written));
     }
 }

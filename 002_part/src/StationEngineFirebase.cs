@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class StationEngineFirebase : AbstractStationEngineComponent
 {
+    public enum AnalyticsAdsPosition { Map, Select_Character }
+
     void Awake()
     {
         StationInjector.the.SetObject<StationEngineFirebase>(this);
@@ -14,6 +16,20 @@ public class StationEngineFirebase : AbstractStationEngineComponent
     void Start()
     {
         SetInitialized();
+    }
+
+    /// <summary>
+    /// Sends an event only the first time on this device.
+    /// </summary>
+    public void SendUniqueAnalitic(string eventName, float value)
+    {
+        string key = "uniqueAnalitic_" + eventName;
+        if (PlayerPrefs.GetInt(key, 0) == 1)
+        {
+            return;
+        }
+        PlayerPrefs.SetInt(key, 1);
+        SendCustomAnalitic(eventName, new[] { "value" }, new[] { value.ToString(System.Globalization.CultureInfo.InvariantCulture) });
     }
 
     /// <summary>

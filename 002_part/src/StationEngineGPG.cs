@@ -1,3 +1,5 @@
+using GooglePlayGames;
+
 /// <summary>
 /// Google Play Games: sign-in and cloud save.
 /// </summary>
@@ -5,6 +7,7 @@ public class StationEngineGPG : AbstractStationEngineComponent
 {
     void Awake()
     {
+        PlayGamesPlatform.Activate();
         StationInjector.the.SetObject<StationEngineGPG>(this);
     }
 

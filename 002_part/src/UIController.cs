@@ -20,6 +20,7 @@ public class UIController : MonoBehaviour
     public Text textGems;
     public GameObject CardFight;
     public GameObject[] heroIcons;
+    public GameObject exclamationUnits;
     public UIInventoryMenu inventoryMenu;
 
     void Awake()
@@ -44,6 +45,24 @@ public class UIController : MonoBehaviour
     public void UpdateUIGems(bool animate)
     {
         textGems.text = StationFormatter.FormatNumber(PlayerPrefsController.playerGems);
+    }
+
+    /// <summary>
+    /// The main UI shows the new upgrades: gems and heroes.
+    /// </summary>
+    public void UpdateUIUpgrade()
+    {
+        UpdateUIGems(false);
+        UpdateHeroeIcons();
+    }
+
+    /// <summary>
+    /// The units button shows an exclamation mark while the next wall upgrade is affordable.
+    /// </summary>
+    public void UpdateExclamationUnits()
+    {
+        int wall = PlayerPrefsController.WallLvl;
+        exclamationUnits.SetActive(wall < BalancePrefsController.price_Walls.Length && PlayerPrefsController.playerMoney >= BalancePrefsController.price_Walls[wall]);
     }
 
     public void UpdateHeroeIcons()

@@ -13,6 +13,22 @@ public class UpgradesController : MonoBehaviour
     }
 
     /// <summary>
+    /// The base takes its structure from the saved upgrades: the wall's life and, when asked, the heroes.
+    /// </summary>
+    public void SetInitialStructure(bool setHeroes = false)
+    {
+        MainController main = StationInjector.the.InjectInstance<MainController>();
+        if (main != null)
+        {
+            main.SetWallLife();
+        }
+        if (setHeroes)
+        {
+            SetHeroes();
+        }
+    }
+
+    /// <summary>
     /// The troops fight with the power multipliers of the equipped cards.
     /// </summary>
     public void UpdateTroopsValues()

@@ -1,4 +1,4 @@
-// Stand-ins for libraries the game imports but uses nothing from (DOTween, GameAnalytics, Arabic text
+// Stand-ins for libraries and game namespaces imported with nothing used from them (DOTween, GameAnalytics, Arabic text
 // support, the Android manifest tool, ReadyGamerOne, Unity IAP): one empty type each, so that their `using` lines resolve.
 namespace DG.Tweening { public static class DOTweenNamespace { } }
 namespace GameAnalyticsSDK { public static class GameAnalyticsNamespace { } }
@@ -9,3 +9,4 @@ namespace ReadyGamerOne.Utility { public static class UtilityNamespace { } }
 namespace ReadyGamerOne.Common { public static class CommonNamespace { } }
 namespace UnityEngine.Purchasing { public static class PurchasingNamespace { } }
 namespace UnityEngine.Purchasing.Security { public static class PurchasingSecurityNamespace { } }
+namespace Core.GameInitializer.Extensions { public static class ExtensionsNamespace { } }

@@ -126,6 +126,11 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform))
+            {
+                if (!(transform is RectTransform)) UseRectTransform();
+                return transform;
+            }
             if ((typeof(UI.Graphic).IsAssignableFrom(type) || type == typeof(Canvas)) && !(transform is RectTransform)) UseRectTransform();
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);

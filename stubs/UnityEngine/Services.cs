@@ -58,6 +58,9 @@ namespace UnityEngine
         public static string identifier { get; internal set; } = "com.example.game";
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 
+        /// <summary>Crashes the process, as Unity does.</summary>
+        public static void ForceCrash(int mode) { Environment.FailFast("Application.ForceCrash(" + mode + ")"); }
+
         internal static void Raise(string condition, string stackTrace, LogType type)
         {
             logMessageReceived?.Invoke(condition, stackTrace, type);

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a banner shows on the screen.
+/// </summary>
+public enum AdsBannerPosition
+{
+    Top,
+    Bottom
+}

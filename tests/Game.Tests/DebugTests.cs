@@ -1,0 +1,163 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The debug console (J55), its commands (J56) and the performance/test helpers (J57).</summary>
+public class DebugTests : GameTest
+{
+    DebugCommanderBehaviour console;
+
+    void Start()
+    {
+        Load(GameScenes.FirstScene, 1f);
+        console = Find<DebugCommanderBehaviour>();
+    }
+
+    Button Command(string name)
+    {
+        return console.commandsTransform.GetComponentsInChildren<Button>(true).First(b => b.GetComponentInChildren<Text>(true).text == name);
+    }
+
+    /// <summary>Types the arguments into the command's input fields and clicks its button.</summary>
+    void Run(string name, params string[] args)
+    {
+        Button button = Command(name);
+        Transform panel = button.transform.parent;
+        int index = Enumerable.Range(0, panel.childCount).First(i => panel.GetChild(i) == button.transform);
+        for (int i = 0; i < args.Length; i++)
+        {
+            panel.GetChild(index + 1 + i).GetComponent<InputField>().text = args[i];
+        }
+        button.onClick.Invoke();
+    }
+
+    void Hold()
+    {
+        EngineHost.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary }, new Touch { fingerId = 1, phase = TouchPhase.Began });
+        EngineHost.Step();
+        EngineHost.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary }, new Touch { fingerId = 1, phase = TouchPhase.Stationary });
+        EngineHost.Run(0.7f);
+        EngineHost.SetTouches();
+        EngineHost.Step();
+    }
+
+    [Fact]
+    public void J55_TwoFingerHoldTogglesConsole_ButtonsRunWithTypedValues()
+    {
+        Start();
+        GameObject panel = console.tabsTransform.parent.gameObject;
+        string[] tabs = console.tabsTransform.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();
+        Assert.Contains("Gameplay", tabs);
+        Assert.Contains("Tutorial", tabs);
+        Assert.True(panel.activeSelf);
+
+        Hold();
+        Assert.False(panel.activeSelf);
+        Hold();
+        Assert.True(panel.activeSelf);
+
+        Run("SetCurrency", "250");
+        Assert.Equal(250, PlayerPrefsController.playerGems);
+        Assert.Throws<FormatException>(() => Run("SetCurrency", "lots"));
+        Assert.Equal(250, PlayerPrefsController.playerGems);
+        Run("SetCurrency", "30");
+        Assert.Equal(30, PlayerPrefsController.playerGems);
+    }
+
+    [Fact]
+    public void J56_PlayerMapAndTutorialCommands_ChangeTheSave()
+    {
+        Start();
+        Run("SetGold", "5000");
+        Run("SetLevel", "5");
+        Run("SetExperience", "250");
+        Run("SetWave", "12");
+        Run("UnlockHeroes", "3");
+        Run("UnlockMercenaries", "2");
+        Run("ConquerCitiesTo", "4");
+        Run("DefendCitiesTo", "2");
+        Run("SkipAllTutorials");
+        Run("SetPlayerVIP");
+
+        Assert.Equal(5000f, PlayerPrefsController.playerMoney);
+        Assert.Equal(7, PlayerPrefsController.playerLevel);
+        Assert.Equal(50f, PlayerPrefsController.playerExp);
+        Assert.Equal("12", Find<UIWaveController>().textWave.text);
+        Assert.All(PlayerPrefsController.heroeLvl, level => Assert.Equal(3, level));
+        Assert.Equal(new[] { HeroeType.Arcani, HeroeType.BarbarianCommander }, PlayerPrefsController.heroeSelected);
+        Assert.Equal(new[] { true, true, false }, PlayerPrefsController.UnitsTechMercenary.Take(3));
+        Assert.Equal(new[] { false, true, true, true, false }, PlayerPrefsController.CitiesConquered.Take(5));
+        Assert.Equal(new[] { 3, 3, 0 }, PlayerPrefsController.CitiesStars.Take(3));
+        Assert.Equal(PlayerPrefsController.TUTORIAL_STEP_COUNT, Find<TutorialController>().GetActualIndex());
+        Assert.Equal(1, PlayerPrefs.GetInt("vipUser"));
+    }
+
+    [Fact]
+    public void J56_ServiceCommands_ReachOfferAdsNotificationsCloudAndScene()
+    {
+        Start();
+        Run("SetOfferTime", "30");
+        Assert.Equal(30f, Find<OfferController>().timeLeft);
+        Run("ForceOffer");
+        Assert.Equal(3600f, Find<OfferController>().timeLeft);
+
+        Run("TestNotificationXSecond", "5");
+        Assert.Contains(Find<StationEngineLocalNotifications>().scheduled, n => n.text == "This took 5 second");
+
+        Run("ShowVideoReward");
+        Run("ShowBannerBottom");
+        Run("ForceCloudSave");
+        Run("ClearCloudSave", "empty");
+        Run("ForceMoneyForVideo");
+        EngineHost.Run(0.2f);
+        Assert.Contains("Video reward watched at Select_Character", log);
+        Assert.Equal(AdsBannerPosition.Bottom, Find<StationEngineAds>().bannerPosition);
+        Assert.Contains("Cloud save failed: AuthenticationError", log);
+        Assert.Contains("FAILED TO CLEAR GOOGLE PLAY CLOUD SAVE", log);
+        Assert.Equal("100", MoneyForVideo.instance.textMoney.text);
+
+        MainController before = Find<MainController>();
+        Run("ResetScene");
+        EngineHost.Run(0.1f);
+        Assert.NotSame(before, Find<MainController>());
+        Assert.Same(console, StationInjector.the.InjectInstance<DebugCommanderBehaviour>());
+    }
+
+    [Fact]
+    public void AllHeroHabilities_CapsEachTechGroupWithItsOwnMaximum()
+    {
+        Start();
+        Run("AllHeroHabilities", "99");
+        Assert.Equal(ConfigPrefsController.generalBaseMaxUpgrade, PlayerPrefsController.GeneralTechBase_TowerDamage);
+        Assert.Equal(ConfigPrefsController.generalArmyMaxUpgrade, PlayerPrefsController.GeneralTechArmy_MeleeDamage);
+        Assert.Equal(ConfigPrefsController.generalPowerMaxUpgrade, PlayerPrefsController.GeneralTechPowers_WarCry);
+    }
+
+    [Fact]
+    public void SecondConsole_DestroysItself_AndTheFirstStaysRegistered()
+    {
+        Start();
+        GameScenes.BuildDebugConsole();
+        EngineHost.Step();
+        Assert.Same(console, StationInjector.the.InjectInstance<DebugCommanderBehaviour>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<DebugCommanderBehaviour>());
+        Run("DestroyDebugCommander");
+        EngineHost.Step();
+        Assert.True(console == null);
+    }
+
+    [Fact]
+    public void J57_PerformanceHelperSamplesFrameRate_TestSceneTweensSphere()
+    {
+        Start();
+        EngineHost.Run(1f);
+        float fps = (float)typeof(PerformanceHelper).GetField("fps", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(PerformanceHelper.Instance);
+        Assert.InRange(fps, 29f, 31f);
+
+        Load(GameScenes.TestingRigidbodyScene, 2.5f);
+        Vector3 position = GameObject.Find("Sphere1").transform.position;
+        Assert.True(position.z > 0 && position.x > 0, position.ToString());
+    }
+}
