@@ -58,7 +58,8 @@ public static partial class GameScenes
         toggle.SetActive(true);
     }
 
-    /// <summary>BaseScene's parts that the commands reach: the wave bar, the offer and the frame-rate helper.</summary>
+    /// <summary>BaseScene's parts that the commands reach: the wave bar, the upgrades (beside MainController),
+    /// the offer and the frame-rate helper.</summary>
     public static void BuildBaseSceneDebug()
     {
         GameObject waveBar = Inactive("UIWaveController");
@@ -66,6 +67,10 @@ public static partial class GameScenes
         GamePrefabs.Blanks(waveBar.AddComponent<UIWaveController>());
         waveBar.SetActive(true);
 
+        if (Object.FindObjectOfType<UpgradesController>() == null)
+        {
+            GameObject.Find("MainController").AddComponent<UpgradesController>();
+        }
         new GameObject("OfferController").AddComponent<OfferController>();
         new GameObject("PerformanceHelper").AddComponent<PerformanceHelper>();
     }

@@ -1,28 +1,62 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The window that offers money for watching a video; while it is open the layer below counts as the base.
+/// The window that offers money (or, on CanvasGemForVideo, gems) for watching a video; while it is
+/// open the layer below counts as the base.
 /// </summary>
 public class MoneyForVideo : MonoBehaviour
 {
     public static MoneyForVideo instance;
 
-    public Text textMoney;
-    public float moneyPerWave = 100;
-    public float money;
+    public Items item = Items.Coin;
+    public int amountPerWave = 200;
+    public int gemAmount = 5;
+    public CanvasName canvasName = CanvasName.CanvasMoneyForVideo;
+    public Text textAmount;
+
+    private int amount;
 
     void Awake()
     {
         instance = this;
     }
 
+    void Start()
+    {
+        SetData();
+    }
+
     /// <summary>
-    /// The money offered grows with the player's wave.
+    /// The reward grows with the player's wave (gems stay fixed).
     /// </summary>
     public void SetData()
     {
-        money = moneyPerWave * (PlayerPrefsController.playerWave + 1);
-        textMoney.text = StationFormatter.FormatNumber(money);
+        amount = item == Items.Gem ? gemAmount : amountPerWave * Mathf.Max(1, PlayerPrefsController.playerWave);
+        textAmount.text = StationFormatter.FormatNumber(amount);
+    }
+
+    public void ButtonVideo()
+    {
+        SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
+        ADMgr.ShowAdAndVideo(ADPos.Video_MainHomeGem, () =>
+        {
+            IAPManager.Instance.GetRewards(new List<RewardData> { new RewardData { item = item, number = amount } });
+            Close();
+        });
+    }
+
+    public void ButtonClose()
+    {
+        SfxUIController.instance.PlaySound(SfxUI.ClickClose);
+        Close();
+    }
+
+    void Close()
+    {
+        // Opened by UIManager or straight from Resources: both ways it goes.
+        UIManager.Instance.CloseCanvas(canvasName, false, true);
+        Destroy(gameObject);
     }
 }

@@ -16,6 +16,7 @@ public static class PlayerPrefsController
     public const int CITY_COUNT = 80;
     public const int CARD_SLOTS = 3;
     public const int MONTH_GIFT_DAYS = 30;
+    public const int HERO_SLOTS = 2;
 
     public static bool isFastForward { get { return GetBool("isFastForward", false); } set { SetBool("isFastForward", value); } }
     public static bool isSfx { get { return GetBool("isSfx", true); } set { SetBool("isSfx", value); } }
@@ -46,28 +47,50 @@ public static class PlayerPrefsController
     public static int WallLvl { get { return PlayerPrefs.GetInt("WallLvl", 0); } set { PlayerPrefs.SetInt("WallLvl", value); } }
     public static int ArchersLvl { get { return PlayerPrefs.GetInt("ArchersLvl", 0); } set { PlayerPrefs.SetInt("ArchersLvl", value); } }
     public static float playerExp { get { return PlayerPrefs.GetFloat("playerExp", 0); } set { PlayerPrefs.SetFloat("playerExp", value); } }
-    public static int playerExpPoints { get { return PlayerPrefs.GetInt("playerExpPoints", 0); } set { PlayerPrefs.SetInt("playerExpPoints", value); } }
 
-    // The general's technologies, kept in generalTech and saved by SaveBoughtGeneralTech.
-    public static int GeneralTechBase_TowerDamage { get { return generalTech[0]; } set { generalTech[0] = value; } }
-    public static int GeneralTechBase_CatapultDamage { get { return generalTech[1]; } set { generalTech[1] = value; } }
-    public static int GeneralTechBase_WallHp { get { return generalTech[2]; } set { generalTech[2] = value; } }
-    public static int GeneralTechBase_ArchersDamage { get { return generalTech[3]; } set { generalTech[3] = value; } }
-    public static int GeneralTechBase_ArchersRange { get { return generalTech[4]; } set { generalTech[4] = value; } }
-    public static int GeneralTechBase_IncomeColony { get { return generalTech[5]; } set { generalTech[5] = value; } }
-    public static int GeneralTechBase_IncomeKill { get { return generalTech[6]; } set { generalTech[6] = value; } }
-    public static int GeneralTechBase_ExperienceKill { get { return generalTech[7]; } set { generalTech[7] = value; } }
-    public static int GeneralTechArmy_MeleeDamage { get { return generalTech[8]; } set { generalTech[8] = value; } }
-    public static int GeneralTechArmy_RangedDamage { get { return generalTech[9]; } set { generalTech[9] = value; } }
-    public static int GeneralTechArmy_SiegeDamage { get { return generalTech[10]; } set { generalTech[10] = value; } }
-    public static int GeneralTechArmy_SiegeHealth { get { return generalTech[11]; } set { generalTech[11] = value; } }
-    public static int GeneralTechArmy_SpawnCooldown { get { return generalTech[12]; } set { generalTech[12] = value; } }
-    public static int GeneralTechArmy_HeroHealth { get { return generalTech[13]; } set { generalTech[13] = value; } }
-    public static int GeneralTechArmy_HeroDamage { get { return generalTech[14]; } set { generalTech[14] = value; } }
-    public static int GeneralTechArmy_MercenaryCost { get { return generalTech[15]; } set { generalTech[15] = value; } }
-    public static int GeneralTechPowers_WarCry { get { return generalTech[16]; } set { generalTech[16] = value; } }
-    public static int GeneralTechPowers_CatapultsShower { get { return generalTech[17]; } set { generalTech[17] = value; } }
-    public static int GeneralTechPowers_ArchersShower { get { return generalTech[18]; } set { generalTech[18] = value; } }
+    // The general's technologies, one level per point spent.
+    public static readonly string[] GeneralTechKeys =
+    {
+        "GeneralTechBase_TowerDamage",
+        "GeneralTechBase_CatapultDamage",
+        "GeneralTechBase_WallHp",
+        "GeneralTechBase_ArchersDamage",
+        "GeneralTechBase_ArchersRange",
+        "GeneralTechBase_IncomeColony",
+        "GeneralTechBase_IncomeKill",
+        "GeneralTechBase_ExperienceKill",
+        "GeneralTechArmy_MeleeDamage",
+        "GeneralTechArmy_RangedDamage",
+        "GeneralTechArmy_SiegeDamage",
+        "GeneralTechArmy_SiegeHealth",
+        "GeneralTechArmy_SpawnCooldown",
+        "GeneralTechArmy_HeroHealth",
+        "GeneralTechArmy_HeroDamage",
+        "GeneralTechArmy_MercenaryCost",
+        "GeneralTechPowers_WarCry",
+        "GeneralTechPowers_CatapultsShower",
+        "GeneralTechPowers_ArchersShower",
+    };
+    public static int GeneralTechBase_TowerDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_TowerDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_TowerDamage", value); } }
+    public static int GeneralTechBase_CatapultDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_CatapultDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_CatapultDamage", value); } }
+    public static int GeneralTechBase_WallHp { get { return PlayerPrefs.GetInt("GeneralTechBase_WallHp", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_WallHp", value); } }
+    public static int GeneralTechBase_ArchersDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_ArchersDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_ArchersDamage", value); } }
+    public static int GeneralTechBase_ArchersRange { get { return PlayerPrefs.GetInt("GeneralTechBase_ArchersRange", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_ArchersRange", value); } }
+    public static int GeneralTechBase_IncomeColony { get { return PlayerPrefs.GetInt("GeneralTechBase_IncomeColony", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_IncomeColony", value); } }
+    public static int GeneralTechBase_IncomeKill { get { return PlayerPrefs.GetInt("GeneralTechBase_IncomeKill", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_IncomeKill", value); } }
+    public static int GeneralTechBase_ExperienceKill { get { return PlayerPrefs.GetInt("GeneralTechBase_ExperienceKill", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_ExperienceKill", value); } }
+    public static int GeneralTechArmy_MeleeDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_MeleeDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_MeleeDamage", value); } }
+    public static int GeneralTechArmy_RangedDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_RangedDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_RangedDamage", value); } }
+    public static int GeneralTechArmy_SiegeDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_SiegeDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_SiegeDamage", value); } }
+    public static int GeneralTechArmy_SiegeHealth { get { return PlayerPrefs.GetInt("GeneralTechArmy_SiegeHealth", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_SiegeHealth", value); } }
+    public static int GeneralTechArmy_SpawnCooldown { get { return PlayerPrefs.GetInt("GeneralTechArmy_SpawnCooldown", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_SpawnCooldown", value); } }
+    public static int GeneralTechArmy_HeroHealth { get { return PlayerPrefs.GetInt("GeneralTechArmy_HeroHealth", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_HeroHealth", value); } }
+    public static int GeneralTechArmy_HeroDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_HeroDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_HeroDamage", value); } }
+    public static int GeneralTechArmy_MercenaryCost { get { return PlayerPrefs.GetInt("GeneralTechArmy_MercenaryCost", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_MercenaryCost", value); } }
+    public static int GeneralTechPowers_WarCry { get { return PlayerPrefs.GetInt("GeneralTechPowers_WarCry", 0); } set { PlayerPrefs.SetInt("GeneralTechPowers_WarCry", value); } }
+    public static int GeneralTechPowers_CatapultsShower { get { return PlayerPrefs.GetInt("GeneralTechPowers_CatapultsShower", 0); } set { PlayerPrefs.SetInt("GeneralTechPowers_CatapultsShower", value); } }
+    public static int GeneralTechPowers_ArchersShower { get { return PlayerPrefs.GetInt("GeneralTechPowers_ArchersShower", 0); } set { PlayerPrefs.SetInt("GeneralTechPowers_ArchersShower", value); } }
+    public static int playerExpPoints { get { return PlayerPrefs.GetInt("playerExpPoints", 0); } set { PlayerPrefs.SetInt("playerExpPoints", value); } }
 
     public static bool CardTutorialCompleted { get { return GetBool("CardTutorialCompleted", false); } set { SetBool("CardTutorialCompleted", value); } }
     public static bool GemGiftBought { get { return GetBool("GemGiftBought", false); } set { SetBool("GemGiftBought", value); } }
@@ -136,11 +159,10 @@ public static class PlayerPrefsController
     public static CardGrade[] cardGradeActivated;
 
     public static int[] heroeLvl;
+    public static HeroeType[] heroeSelected;
     public static bool[] UnitsTechMercenary;
     public static bool[] CitiesConquered;
     public static int[] CitiesStars;
-    public static HeroeType[] heroeSelected;
-    static int[] generalTech;
 
     static PlayerPrefsController()
     {
@@ -167,14 +189,13 @@ public static class PlayerPrefsController
 
     public static void SaveBoughtBuilding()
     {
-        SaveJustCharacters();
         SaveList("heroeSelected", heroeSelected.Select(v => (int)v));
+        SaveJustCharacters();
         PlayerPrefs.Save();
     }
 
     public static void SaveBoughtGeneralTech()
     {
-        SaveList("generalTech", generalTech);
         PlayerPrefs.Save();
     }
 
@@ -204,7 +225,6 @@ public static class PlayerPrefsController
     {
         CheckpointSave();
         SaveBoughtBuilding();
-        SaveBoughtGeneralTech();
         SaveCitiesConquered();
         var lines = new List<string>
         {
@@ -213,7 +233,11 @@ public static class PlayerPrefsController
             "playerWave=" + playerWave, "playerLevel=" + playerLevel, "playerExpPoints=" + playerExpPoints,
             "WallLvl=" + WallLvl, "ArchersLvl=" + ArchersLvl
         };
-        foreach (string key in new[] { "cardEffectArray", "cardGradeArray", "heroeLvl", "heroeSelected", "UnitsTechMercenary", "CitiesConquered", "CitiesStars", "generalTech" })
+        foreach (string key in GeneralTechKeys)
+        {
+            lines.Add(key + "=" + PlayerPrefs.GetInt(key, 0));
+        }
+        foreach (string key in new[] { "cardEffectArray", "cardGradeArray", "heroeLvl", "heroeSelected", "UnitsTechMercenary", "CitiesConquered", "CitiesStars" })
         {
             lines.Add(key + "=" + PlayerPrefs.GetString(key, ""));
         }
@@ -276,8 +300,7 @@ public static class PlayerPrefsController
         UnitsTechMercenary = LoadList("UnitsTechMercenary", v => v == 1, MERCENARY_COUNT).ToArray();
         CitiesConquered = LoadList("CitiesConquered", v => v == 1, CITY_COUNT).ToArray();
         CitiesStars = LoadList("CitiesStars", v => v, CITY_COUNT).ToArray();
-        heroeSelected = LoadList("heroeSelected", v => (HeroeType)v, 2).ToArray();
-        generalTech = LoadList("generalTech", v => v, 19).ToArray();
+        heroeSelected = LoadList("heroeSelected", v => (HeroeType)v, HERO_SLOTS).ToArray();
     }
 
     static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }

@@ -1,22 +1,21 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Local notifications scheduled on the device.
+/// Local notifications scheduled on the device; the device's schedule is kept in a list.
 /// </summary>
 public class StationEngineLocalNotifications : AbstractStationEngineComponent
 {
-    public class Notification
+    public class ScheduledNotification
     {
         public int id;
-        public DateTime fireTime;
+        public int delay;
+        public int interval;
         public string title;
-        public string text;
+        public string body;
     }
 
-    /// <summary>What the device has scheduled.</summary>
-    public List<Notification> scheduled = new List<Notification>();
+    public List<ScheduledNotification> scheduled = new List<ScheduledNotification>();
 
     void Awake()
     {
@@ -29,12 +28,25 @@ public class StationEngineLocalNotifications : AbstractStationEngineComponent
     }
 
     /// <summary>
-    /// Schedules a notification seconds from now; one with the same id is replaced.
+    /// Shows a notification once, after the given seconds.
     /// </summary>
-    public void SetNotification(int seconds, string title, string text, int id)
+    public void SetNotification(int seconds, string title, string body, int id)
     {
-        scheduled.RemoveAll(n => n.id == id);
-        scheduled.Add(new Notification { id = id, fireTime = DateTime.Now.AddSeconds(seconds), title = title, text = text });
-        Debug.Log("Notification " + id + " in " + seconds + " s: " + title);
+        SetRepeatNotification(seconds, 0, title, body, id);
+    }
+
+    /// <summary>
+    /// Shows a notification after delay seconds and then every interval seconds (0: once).
+    /// </summary>
+    public void SetRepeatNotification(int delay, int interval, string title, string body, int id)
+    {
+        CancelNotification(id);
+        scheduled.Add(new ScheduledNotification { id = id, delay = delay, interval = interval, title = title, body = body });
+        Debug.Log("Local notification " + id + " in " + delay + " s, every " + interval + " s: " + title);
+    }
+
+    public void CancelNotification(int id)
+    {
+        scheduled.RemoveAll(notification => notification.id == id);
     }
 }

@@ -104,7 +104,7 @@ public class DebugTests : GameTest
         Assert.Equal(3600f, Find<OfferController>().timeLeft);
 
         Run("TestNotificationXSecond", "5");
-        Assert.Contains(Find<StationEngineLocalNotifications>().scheduled, n => n.text == "This took 5 second");
+        Assert.Contains(Find<StationEngineLocalNotifications>().scheduled, n => n.body == "This took 5 second");
 
         Run("ShowVideoReward");
         Run("ShowBannerBottom");
@@ -113,10 +113,10 @@ public class DebugTests : GameTest
         Run("ForceMoneyForVideo");
         EngineHost.Run(0.2f);
         Assert.Contains("Video reward watched at Select_Character", log);
-        Assert.Equal(AdsBannerPosition.Bottom, Find<StationEngineAds>().bannerPosition);
+        Assert.Contains(log, line => line.StartsWith("Banner at") && line.Contains("Bottom"));
         Assert.Contains("Cloud save failed: AuthenticationError", log);
         Assert.Contains("FAILED TO CLEAR GOOGLE PLAY CLOUD SAVE", log);
-        Assert.Equal("100", MoneyForVideo.instance.textMoney.text);
+        Assert.Equal("200", MoneyForVideo.instance.textAmount.text);
 
         MainController before = Find<MainController>();
         Run("ResetScene");
