@@ -133,6 +133,14 @@ public static class GMGSDK
 
         getAdJava().CallStatic(adType == PushType.VIDEO ? "showVideo" : "showAd", pos, callObj.name);
     }
+
+    /// <summary>
+    /// Shows a banner at the top or the bottom of the screen; false when the SDK has none to show.
+    /// </summary>
+    public static bool ShowBanner(int pos, bool isTop)
+    {
+        return getAdJava().CallStatic<bool>("showBanner", pos, isTop);
+    }
     #endregion
 
     #region payment

@@ -1,8 +1,8 @@
 /// <summary>
-/// Where a banner shows on the screen.
+/// Where StationEngineAds.ShowBanner puts a banner on the screen.
 /// </summary>
 public enum AdsBannerPosition
 {
-    Top,
-    Bottom
+    Bottom,
+    Top
 }

@@ -1,15 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Ads: interstitials, banners and rewarded videos, played through the publisher SDK.
+/// Ads: interstitials, banners and rewarded videos, played by the publisher SDK (through ADMgr and GMGSDK).
+/// VIP players ("vipUser", set by the debug console) and players who bought the removal of ads
+/// ("IsRemoveADs", set by PaymentSDK) get none.
 /// </summary>
 public class StationEngineAds : AbstractStationEngineComponent
 {
-    public bool enableBanners = true;
-    public bool enableInterstitials = true;
-    public bool enableVideoRewards = true;
-    public AdsBannerPosition bannerPosition;
-    public bool bannerShown;
+    public const string VIP_KEY = "vipUser";
+    public const string REMOVE_ADS_KEY = "IsRemoveADs";
 
     void Awake()
     {
@@ -21,60 +20,69 @@ public class StationEngineAds : AbstractStationEngineComponent
         SetInitialized();
     }
 
-    public bool IsEnableBanners() { return enableBanners; }
-    public bool IsEnableInterstitials() { return enableInterstitials; }
-    public bool IsEnableVideoRewards() { return enableVideoRewards; }
-
-    /// <summary>True when the SDK has an interstitial to show.</summary>
-    public bool CheckInterstitial()
+    private bool IsAdsFree()
     {
-        return GMGSDK.hasAdType(PushType.AD);
+        return PlayerPrefs.GetInt(VIP_KEY) == 1 || PlayerPrefs.GetInt(REMOVE_ADS_KEY) == 1;
     }
 
-    /// <summary>True when the SDK has a rewarded video to show.</summary>
+    public bool IsEnableBanners()
+    {
+        return !IsAdsFree();
+    }
+
+    public bool IsEnableInterstitials()
+    {
+        return !IsAdsFree();
+    }
+
+    public bool IsEnableVideoRewards()
+    {
+        return !IsAdsFree();
+    }
+
+    /// <summary>
+    /// Whether an interstitial can be shown now: ads are on and the SDK has one.
+    /// </summary>
+    public bool CheckInterstitial()
+    {
+        return IsEnableInterstitials() && GMGSDK.hasAdType(PushType.AD);
+    }
+
     public bool CheckVideoReward()
     {
-        return GMGSDK.hasAdType(PushType.VIDEO);
+        return IsEnableVideoRewards() && GMGSDK.hasAdType(PushType.VIDEO);
     }
 
     public void ShowInterstitial(StationEngineFirebase.AnalyticsAdsPosition position)
     {
-        if (enableInterstitials)
+        if (!IsEnableInterstitials())
         {
-            SendAdAnalitic("interstitial", position);
-            GMGSDKAssist.ShowAdAndVideo(0, null);
+            Debug.Log("No interstitial at " + position + ": ads are off for this player");
+            return;
         }
+        // The SDK plays an interstitial for a position >= 0.
+        ADMgr.ShowAdAndVideo((ADPos)(int)position, () => Debug.Log("Interstitial shown at " + position));
     }
 
     public void ShowVideoReward(StationEngineFirebase.AnalyticsAdsPosition position)
     {
-        if (enableVideoRewards)
+        if (!IsEnableVideoRewards())
         {
-            SendAdAnalitic("videoReward", position);
-            GMGSDKAssist.ShowAdAndVideo((int)ADPos.Video_Gift, () => Debug.Log("Video reward watched at " + position));
+            Debug.Log("No video reward at " + position + ": ads are off for this player");
+            return;
         }
+        // The SDK plays a rewarded video for a negative position.
+        ADMgr.ShowAdAndVideo((ADPos)(-1 - (int)position), () => Debug.Log("Video reward watched at " + position));
     }
 
-    /// <summary>
-    /// The banner goes to the top or bottom of the screen.
-    /// </summary>
     public void ShowBanner(StationEngineFirebase.AnalyticsAdsPosition position, AdsBannerPosition bannerPosition)
     {
-        if (enableBanners)
+        if (!IsEnableBanners())
         {
-            SendAdAnalitic("banner", position);
-            this.bannerPosition = bannerPosition;
-            bannerShown = true;
-            Debug.Log("Banner at " + bannerPosition);
+            Debug.Log("No banner at " + position + ": ads are off for this player");
+            return;
         }
-    }
-
-    void SendAdAnalitic(string adType, StationEngineFirebase.AnalyticsAdsPosition position)
-    {
-        StationEngineFirebase firebase = StationInjector.the.InjectInstance<StationEngineFirebase>();
-        if (firebase != null)
-        {
-            firebase.SendCustomAnalitic("adShown", new[] { "type", "position" }, new[] { adType, position.ToString() });
-        }
+        bool shown = GMGSDK.ShowBanner((int)position, bannerPosition == AdsBannerPosition.Top);
+        Debug.Log("Banner at " + position + " (" + bannerPosition + "): " + (shown ? "shown" : "nothing to show"));
     }
 }

@@ -6,7 +6,15 @@ using UnityEngine;
 /// </summary>
 public class StationEngineFirebase : AbstractStationEngineComponent
 {
+    /// <summary>
+    /// Where an ad is asked for (StationEngineAds).
+    /// </summary>
     public enum AnalyticsAdsPosition { Map, Select_Character }
+
+    /// <summary>
+    /// PlayerPrefs prefix that marks a unique event as sent.
+    /// </summary>
+    public const string UNIQUE_PREFIX = "uniqueAnalitic_";
 
     void Awake()
     {
@@ -19,24 +27,21 @@ public class StationEngineFirebase : AbstractStationEngineComponent
     }
 
     /// <summary>
-    /// Sends an event only the first time on this device.
-    /// </summary>
-    public void SendUniqueAnalitic(string eventName, float value)
-    {
-        string key = "uniqueAnalitic_" + eventName;
-        if (PlayerPrefs.GetInt(key, 0) == 1)
-        {
-            return;
-        }
-        PlayerPrefs.SetInt(key, 1);
-        SendCustomAnalitic(eventName, new[] { "value" }, new[] { value.ToString(System.Globalization.CultureInfo.InvariantCulture) });
-    }
-
-    /// <summary>
     /// Sends an analytics event with its parameters (fields and values pair up by index).
     /// </summary>
     public void SendCustomAnalitic(string name, string[] eventFields, string[] fieldValues)
     {
         Debug.Log("Analytics event " + name + " {" + string.Join(", ", eventFields.Select((field, i) => field + "=" + fieldValues[i])) + "}");
+    }
+
+    /// <summary>
+    /// Sends an event only the first time it happens for this player; later calls send nothing.
+    /// </summary>
+    public void SendUniqueAnalitic(string eventName, float value)
+    {
+        if (PlayerPrefs.GetInt(UNIQUE_PREFIX + eventName) == 1)
+            return;
+        PlayerPrefs.SetInt(UNIQUE_PREFIX + eventName, 1);
+        Debug.Log("Analytics unique event " + eventName + " {value=" + value + "}");
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for com.games.gp.sdks.ad.AdSDK, the Java ad side of the publisher SDK. Rewarded videos are
 // always there and report watched; interstitials (and banners) have nothing to show. The answer of a show
 // goes to the named callback object with UnitySendMessage "OnResult", as JSON {"result","code","cdTime"}
-// (code 0: played, 6: no ad to show).
+// (code 0: played, 6: no ad to show). showBanner answers false: no banner shown.
 namespace AndroidJava
 {
     [JavaClass("com.games.gp.sdks.ad.AdSDK")]
@@ -11,8 +11,8 @@ namespace AndroidJava
         public const string Watched = "{\"result\":true,\"code\":0,\"cdTime\":0}";
         public const string NothingShown = "{\"result\":false,\"code\":6,\"cdTime\":0}";
 
-        /// <summary>How many videos were shown (for the host).</summary>
-        public static int videosShown;
+        /// <summary>How many videos were shown, interstitials and banners asked for (for the host).</summary>
+        public static int videosShown, adsAsked, bannersAsked;
 
         public static bool hasAdType(int type) { return type == TYPE_VIDEO; }
 
@@ -27,7 +27,14 @@ namespace AndroidJava
 
         public static void showAd(int pos, string callbackName)
         {
+            adsAsked++;
             UnityPlayer.UnitySendMessage(callbackName, "OnResult", NothingShown);
+        }
+
+        public static bool showBanner(int pos, bool isTop)
+        {
+            bannersAsked++;
+            return false;
         }
     }
 }
