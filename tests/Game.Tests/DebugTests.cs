@@ -49,9 +49,16 @@ public class DebugTests : GameTest
         Start();
         GameObject panel = console.tabsTransform.parent.gameObject;
         string[] tabs = console.tabsTransform.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();
-        Assert.Contains("Gameplay", tabs);
-        Assert.Contains("Tutorial", tabs);
+        Assert.Equal(console.commandHolders.Length, tabs.Length);
         Assert.True(panel.activeSelf);
+
+        // The Map tab: a button per CMD_ method, an input per argument; the tab's button shows only it.
+        console.tabsTransform.GetComponentsInChildren<Button>(true)[Array.IndexOf(tabs, "Map")].onClick.Invoke();
+        Transform map = Command("ConquerCity").transform.parent;
+        Assert.Equal(10, map.GetComponentsInChildren<Button>(true).Length);
+        Assert.Equal(6, map.GetComponentsInChildren<InputField>(true).Length);
+        Assert.Single(Enumerable.Range(0, console.commandsTransform.childCount), i => console.commandsTransform.GetChild(i).gameObject.activeSelf);
+        Assert.True(map.gameObject.activeSelf);
 
         Hold();
         Assert.False(panel.activeSelf);
@@ -123,6 +130,32 @@ public class DebugTests : GameTest
         EngineHost.Run(0.1f);
         Assert.NotSame(before, Find<MainController>());
         Assert.Same(console, StationInjector.the.InjectInstance<DebugCommanderBehaviour>());
+    }
+
+    [Fact]
+    public void J56_DailiesCommands_SetTheTavernState()
+    {
+        Start();
+        string[] tabs = console.tabsTransform.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();
+        // DebugDailiesCommand joins the build with TavernController (issue 12); its tab shows from then on.
+        if (!tabs.Contains("Dailies"))
+        {
+            Assert.Null(typeof(AbstractCommanderHolder).Assembly.GetType("TavernController"));
+            return;
+        }
+        Run("SetDailiesCompleted", "3");
+        Run("DailyAndChallengeComplete");
+        Run("RewardClaimed");
+        Run("SetTimer", "100");
+        dynamic tavern = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().Name == "TavernController");
+        Assert.Equal(4, (int)tavern.challengesCompleted);
+        Assert.Equal(1, (int)tavern.hasWonDaily);
+        Assert.Equal(1, (int)tavern.hasClaimedReward);
+        Assert.Equal(100f, (float)tavern.tavernTimer.currentValue);
+
+        Run("GoToChallengeState");
+        EngineHost.Run(0.2f);
+        Assert.Equal("DailyMissionScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
