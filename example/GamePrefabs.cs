@@ -31,6 +31,7 @@ public static partial class GamePrefabs
         RegisterStoreCards();
         RegisterMap();
         RegisterTavern();
+        RegisterDebug();
     }
 
     /// <summary>A prefab whose root carries the component, with a blank object for each reference left unset.</summary>

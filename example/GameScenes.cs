@@ -33,6 +33,7 @@ public static partial class GameScenes
         SceneManager.RegisterScene(MapScene, 3, BuildMapScene);
         RegisterTavernScenes();
         GamePrefabs.Register();
+        RegisterDebugScenes();
     }
 
     /// <summary>Build index 0: the engine and its services, and the objects that live for the whole run.</summary>
@@ -63,6 +64,7 @@ public static partial class GameScenes
             new GameLanguage { languageKey = "ja", systemLanguage = SystemLanguage.Japanese }
         };
         translations.SetActive(true);
+        BuildDebugConsole();
     }
 
     public static void BuildBaseScene()
@@ -115,6 +117,7 @@ public static partial class GameScenes
         BuildStoreCards();
         BuildGifts();
         BuildTavern();
+        BuildBaseSceneDebug();
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>

@@ -1,10 +1,13 @@
+using System.Linq;
+
 /// <summary>
 /// The coin prices of the base's upgrades. Walls and archers are indexed by their level; towers,
 /// catapults and ammo by their level - 1. A level at the end of its table is the top one.
 /// </summary>
 public static class BalancePrefsController
 {
-    public static int[] price_Walls = Progression(30, 100, 1.25f);
+    // The wall has 174 levels (DebugGeneralCommand.CMD_ForceGC picks one of 0..173): 100, then 50 more a level.
+    public static int[] price_Walls = Enumerable.Range(0, 174).Select(level => 100 + 50 * level).ToArray();
     public static int[] price_Archers = Progression(20, 150, 1.3f);
     public static int[] price_Towers = Progression(10, 2000, 1.5f);
     public static int[] price_Catapults = Progression(10, 20000, 1.5f);

@@ -59,6 +59,12 @@ public static class ConfigPrefsController
         return unitAmount * (barbarianIncomeBase + barbarianIncomePerWave * wave);
     }
 
+    // Highest level of the general's technologies, by group; experience the player needs for each level.
+    public static int generalBaseMaxUpgrade = 10;
+    public static int generalArmyMaxUpgrade = 5;
+    public static int generalPowerMaxUpgrade = 3;
+    public static int playerExperiencePointsPerLevel = 100;
+
     public static int heroesMaxLevel = 10;
     public static int heroBaseUpgradePrice = 50;
     public static float heroStatsPerLevel = 0.1f;

@@ -62,9 +62,47 @@ public static class PlayerPrefsController
     public static int CatapultAmmoSmallLvl { get { return PlayerPrefs.GetInt("CatapultAmmoSmallLvl", 1); } set { PlayerPrefs.SetInt("CatapultAmmoSmallLvl", value); } }
 
     // The general's technologies, one level per point spent.
-    public static readonly string[] GeneralTechKeys = { "GeneralTechBase_TowerDamage", "GeneralTechBase_CatapultDamage" };
+    public static readonly string[] GeneralTechKeys =
+    {
+        "GeneralTechBase_TowerDamage",
+        "GeneralTechBase_CatapultDamage",
+        "GeneralTechBase_WallHp",
+        "GeneralTechBase_ArchersDamage",
+        "GeneralTechBase_ArchersRange",
+        "GeneralTechBase_IncomeColony",
+        "GeneralTechBase_IncomeKill",
+        "GeneralTechBase_ExperienceKill",
+        "GeneralTechArmy_MeleeDamage",
+        "GeneralTechArmy_RangedDamage",
+        "GeneralTechArmy_SiegeDamage",
+        "GeneralTechArmy_SiegeHealth",
+        "GeneralTechArmy_SpawnCooldown",
+        "GeneralTechArmy_HeroHealth",
+        "GeneralTechArmy_HeroDamage",
+        "GeneralTechArmy_MercenaryCost",
+        "GeneralTechPowers_WarCry",
+        "GeneralTechPowers_CatapultsShower",
+        "GeneralTechPowers_ArchersShower",
+    };
     public static int GeneralTechBase_TowerDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_TowerDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_TowerDamage", value); } }
     public static int GeneralTechBase_CatapultDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_CatapultDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_CatapultDamage", value); } }
+    public static int GeneralTechBase_WallHp { get { return PlayerPrefs.GetInt("GeneralTechBase_WallHp", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_WallHp", value); } }
+    public static int GeneralTechBase_ArchersDamage { get { return PlayerPrefs.GetInt("GeneralTechBase_ArchersDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_ArchersDamage", value); } }
+    public static int GeneralTechBase_ArchersRange { get { return PlayerPrefs.GetInt("GeneralTechBase_ArchersRange", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_ArchersRange", value); } }
+    public static int GeneralTechBase_IncomeColony { get { return PlayerPrefs.GetInt("GeneralTechBase_IncomeColony", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_IncomeColony", value); } }
+    public static int GeneralTechBase_IncomeKill { get { return PlayerPrefs.GetInt("GeneralTechBase_IncomeKill", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_IncomeKill", value); } }
+    public static int GeneralTechBase_ExperienceKill { get { return PlayerPrefs.GetInt("GeneralTechBase_ExperienceKill", 0); } set { PlayerPrefs.SetInt("GeneralTechBase_ExperienceKill", value); } }
+    public static int GeneralTechArmy_MeleeDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_MeleeDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_MeleeDamage", value); } }
+    public static int GeneralTechArmy_RangedDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_RangedDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_RangedDamage", value); } }
+    public static int GeneralTechArmy_SiegeDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_SiegeDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_SiegeDamage", value); } }
+    public static int GeneralTechArmy_SiegeHealth { get { return PlayerPrefs.GetInt("GeneralTechArmy_SiegeHealth", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_SiegeHealth", value); } }
+    public static int GeneralTechArmy_SpawnCooldown { get { return PlayerPrefs.GetInt("GeneralTechArmy_SpawnCooldown", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_SpawnCooldown", value); } }
+    public static int GeneralTechArmy_HeroHealth { get { return PlayerPrefs.GetInt("GeneralTechArmy_HeroHealth", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_HeroHealth", value); } }
+    public static int GeneralTechArmy_HeroDamage { get { return PlayerPrefs.GetInt("GeneralTechArmy_HeroDamage", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_HeroDamage", value); } }
+    public static int GeneralTechArmy_MercenaryCost { get { return PlayerPrefs.GetInt("GeneralTechArmy_MercenaryCost", 0); } set { PlayerPrefs.SetInt("GeneralTechArmy_MercenaryCost", value); } }
+    public static int GeneralTechPowers_WarCry { get { return PlayerPrefs.GetInt("GeneralTechPowers_WarCry", 0); } set { PlayerPrefs.SetInt("GeneralTechPowers_WarCry", value); } }
+    public static int GeneralTechPowers_CatapultsShower { get { return PlayerPrefs.GetInt("GeneralTechPowers_CatapultsShower", 0); } set { PlayerPrefs.SetInt("GeneralTechPowers_CatapultsShower", value); } }
+    public static int GeneralTechPowers_ArchersShower { get { return PlayerPrefs.GetInt("GeneralTechPowers_ArchersShower", 0); } set { PlayerPrefs.SetInt("GeneralTechPowers_ArchersShower", value); } }
     public static int playerExpPoints { get { return PlayerPrefs.GetInt("playerExpPoints", 0); } set { PlayerPrefs.SetInt("playerExpPoints", value); } }
 
     public static bool CardTutorialCompleted { get { return GetBool("CardTutorialCompleted", false); } set { SetBool("CardTutorialCompleted", value); } }
@@ -215,6 +253,56 @@ public static class PlayerPrefsController
     {
         playerLevel += levels;
         PlayerPrefs.Save();
+    }
+
+    public static void SaveBoughtGeneralTech()
+    {
+        PlayerPrefs.Save();
+    }
+
+    public static void SaveCitiesConquered()
+    {
+        SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
+        SaveList("CitiesStars", CitiesStars);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// The general's technologies take effect: the base is set up again with them.
+    /// </summary>
+    public static void UpdateSkills()
+    {
+        UpgradesController upgrades = StationInjector.the.InjectInstance<UpgradesController>();
+        if (upgrades != null)
+        {
+            upgrades.SetInitialStructure();
+        }
+    }
+
+    /// <summary>
+    /// The progress the cloud save keeps, saved first: one "key=value" line per saved value.
+    /// </summary>
+    public static string CloudSaveWrite()
+    {
+        CheckpointSave();
+        SaveBoughtBuilding();
+        SaveCitiesConquered();
+        var lines = new List<string>
+        {
+            "playerGems=" + playerGems,
+            "playerMoney=" + playerMoney.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            "playerWave=" + playerWave, "playerLevel=" + playerLevel, "playerExpPoints=" + playerExpPoints,
+            "WallLvl=" + WallLvl, "ArchersLvl=" + ArchersLvl
+        };
+        foreach (string key in GeneralTechKeys)
+        {
+            lines.Add(key + "=" + PlayerPrefs.GetInt(key, 0));
+        }
+        foreach (string key in new[] { "cardEffectArray", "cardGradeArray", "heroeLvl", "heroeSelected", "UnitsTechMercenary", "CitiesConquered", "CitiesStars" })
+        {
+            lines.Add(key + "=" + PlayerPrefs.GetString(key, ""));
+        }
+        return string.Join("\n", lines);
     }
 
     /// <summary>

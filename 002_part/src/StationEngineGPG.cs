@@ -13,6 +13,7 @@ public class StationEngineGPG : AbstractStationEngineComponent
 
     void Awake()
     {
+        PlayGamesPlatform.Activate();
         StationInjector.the.SetObject<StationEngineGPG>(this);
     }
 

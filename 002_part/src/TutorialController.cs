@@ -18,6 +18,8 @@ public class TutorialController : MonoBehaviour
     private Transform limitArea;
     // Each object lifted above the mask, with the parent it goes back to.
     private readonly List<KeyValuePair<GameObject, Transform>> limitedObjects = new List<KeyValuePair<GameObject, Transform>>();
+    /// <summary>The button that glows to guide the player; -1 when none does.</summary>
+    public int glowIndex = -1;
 
     void Awake()
     {
@@ -160,5 +162,15 @@ public class TutorialController : MonoBehaviour
                 limitedObjects.RemoveAt(i);
             }
         }
+    }
+
+    public void SetGlow(int index)
+    {
+        glowIndex = index;
+    }
+
+    public void ClearGlow()
+    {
+        glowIndex = -1;
     }
 }
