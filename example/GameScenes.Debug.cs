@@ -45,11 +45,8 @@ public static partial class GameScenes
         commander.buttonPrefab = GamePrefabs.DebugButton();
         commander.inputPrefab = GamePrefabs.DebugInput();
         commander.inputBoolPrefab = commander.inputPrefab;
-        // A holder whose class is not in the build yet (DebugDailiesCommand waits on the tavern) has no tab.
         commander.commandHolders = DebugHolders
-            .Select(name => typeof(AbstractCommanderHolder).Assembly.GetType(name))
-            .Where(type => type != null)
-            .Select(type => (AbstractCommanderHolder)Resources.Load("Debug/Commands/" + type.Name, type))
+            .Select(name => (AbstractCommanderHolder)Resources.Load("Debug/Commands/" + name, typeof(AbstractCommanderHolder).Assembly.GetType(name)))
             .ToArray();
         console.SetActive(true);
 

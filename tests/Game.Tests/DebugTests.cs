@@ -74,9 +74,12 @@ public class DebugTests : GameTest
     }
 
     [Fact]
-    public void J56_PlayerMapAndTutorialCommands_ChangeTheSave()
+    public void J56_PlayerCardsMapAndTutorialCommands_ChangeTheSave()
     {
         Start();
+        int cards = PlayerPrefsController.cardGradeArray.Count;
+        Run("AddSilverCards", "2");
+        Run("AddGoldCards", "1");
         Run("SetGold", "5000");
         Run("SetLevel", "5");
         Run("SetExperience", "250");
@@ -99,6 +102,14 @@ public class DebugTests : GameTest
         Assert.Equal(new[] { 3, 3, 0 }, PlayerPrefsController.CitiesStars.Take(3));
         Assert.Equal(PlayerPrefsController.TUTORIAL_STEP_COUNT, Find<TutorialController>().GetActualIndex());
         Assert.Equal(1, PlayerPrefs.GetInt("vipUser"));
+
+        // A silver chest gives bronze cards, a gold one silver or gold; both lists are saved.
+        CardGrade[] drawn = PlayerPrefsController.cardGradeArray.Skip(cards).ToArray();
+        Assert.Equal(new[] { CardGrade.Bronze, CardGrade.Bronze }, drawn.Take(2));
+        Assert.Contains(drawn[2], new[] { CardGrade.Silver, CardGrade.Gold });
+        PlayerPrefsController.Load();
+        Assert.Equal(cards + 3, PlayerPrefsController.cardEffectArray.Count);
+        Assert.Equal(drawn, PlayerPrefsController.cardGradeArray.Skip(cards));
     }
 
     [Fact]
@@ -150,6 +161,8 @@ public class DebugTests : GameTest
         Run("GoToChallengeState");
         EngineHost.Run(0.2f);
         Assert.Equal("DailyMissionScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Run("WinChallenge");
+        Assert.Contains("CanvasWin OpenCanvas", log);
     }
 
     [Fact]
