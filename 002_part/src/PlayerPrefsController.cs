@@ -263,6 +263,7 @@ public static class PlayerPrefsController
     public static void SaveCitiesConquered()
     {
         SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
+        SaveList("CitiesLevel", CitiesLevel);
         SaveList("CitiesStars", CitiesStars);
         PlayerPrefs.Save();
     }
@@ -285,8 +286,6 @@ public static class PlayerPrefsController
     public static string CloudSaveWrite()
     {
         CheckpointSave();
-        SaveBoughtBuilding();
-        SaveCitiesConquered();
         var lines = new List<string>
         {
             "playerGems=" + playerGems,
@@ -313,10 +312,7 @@ public static class PlayerPrefsController
         SaveCards();
         SaveBoughtBuilding();
         SaveBoughtUnitTech();
-        SaveList("CitiesConquered", CitiesConquered.Select(v => v ? 1 : 0));
-        SaveList("CitiesLevel", CitiesLevel);
-        SaveList("CitiesStars", CitiesStars);
-        PlayerPrefs.Save();
+        SaveCitiesConquered();
     }
 
     /// <summary>
