@@ -210,6 +210,8 @@ public class GiftsTests : GameTest
         Assert.Null(Find<MoneyForRate>());
         Assert.NotNull(Find<ChestController>());
         Assert.True(UIController.ISwinBox);
+        EngineHost.Run(2f);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasChestReward));
     }
 
     [Fact]

@@ -19,15 +19,6 @@ public class StoreCardsTests : GameTest
         return store.transformPanelsBin.GetComponentInChildren<T>();
     }
 
-    /// <summary>Counts the item lacks raised; the base's own answer (a gift window, area H) is left out.</summary>
-    List<(Items, int)> LacksRaised()
-    {
-        var lacks = new List<(Items, int)>();
-        NotificationManager.ItemLack -= UIManager.Instance.ItemLackCallback;
-        NotificationManager.ItemLack += (item, amount, reason) => lacks.Add((item, amount));
-        return lacks;
-    }
-
     [Fact]
     public void StoreOpensOnTheTabSwapsPanelsAndClosesByButtonOrBackKey()
     {
@@ -107,13 +98,12 @@ public class StoreCardsTests : GameTest
     public void ChestIsBoughtWithEnoughGemsOrByVideoOnceACoolDown()
     {
         Load(GameScenes.FirstScene, 0.5f);
-        var lacks = LacksRaised();
         PlayerPrefsController.playerGems = 100;
         UIStoreChests chests = Panel<UIStoreChests>(OpenStore(1));
 
         chests.ButtonBuyChest(2);
         Assert.Equal(100, PlayerPrefsController.playerGems);
-        Assert.Equal((Items.Gem, 120), lacks.Single());
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift), "the gem pack, first lack of the day");
 
         chests.ButtonBuyChest(0);
         Assert.Equal(80, PlayerPrefsController.playerGems);
@@ -139,15 +129,16 @@ public class StoreCardsTests : GameTest
     public void HeroIsBoughtWithEnoughGemsFromThePanelAndTheLegacyWindow()
     {
         Load(GameScenes.FirstScene, 0.5f);
-        var lacks = LacksRaised();
         PlayerPrefsController.playerGems = 600;
+        PlayerPrefsController.GemGiftShowPrevDate = TimeManager.GetLocalTimeFormat();
         UIStoreMenu store = OpenStore(2);
         UIStoreHeroes heroes = Panel<UIStoreHeroes>(store);
 
         heroes.ButtonBuyHero(6);
         Assert.Equal(0, PlayerPrefsController.heroeLvl[6]);
         Assert.Equal(600, PlayerPrefsController.playerGems);
-        Assert.Equal((Items.Gem, 800), lacks.Single());
+        Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift), "the gem pack was shown today");
+        Assert.Equal("Free gems", Find<UIVideoGift>().txtTittle.text);
 
         heroes.ButtonBuyHero(1);
         Assert.Equal(1, PlayerPrefsController.heroeLvl[1]);
@@ -314,11 +305,6 @@ public class StoreCardsTests : GameTest
         GiveCards(CardEffect.TowerDamage, CardGrade.Tin, 3);
         PlayerPrefsController.SaveCards();
         Load(GameScenes.FirstScene, 0.5f);
-        var videoGift = GamePrefabs.Prefab<UIVideoGift>("CanvasVideoGift");
-        videoGift.GetComponent<UIVideoGift>().spritesRewardBig = videoGift.GetComponent<UIVideoGift>().spritesRewardSmall = GamePrefabs.Sprites(2);
-        EngineHost.RegisterPrefab("UIWindows/CanvasVideoGift", videoGift);
-        var lacks = new List<(Items, int)>();
-        NotificationManager.ItemLack += (item, amount, reason) => lacks.Add((item, amount));
         PlayerPrefsController.playerMoney = 600;
         UIController.instance.ButtonPressCardsActivation();
         EngineHost.Step();
@@ -333,7 +319,7 @@ public class StoreCardsTests : GameTest
 
         compose.selectCardGrade(1);
         FuseShown();
-        Assert.Equal((Items.Coin, 1500), lacks.Single());
+        Assert.Equal("Free coins", Find<UIVideoGift>().txtTittle.text);
         Assert.Equal(600f, PlayerPrefsController.playerMoney);
         Assert.Equal(3, CardsOf(CardEffect.TowerDamage, CardGrade.Tin));
 

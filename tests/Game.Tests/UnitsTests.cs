@@ -8,11 +8,10 @@ public class UnitsTests : GameTest, System.IDisposable
 {
     readonly List<(Items item, int amount)> lacks = new List<(Items, int)>();
 
-    /// <summary>The base scene, loaded from the start; shortfalls are recorded instead of opening the gift windows.</summary>
+    /// <summary>The base scene, loaded from the start; shortfalls are recorded as well as answered by the base.</summary>
     void LoadBase()
     {
         Load(GameScenes.FirstScene, 0.5f);
-        NotificationManager.ItemLack -= UIManager.Instance.ItemLackCallback;
         NotificationManager.ItemLack += Lack;
     }
 
@@ -50,6 +49,7 @@ public class UnitsTests : GameTest, System.IDisposable
         units.ButtonPressUpgrade(0);
         Assert.Equal(300f, PlayerPrefsController.playerMoney);
         Assert.Equal(new[] { (Items.Coin, 400) }, lacks);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasVideoGift));
         Assert.Equal(3, PlayerPrefsController.UnitsTechMelee[0]);
 
         for (int i = 0; i < 4; i++) PlayerPrefsController.UnitsTechSiege[i] = 3;
@@ -121,6 +121,7 @@ public class UnitsTests : GameTest, System.IDisposable
         commander.upgradeButton.onClick.Invoke();
         Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[1], PlayerPrefsController.playerGems));
         Assert.Equal(new[] { (Items.Gem, 50) }, lacks);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
 
         PlayerPrefsController.playerGems = 50;
         commander.upgradeButton.onClick.Invoke();
@@ -134,16 +135,29 @@ public class UnitsTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void UnlockPopupShowsTheCharacterAndSavesItsFlagAndTheCardClosesItself()
+    public void UnlockPopupShowsTheCharacterAndSavesItsFlagLeadsToTheStoreAndTheCardClosesItself()
     {
         LoadBase();
-        var popup = UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, false, true).GetComponent<UIUnlockCharacter>();
+        UIUnlockCharacter Popup() { return UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, false, true).GetComponent<UIUnlockCharacter>(); }
+        var popup = Popup();
         popup.Initialize(ArmyType.Mercenary, 1);
         Assert.Equal(("New mercenary unlocked", "Italian Swordsman"), (popup.textTitle.text, popup.textName.text));
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial_mercenary_1"));
-        popup.ButtonPressClose();
+        popup.ButtonPressStore();
         EngineHost.Step();
         Assert.True(popup == null);
+        UIStoreMenu store = Find<UIStoreMenu>();
+        Assert.NotNull(store.transformPanelsBin.GetComponentInChildren<UIStoreMercenaries>());
+        store.ButtonClose();
+        EngineHost.Step();
+
+        popup = Popup();
+        popup.Initialize(ArmyType.Heroe, 4);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        EngineHost.Step();
+        Assert.True(popup == null, "a tavern hero's popup only closes");
+        Assert.Null(Find<UIStoreMenu>());
 
         var card = Object.Instantiate(GamePrefabs.BlankArrays(GamePrefabs.Prefab<AnimationUnlockCharacter>("CardUnlock").GetComponent<AnimationUnlockCharacter>(), 2).gameObject);
         StationInjector.the.InjectInstance<UILayersController>().AddLayer(card);
