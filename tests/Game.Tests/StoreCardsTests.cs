@@ -149,7 +149,7 @@ public class StoreCardsTests : GameTest
         var legacy = GamePrefabs.Blanks(window.AddComponent<UIWindowStoreHero>());
         legacy.spriteHero = GamePrefabs.Sprites(PlayerPrefsController.HERO_COUNT);
         legacy.Initialize(store, SfxUIController.instance, 2);
-        Assert.Equal("1,000", legacy.textStatsHp.text);
+        Assert.Equal("400", legacy.textStatsHp.text);
         legacy.ButtonOk();
         Assert.Equal(1, PlayerPrefsController.heroeLvl[2]);
         Assert.Equal(100, PlayerPrefsController.playerGems);

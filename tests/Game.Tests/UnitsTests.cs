@@ -110,28 +110,28 @@ public class UnitsTests : GameTest, System.IDisposable
     public void HeroesWindowBuysUpgradesAndSelectsHeroesForGems()
     {
         LoadBase();
-        PlayerPrefsController.playerGems = 220;
+        PlayerPrefsController.playerGems = 420;
         Press("ButtonHeroSlot1");
-        UIHeroSelector commander = Find<UIHeroesMenu>().heroSelectors[1].GetComponent<UIHeroSelector>();
-        Assert.Equal("200", commander.buyPrice.text);
+        UIHeroSelector commander = Find<UIHeroesMenu>().heroSelectors[3].GetComponent<UIHeroSelector>();
+        Assert.Equal("400", commander.buyPrice.text);
 
         commander.buttonBuy.onClick.Invoke();
-        Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[1], PlayerPrefsController.playerGems));
-        Assert.Equal("0,1,0,0,0,0,0", PlayerPrefs.GetString("heroeLvl"));
+        Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[3], PlayerPrefsController.playerGems));
+        Assert.Equal("0,0,0,1,0,0,0", PlayerPrefs.GetString("heroeLvl"));
         commander.upgradeButton.onClick.Invoke();
-        Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[1], PlayerPrefsController.playerGems));
+        Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[3], PlayerPrefsController.playerGems));
         Assert.Equal(new[] { (Items.Gem, 50) }, lacks);
         Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
 
         PlayerPrefsController.playerGems = 50;
         commander.upgradeButton.onClick.Invoke();
-        Assert.Equal((2, 0), (PlayerPrefsController.heroeLvl[1], PlayerPrefsController.playerGems));
+        Assert.Equal((2, 0), (PlayerPrefsController.heroeLvl[3], PlayerPrefsController.playerGems));
         Assert.Equal("2", commander.currentLevel.text);
 
         commander.buttonSelect.onClick.Invoke();
         Assert.Equal(HeroeType.BarbarianCommander, PlayerPrefsController.heroeSelected[1]);
         Assert.False(commander.buttonSelect.interactable);
-        Assert.Equal("0,2", PlayerPrefs.GetString("heroeSelected"));
+        Assert.Equal("0,4", PlayerPrefs.GetString("heroeSelected"));
     }
 
     [Fact]
@@ -159,9 +159,9 @@ public class UnitsTests : GameTest, System.IDisposable
         Assert.True(popup == null, "a tavern hero's popup only closes");
         Assert.Null(Find<UIStoreMenu>());
 
-        var card = Object.Instantiate(GamePrefabs.BlankArrays(GamePrefabs.Prefab<AnimationUnlockCharacter>("CardUnlock").GetComponent<AnimationUnlockCharacter>(), 2).gameObject);
+        var card = Object.Instantiate(GamePrefabs.BlankArrays(GamePrefabs.Prefab<AnimationUnlockCharacter>("CardUnlock").GetComponent<AnimationUnlockCharacter>(), PlayerPrefsController.HERO_COUNT).gameObject);
         StationInjector.the.InjectInstance<UILayersController>().AddLayer(card);
-        card.GetComponent<AnimationUnlockCharacter>().Initialize(0);
+        card.GetComponent<AnimationUnlockCharacter>().Initialize(2);
         Assert.Equal("Arcani", card.GetComponent<AnimationUnlockCharacter>().textName.text);
         EngineHost.Run(3.2f);
         Assert.True(card == null);
