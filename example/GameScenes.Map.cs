@@ -77,6 +77,7 @@ public static partial class GameScenes
         Button(uiMap.mainMenu.transform, "ButtonStoreMercenaries", () => uiMap.ButtonPressStore(3));
         uiMap.textGetGold = Label(uiMap.mainMenu.transform, "TextGetGold");
         uiMap.textGetGold.gameObject.SetActive(false);
+        uiMap.configHeroesData = Resources.Load<ConfigHeroesData>(ConfigHeroesDataPath);
         GamePrefabs.Blanks(uiMap);
         GamePrefabs.Blanks(mapUI.AddComponent<UIAdapter>()).type = UIAdapter.Type.Map;
         mapUI.SetActive(true);
@@ -87,6 +88,8 @@ public static partial class GameScenes
         uiManager.uiLayersController = layers;
         uiManager.canvas = uiRoot.AddComponent<CanvasScaler>();
         manager.SetActive(true);
+        // The store the map opens, and the gem pack a lack of gems offers, buy and reward through these.
+        BuildStoreServices();
 
         GameObject adventures = Inactive("AdventureData");
         AdventureData adventureData = adventures.AddComponent<AdventureData>();

@@ -10,7 +10,8 @@ public static partial class GameScenes
 {
     public const string ConfigHeroesDataPath = "Config/ConfigHeroesData";
 
-    public static void BuildStoreCards()
+    /// <summary>The store's payment and cards services, which the map's store uses too.</summary>
+    public static void BuildStoreServices()
     {
         GameObject store = Inactive("IAPManager");
         IAPManager iap = store.AddComponent<IAPManager>();
@@ -41,7 +42,11 @@ public static partial class GameScenes
             new CardData.Carddata { Id = 3, minlevel = 51, maxLevel = 9999, bronzeCard = 10, sliverCard = 40, GoldCard = 80, platinumCard = 97, diamondCard = 100 }
         };
         cards.SetActive(true);
+    }
 
+    public static void BuildStoreCards()
+    {
+        BuildStoreServices();
         Transform uiRoot = UIManager.Instance.uiRoot;
         GameObject miniCards = Inactive("PanelCardUI");
         miniCards.transform.SetParent(uiRoot, false);

@@ -169,20 +169,26 @@ public class MapTests : GameTest
         Assert.DoesNotContain(LogType.Exception, logTypes);
     }
 
-    [Fact]
-    public void MercenarySentExploringAColonyEndsWithItsRewardOrAnEarlyRecallForGems()
+    /// <summary>The store's mercenaries tab, opened from the map's main menu.</summary>
+    static UIStoreMercenaries OpenMercenaries()
     {
-        OpenMap(() =>
-        {
-            Conquer(2, 4, 0);
-            Conquer(1, 1, 0);
-            PlayerPrefsController.UnitsTechMercenary[0] = PlayerPrefsController.UnitsTechMercenary[1] = true;
-            PlayerPrefsController.playerGems = 5;
-        });
-        // What the store's explore mode does for an owned mercenary (UIStoreMercenaries.ButtonBuyMercenary).
-        UIMapController.ISexplore = true;
-        UIStoreMercenaries.MerAdventureTansuo = 0;
-        UIMapController.makeshow();
+        EngineHost.Step();
+        Click("ButtonStoreMercenaries");
+        EngineHost.Step();
+        return Find<UIStoreMercenaries>();
+    }
+
+    [Fact]
+    public void MercenaryHiredAndSentExploringFromTheStoreEndsWithItsRewardOrAnEarlyRecallForGems()
+    {
+        OpenMap(() => { Conquer(2, 4, 0); Conquer(1, 1, 0); PlayerPrefsController.playerGems = 105; });
+        OpenMercenaries().ButtonBuyMercenary(0);
+        Assert.True(PlayerPrefsController.UnitsTechMercenary[0]);
+        Assert.Equal(5, PlayerPrefsController.playerGems);
+        // The owned mercenary's button in the store's new panel: the store closes, the map explores for it.
+        EngineHost.Step();
+        Find<UIStoreMercenaries>().ButtonBuyMercenary(0);
+        Assert.True(UIMapController.ISexplore);
         CityIcon neapolis = City("City_NEAPOLIS");
         Assert.Equal("Can explore", neapolis.ISexploreText.GetComponent<Text>().text);
 
@@ -195,34 +201,29 @@ public class MapTests : GameTest
         Assert.Equal("Exploring", neapolis.ISexploreText.GetComponent<Text>().text);
         Assert.False(UIMapController.ISexplore);
 
-        UIStoreMercenaries.IsStore = true;
-        UIStoreMercenaries panel = GamePrefabs.MercenariesPanel();
-        panel.gameObject.SetActive(true);
-        panel.Initialize(null, SfxUIController.instance);
+        UIStoreMercenaries panel = OpenMercenaries();
         panel.DoubleAwardOrPromptlyRecall(0);
         Assert.Equal("10", panel.CostText.text);
-        // Only the lack is counted here; the window UIManager opens for it is the gifts' own.
-        NotificationManager.ItemLack -= UIManager.Instance.ItemLackCallback;
-        Items lacking = Items.Coin;
-        NotificationManager.ItemLack += (item, amount, reason) => lacking = item;
         panel.CostGemsToCallBack();
-        Assert.Equal(Items.Gem, lacking);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
         Assert.True(PlayerPrefs.HasKey("Difficulty0"));
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasGemGift);
         PlayerPrefsController.playerGems = 12;
         panel.CostGemsToCallBack();
         Assert.Equal(4, PlayerPrefsController.playerGems);
         Assert.Equal(500f, PlayerPrefsController.playerMoney);
         Assert.False(PlayerPrefs.HasKey("AdventureTime0"));
 
-        PlayerPrefs.SetString("AdventureTime1", DateTime.Now.AddSeconds(-1).ToString());
-        PlayerPrefs.SetFloat("TimeOfAdventure1", 1800f);
-        PlayerPrefs.SetInt("Difficulty1", 3);
-        panel.GetNowTime();
-        panel.DoubleAwardOrPromptlyRecall(1);
+        panel.ButtonBuyMercenary(0);
+        Tap(neapolis.transform.position);
+        PlayerPrefs.SetString("AdventureTime0", DateTime.Now.AddSeconds(-1).ToString()); // its half hour has passed
+        panel = OpenMercenaries();
+        panel.DoubleAwardOrPromptlyRecall(0);
         EngineHost.Run(0.5f);
         Assert.Equal(8, PlayerPrefsController.playerGems);
         Assert.Equal(1500f, PlayerPrefsController.playerMoney);
-        Assert.False(PlayerPrefs.HasKey("Difficulty1"));
+        Assert.False(PlayerPrefs.HasKey("Difficulty0"));
+        Assert.DoesNotContain(LogType.Exception, logTypes);
     }
 
     [Fact]
