@@ -82,12 +82,7 @@ public static partial class GameScenes
         GamePrefabs.Blanks(mapUI.AddComponent<UIAdapter>()).type = UIAdapter.Type.Map;
         mapUI.SetActive(true);
 
-        GameObject manager = Inactive("UIManager");
-        UIManager uiManager = manager.AddComponent<UIManager>();
-        uiManager.uiRoot = uiRoot.transform;
-        uiManager.uiLayersController = layers;
-        uiManager.canvas = uiRoot.AddComponent<CanvasScaler>();
-        manager.SetActive(true);
+        BuildUIManager(uiRoot, layers);
         // The store the map opens, and the gem pack a lack of gems offers, buy and reward through these.
         BuildStoreServices();
 

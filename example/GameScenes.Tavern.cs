@@ -79,12 +79,7 @@ public static partial class GameScenes
         UILayersController layers = new GameObject("UILayersController").AddComponent<UILayersController>();
         GameObject uiRoot = new GameObject("UIRoot", typeof(RectTransform));
         uiRoot.AddComponent<Canvas>();
-        GameObject managerObject = Inactive("UIManager");
-        UIManager uiManager = managerObject.AddComponent<UIManager>();
-        uiManager.uiRoot = uiRoot.transform;
-        uiManager.uiLayersController = layers;
-        uiManager.canvas = uiRoot.AddComponent<CanvasScaler>();
-        managerObject.SetActive(true);
+        BuildUIManager(uiRoot, layers);
         new GameObject("GlobalSFX", typeof(AudioSource), typeof(GlobalSFX));
 
         GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(ChallengeCameraHandler)) { tag = "MainCamera" };

@@ -92,12 +92,7 @@ public static partial class GameScenes
         AddMapButton(uiController);
         mainUI.SetActive(true);
 
-        GameObject manager = Inactive("UIManager");
-        UIManager uiManager = manager.AddComponent<UIManager>();
-        uiManager.uiRoot = uiRoot.transform;
-        uiManager.uiLayersController = layers;
-        uiManager.canvas = uiRoot.AddComponent<UnityEngine.UI.CanvasScaler>();
-        manager.SetActive(true);
+        BuildUIManager(uiRoot, layers);
 
         GameObject data = Inactive("GameData");
         data.AddComponent<TranslationsManager>().Asset_Translations = Resources.Load<TextAsset>("Xml/Translations");
@@ -118,6 +113,17 @@ public static partial class GameScenes
         BuildGifts();
         BuildTavern();
         BuildBaseSceneDebug();
+    }
+
+    /// <summary>The scene's UIManager over its UI root and layers.</summary>
+    public static void BuildUIManager(GameObject uiRoot, UILayersController layers)
+    {
+        GameObject manager = Inactive("UIManager");
+        UIManager uiManager = manager.AddComponent<UIManager>();
+        uiManager.uiRoot = uiRoot.transform;
+        uiManager.uiLayersController = layers;
+        uiManager.canvas = uiRoot.AddComponent<UnityEngine.UI.CanvasScaler>();
+        manager.SetActive(true);
     }
 
     /// <summary>An object whose inspector values are set before it wakes: activate it when they are.</summary>
