@@ -12,9 +12,6 @@ public static partial class GameScenes
         new GameObject("Gate").AddComponent<GateController>();
 
         // The main UI's button that opens the gift-code window.
-        GameObject mainUI = GameObject.Find("UIController");
-        GameObject giftCode = new GameObject("ButtonGiftCode", typeof(RectTransform));
-        giftCode.transform.SetParent(mainUI.transform, false);
-        giftCode.AddComponent<Button>().onClick.AddListener(() => UIManager.Instance.OpenCanvas(CanvasName.Canvasgivemegift));
+        Button(UIController.instance.transform, "ButtonGiftCode", () => UIManager.Instance.OpenCanvas(CanvasName.Canvasgivemegift));
     }
 }

@@ -41,9 +41,6 @@ public static partial class GameScenes
         GameObject sfx = Inactive("SfxUIController");
         GamePrefabs.Blanks(sfx.AddComponent<SfxUIController>()).clips = new AudioClip[6];
         sfx.SetActive(true);
-        GameObject music = Inactive("MusicController");
-        GamePrefabs.Blanks(music.AddComponent<MusicController>());
-        music.SetActive(true);
 
         // The map's camera looks along +z at the cities; the bounds keep the view over the map.
         GameObject cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };

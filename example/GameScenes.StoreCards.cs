@@ -56,6 +56,9 @@ public static partial class GameScenes
         miniCards.SetActive(true);
 
         UIController.instance.inventoryMenu = BuildInventory(uiRoot);
+        // The main UI's buttons that open the store (on its first tab) and the cards.
+        Button(UIController.instance.transform, "ButtonStore", () => UIController.instance.ButtonPressStore(0));
+        Button(UIController.instance.transform, "ButtonCards", UIController.instance.ButtonPressCardsActivation);
     }
 
     /// <summary>The cards window (slots, grade tabs, the list) with its compose panel; hidden until opened.</summary>

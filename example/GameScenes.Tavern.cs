@@ -21,18 +21,9 @@ public static partial class GameScenes
         SceneManager.RegisterScene(DailyMissionScene, 4, BuildDailyMissionScene);
     }
 
-    /// <summary>BaseScene's tavern: controller, icon with its bartender, the defence camera, the music.</summary>
+    /// <summary>BaseScene's tavern: controller, icon with its bartender, the defence camera.</summary>
     public static void BuildTavern()
     {
-        if (MusicController.instance == null)
-        {
-            GameObject music = Inactive("MusicController");
-            MusicController musicController = music.AddComponent<MusicController>();
-            musicController.audioSource = music.AddComponent<AudioSource>();
-            musicController.tracks = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
-            music.AddComponent<DontDestoryGameObject>();
-            music.SetActive(true);
-        }
 
         GameObject camera = new GameObject("CameraDefence") { tag = "CameraDefence" };
         camera.AddComponent<Camera>();

@@ -55,6 +55,13 @@ public static partial class GameScenes
 
         new GameObject("UnbiasedTime").AddComponent<UnbiasedTime>();
 
+        GameObject music = Inactive("MusicController");
+        MusicController musicController = music.AddComponent<MusicController>();
+        musicController.audioSource = music.AddComponent<AudioSource>();
+        musicController.tracks = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
+        music.AddComponent<DontDestoryGameObject>();
+        music.SetActive(true);
+
         GameObject translations = Inactive("TranslationsController");
         translations.AddComponent<TranslationsController>().languagesAndroid = new[]
         {

@@ -13,7 +13,7 @@ public static class ConfigPrefsController
     public static float[] cardsEffectSilver = { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 };
     public static float[] cardsEffectGold = { 15, 15, 15, 15, 15, 15, 15, 15, 15, 15 };
 
-    // Store prices in gems: chests (Iron, Bronze, Silver, Gold x10), mercenaries; mercenaries also
+    // Store prices in gems: chests (Bronze, Silver, Gold, Gold x10), mercenaries; mercenaries also
     // need that many cities of the empire. Free chest video cooldowns in seconds.
     public static int[] storePriceChest = { 20, 50, 120, 1000 };
     public static int[] storeChestVideoCD = { 3600, 14400, 43200, 86400 };

@@ -12,7 +12,6 @@ public class MoneyForVideo : MonoBehaviour
 
     public Items item = Items.Coin;
     public int amountPerWave = 200;
-    public int gemAmount = 5;
     public CanvasName canvasName = CanvasName.CanvasMoneyForVideo;
     public Text textAmount;
 
@@ -29,11 +28,11 @@ public class MoneyForVideo : MonoBehaviour
     }
 
     /// <summary>
-    /// The reward grows with the player's wave (gems stay fixed).
+    /// The reward grows with the player's wave (gems stay at the video gift's amount).
     /// </summary>
     public void SetData()
     {
-        amount = item == Items.Gem ? gemAmount : amountPerWave * Mathf.Max(1, PlayerPrefsController.playerWave);
+        amount = item == Items.Gem ? GameCenter.Instance.Video_Gift_Gem : amountPerWave * Mathf.Max(1, PlayerPrefsController.playerWave);
         textAmount.text = StationFormatter.FormatNumber(amount);
     }
 

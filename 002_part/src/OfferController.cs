@@ -144,7 +144,7 @@ public class OfferController : MonoBehaviour
         if (offerToShow == 0)
             rewards.Add(new RewardData { item = Items.Coin, number = goldToGive });
         else
-            PlayerPrefsController.playerExp += xpToGive;
+            StationInjector.the.InjectInstance<MainController>().AddExpAndTryLevelUp(xpToGive);
         IAPManager.Instance.GetRewards(rewards);
         timeLeft = 0;
         EndOffer();

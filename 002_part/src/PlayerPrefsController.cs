@@ -141,11 +141,11 @@ public static class PlayerPrefsController
     }
 
     /// <summary>
-    /// True while the bought month gift has not been collected today.
+    /// True while the bought month gift has days left and has not been collected today.
     /// </summary>
     public static bool MonthGiftCollectToday()
     {
-        return MonthGiftBought && MonthGiftCollectPrevDate != TimeManager.GetLocalTimeFormat();
+        return MonthGiftLeftDays > 0 && MonthGiftCollectPrevDate != TimeManager.GetLocalTimeFormat();
     }
 
     /// <summary>
@@ -281,11 +281,10 @@ public static class PlayerPrefsController
     }
 
     /// <summary>
-    /// The progress the cloud save keeps, saved first: one "key=value" line per saved value.
+    /// The saved progress the cloud save keeps: one "key=value" line per saved value.
     /// </summary>
     public static string CloudSaveWrite()
     {
-        CheckpointSave();
         var lines = new List<string>
         {
             "playerGems=" + playerGems,
@@ -297,7 +296,7 @@ public static class PlayerPrefsController
         {
             lines.Add(key + "=" + PlayerPrefs.GetInt(key, 0));
         }
-        foreach (string key in new[] { "cardEffectArray", "cardGradeArray", "heroeLvl", "heroeSelected", "UnitsTechMercenary", "CitiesConquered", "CitiesStars" })
+        foreach (string key in new[] { "cardEffectArray", "cardGradeArray", "heroeLvl", "heroeSelected", "UnitsTechMercenary", "CitiesConquered", "CitiesLevel", "CitiesStars" })
         {
             lines.Add(key + "=" + PlayerPrefs.GetString(key, ""));
         }

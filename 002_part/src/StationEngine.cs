@@ -53,10 +53,14 @@ public class StationEngine : AbstractStationEngineComponent
     private string cloudSaveData;
 
     /// <summary>
-    /// Writes data (with none, the current progress) to the Google Play Games saved game.
+    /// Writes data (with none, the current progress, saved first) to the Google Play Games saved game.
     /// </summary>
     public void CloudSaveGame(string data)
     {
+        if (data == null)
+        {
+            PlayerPrefsController.CheckpointSave();
+        }
         cloudSaveData = data ?? PlayerPrefsController.CloudSaveWrite();
         ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(Application.identifier + "_nv", DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseUnmerged, CloudSaveOpened);
     }

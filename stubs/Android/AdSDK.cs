@@ -7,7 +7,7 @@ namespace AndroidJava
     [JavaClass("com.games.gp.sdks.ad.AdSDK")]
     public static class AdSDK
     {
-        public const int TYPE_AD = 0, TYPE_VIDEO = 1;
+        public const int TYPE_VIDEO = 1;
         public const string Watched = "{\"result\":true,\"code\":0,\"cdTime\":0}";
         public const string NothingShown = "{\"result\":false,\"code\":6,\"cdTime\":0}";
 

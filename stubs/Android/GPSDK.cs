@@ -13,22 +13,17 @@ namespace AndroidJava
         /// <summary>What CD-key redemption answers: refused, no items.</summary>
         public const string CDKeyRefused = "{\"result\":false,\"msg\":\"invalid code\",\"items\":[]}";
 
-        /// <summary>What initAPI was given (null before it ran).</summary>
-        public static object activity, getter;
-        public static bool isHorizontal;
+        /// <summary>The object initAPI named for the answers (null before it ran).</summary>
         public static string callbackObjectName;
 
         public static void initAPI(Activity activity, bool isHorizontal, object getter, string callbackObjectName)
         {
-            GPSDK.activity = activity;
-            GPSDK.isHorizontal = isHorizontal;
-            GPSDK.getter = getter;
             GPSDK.callbackObjectName = callbackObjectName;
         }
 
         public static string getNickName() { return ""; }
         public static string getUid() { return ""; }
-        public static string getChannelId() { return "9999999"; }
+        public static string getChannelId() { return ""; }
         public static string getCountryCode() { return ""; }
 
         public static void updateUserInfo(string phone, string nickname, string methodName) { ToInit(methodName, ""); }

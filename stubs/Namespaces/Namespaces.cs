@@ -1,5 +1,6 @@
 // Stand-ins for libraries and game namespaces imported with nothing used from them (DOTween, GameAnalytics, Arabic text
-// support, the Android manifest tool, ReadyGamerOne, Unity IAP): one empty type each, so that their `using` lines resolve.
+// support, the Android manifest tool, ReadyGamerOne, Unity IAP, Core.GameInitializer.Extensions): one empty type each, so
+// that their `using` lines resolve.
 namespace DG.Tweening { public static class DOTweenNamespace { } }
 namespace GameAnalyticsSDK { public static class GameAnalyticsNamespace { } }
 namespace ArabicSupport { public static class ArabicSupportNamespace { } }

@@ -44,7 +44,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(scenes[sceneBuildIndex].name); }
 
         static void Queue(string name, AsyncOperation op)
         {

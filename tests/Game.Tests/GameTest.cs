@@ -35,5 +35,8 @@ public abstract class GameTest : IDisposable
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+    /// <summary>A tap on the scene's button of that name.</summary>
+    protected static void Click(string button) { GameObject.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); }
+
     public void Dispose() { EngineHost.Reset(); }
 }

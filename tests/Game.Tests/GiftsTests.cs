@@ -115,7 +115,7 @@ public class GiftsTests : GameTest
     public void GiftCodeIsSentThroughTheSdkAndItsRefusalShowsTheTip()
     {
         Load(GameScenes.FirstScene, 0.5f);
-        GameObject.Find("ButtonGiftCode").GetComponent<Button>().onClick.Invoke();
+        Click("ButtonGiftCode");
         UIActivation activation = Find<UIActivation>();
         activation.OnConfirmClick();
         Assert.Equal("The code is not valid", UIAlertTips.Instance.textTips.text);

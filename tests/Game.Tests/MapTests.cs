@@ -21,7 +21,6 @@ public class MapTests : GameTest
         Assert.Equal(GameScenes.MapScene, SceneManager.GetActiveScene().name);
     }
 
-    static void Click(string button) { GameObject.Find(button).GetComponent<Button>().onClick.Invoke(); }
 
     static CityIcon City(string name) { return GameObject.Find(name).GetComponent<CityIcon>(); }
 

@@ -56,6 +56,7 @@ public class SdkTests : GameTest
         Assert.Null(rewarded);
         Assert.Equal("", user.getNickName());
         Assert.Equal("", user.getUid());
+        Assert.Equal("", user.getChannelId());
         Assert.Equal("d", user.getRemoteStringParam("k", "d"));
         Assert.True(user.getRemoteBooleanParam("k", true));
         Assert.Equal(2.5, user.getRemoteDoubleParam("k", 2.5));

@@ -55,7 +55,9 @@ public class StoreCardsTests : GameTest
     public void GemPackChargeGoesToTheBillingStandInWhichRefusesAndOnlyAPaidChargeGrantsGems()
     {
         Load(GameScenes.FirstScene, 0.5f);
-        UIStoreIAPs iaps = Panel<UIStoreIAPs>(OpenStore(0));
+        Click("ButtonStore");
+        EngineHost.Step();
+        UIStoreIAPs iaps = Panel<UIStoreIAPs>(Find<UIStoreMenu>());
         Assert.Equal("$ 0.99", iaps.textPriceIAP[0].text);
         Assert.Equal("100", iaps.textRewardIAP[0].text);
         int failed = 0;

@@ -17,9 +17,9 @@ public class UnitsTests : GameTest, System.IDisposable
 
     void Lack(Items item, int amount, string reason) { lacks.Add((item, amount)); }
 
-    void Press(string button)
+    static void Press(string button)
     {
-        GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+        Click(button);
         EngineHost.Step();
     }
 
