@@ -50,15 +50,31 @@ public static partial class GamePrefabs
             int n = PlayerPrefsController.MERCENARY_COUNT;
             mercenaries.textPriceMercenary = Children<Text>(mercenaries, "textPriceMercenary", n);
             mercenaries.textRequirementMercenary = Children<Text>(mercenaries, "textRequirementMercenary", n);
-            mercenaries.buttonMercenarys = Children<Button>(mercenaries, "buttonMercenarys", n).Select(b => b.gameObject).ToArray();
+            Button[] buy = Children<Button>(mercenaries, "buttonMercenarys", n);
+            mercenaries.buttonMercenarys = buy.Select(b => b.gameObject).ToArray();
             mercenaries.mercenaryTitle = Objects(mercenaries, "mercenaryTitle", n);
             mercenaries.mercenaryUnlockedShow = Objects(mercenaries, "mercenaryUnlockedShow", n);
             mercenaries.mercenaryUnlockedHide = Objects(mercenaries, "mercenaryUnlockedHide", n);
             mercenaries.mercenaryADS = Objects(mercenaries, "mercenaryADS", n);
             mercenaries.CallBackText = Objects(mercenaries, "CallBackText", n);
             mercenaries.UnLockedHideText = Children<Text>(mercenaries, "UnLockedHideText", n);
-            mercenaries.mercenaryAdventure = Children<Button>(mercenaries, "mercenaryAdventure", n).Select(b => { b.gameObject.AddComponent<Image>(); return b.gameObject; }).ToArray();
-            mercenaries.mercenaryBack = Objects(mercenaries, "mercenaryBack", n);
+            Button[] adventure = Children<Button>(mercenaries, "mercenaryAdventure", n);
+            mercenaries.mercenaryAdventure = adventure.Select(b => { b.gameObject.AddComponent<Image>(); return b.gameObject; }).ToArray();
+            Button[] back = Children<Button>(mercenaries, "mercenaryBack", n);
+            mercenaries.mercenaryBack = back.Select(b => b.gameObject).ToArray();
+            for (int i = 0; i < n; i++)
+            {
+                buy[i].onClick.AddPersistentListener(mercenaries.ButtonBuyMercenary, i);
+                adventure[i].onClick.AddPersistentListener(mercenaries.AdventureOver, i);
+                back[i].onClick.AddPersistentListener(mercenaries.DoubleAwardOrPromptlyRecall, i);
+            }
+            // The recall's price and the adventure's award box, each with its buttons.
+            mercenaries.CostPanel = Child(mercenaries, "CostPanel");
+            Child(mercenaries.CostPanel.transform, "ButtonCostGems").AddComponent<Button>().onClick.AddPersistentListener(mercenaries.CostGemsToCallBack);
+            Child(mercenaries.CostPanel.transform, "ButtonCloseCost").AddComponent<Button>().onClick.AddPersistentListener(mercenaries.CloseCostPanel);
+            mercenaries.GetAwardPanel = Child(mercenaries, "GetAwardPanel");
+            mercenaries.GoldBox = Child(mercenaries.GetAwardPanel.transform, "GoldBox").AddComponent<Image>();
+            mercenaries.GoldBox.gameObject.AddComponent<Button>().onClick.AddPersistentListener(mercenaries.OpenBox);
             mercenaries.AdventureTimeText = Children<Text>(mercenaries, "AdventureTimeText", n);
             mercenaries.AdventBtnText = Children<Text>(mercenaries, "AdventBtnText", n);
             mercenaries.BackText = Children<Text>(mercenaries, "BackText", n);

@@ -58,7 +58,7 @@ public static partial class GameScenes
         GameObject music = Inactive("MusicController");
         MusicController musicController = music.AddComponent<MusicController>();
         musicController.audioSource = music.AddComponent<AudioSource>();
-        musicController.tracks = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
+        musicController.tracks = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
         music.AddComponent<DontDestoryGameObject>();
         music.SetActive(true);
 

@@ -377,7 +377,7 @@ public class CardCompose : MonoBehaviour
                 NotificationManager.RaiseItemLack(Items.Coin, composeCost, "");          
                 // On shortage, the handler is added back so the labels update after the player
                 // earns currency through the gift.
-                UIVideoGift.Instance.backCall += UpdatePlayerMoney;
+                if (UIVideoGift.Instance != null) UIVideoGift.Instance.backCall += UpdatePlayerMoney;
             }
         }
         else if (composeCostID == 1)//宝石合成判定
@@ -392,7 +392,7 @@ public class CardCompose : MonoBehaviour
             else
             {
                 NotificationManager.RaiseItemLack(Items.Gem, composeCost, "");
-                UIVideoGift.Instance.backCall += UpdatePlayerMoney;
+                if (UIVideoGift.Instance != null) UIVideoGift.Instance.backCall += UpdatePlayerMoney;
             }
         }
     }

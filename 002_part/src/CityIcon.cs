@@ -410,7 +410,7 @@ public class CityIcon : MonoBehaviour
 
         num += Time.deltaTime;
 		// Runs one payout step every 0.15 s while a claim is in progress. In the tick where the
-		// remainder drops below the step size, the leftover is added and the counting ends. The
+		// remainder is down to the leftover, the leftover is added and the counting ends. The
 		// top stats are refreshed on every step.
 		if (num > 0.15f && ISAddGold) {
 			num = 0;
@@ -418,7 +418,7 @@ public class CityIcon : MonoBehaviour
 				GetGoldNum -= GoldSubNum;
 				PlayerPrefsController.playerMoney += GoldSubNum;
 			}
-			if (GetGoldNum < GoldSubNum){
+			if (GetGoldNum <= NowIntTenGold){
 				PlayerPrefsController.playerMoney += NowIntTenGold;
 				ISAddGold = false;
 			}

@@ -14,7 +14,7 @@ public static class ConfigPrefsController
     public static float[] cardsEffectGold = { 15, 15, 15, 15, 15, 15, 15, 15, 15, 15 };
 
     // Store prices in gems: chests (Bronze, Silver, Gold, Gold x10), mercenaries; mercenaries also
-    // need that many cities of the empire. Free chest video cooldowns in seconds.
+    // need that percent of the map's cities. Free chest video cooldowns in seconds.
     public static int[] storePriceChest = { 20, 50, 120, 1000 };
     public static int[] storeChestVideoCD = { 3600, 14400, 43200, 86400 };
     public static int[] storePriceMercenary = { 100, 150, 200, 150, 200, 250, 300, 300, 350 };

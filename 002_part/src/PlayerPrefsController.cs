@@ -315,11 +315,11 @@ public static class PlayerPrefsController
     }
 
     /// <summary>
-    /// How many cities of the empire the player holds.
+    /// The percent of the map's cities the player holds.
     /// </summary>
-    public static int GetEmpireCompleted()
+    public static float GetEmpireCompleted()
     {
-        return CitiesConquered.Count(conquered => conquered);
+        return CitiesConquered.Count(conquered => conquered) * 100f / CITY_COUNT;
     }
 
     public static long GetChestVideoCdEndTime(int chestIndex)

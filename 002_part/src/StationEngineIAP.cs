@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// In-app purchases of gems and offers. The offer is sold as the gem pack (StoreGem id) it stands on.
@@ -16,11 +17,19 @@ public class StationEngineIAP : AbstractStationEngineComponent
     }
 
     /// <summary>
-    /// Gives the gems of the bought gem pack.
+    /// Gives the gems of the bought gem pack, with the extra the store shows on its first purchase
+    /// (UIStoreIAPs.UPdateText: pack 0 half its count, pack 1 three times, the others the same again).
     /// </summary>
     public void CollectIAPGems(int storeGemIndex)
     {
-        IAPManager.Instance.GetRewards(new List<RewardData> { new RewardData { item = Items.Gem, number = IAPManager.Instance.GetStoreGemById(storeGemIndex).count } });
+        StoreGem storeGem = IAPManager.Instance.GetStoreGemById(storeGemIndex);
+        int gems = storeGem.count;
+        if (PlayerPrefs.GetInt("StoreFirst" + storeGem.id, 0) != 1)
+        {
+            gems += storeGemIndex == 0 ? storeGem.count / 2 : storeGemIndex == 1 ? storeGem.count * 3 : storeGem.count;
+            PlayerPrefs.SetInt("StoreFirst" + storeGem.id, 1);
+        }
+        IAPManager.Instance.GetRewards(new List<RewardData> { new RewardData { item = Items.Gem, number = gems } });
     }
 
     /// <summary>

@@ -55,6 +55,7 @@ public class UIMapController : MonoBehaviour
     {
         SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
         ISexplore = false;
+        UIStoreMercenaries.IsStore = false;
         MainController.worldScreen = WorldScreen.Home;
         SceneManager.LoadScene("BaseScene");
     }
@@ -71,6 +72,8 @@ public class UIMapController : MonoBehaviour
 
     public void ButtonPressStore(int tabIndex)
     {
+        // The store and cards opened from the map, before a battle (UIStoreMercenaries, UIInventoryMenu).
+        UIStoreMercenaries.IsStore = true;
         UIManager.Instance.OpenCanvas(CanvasName.CanvasStore).GetComponent<UIStoreMenu>()
             .Initialize(tabIndex, SfxUIController.instance, StationInjector.the.InjectInstance<CardsController>());
     }

@@ -510,8 +510,8 @@ public class UIStoreMercenaries : MonoBehaviour
         GoldBox.sprite = CloseBoxSpr;
     }
     /// <summary>
-    /// A coin entry is always sent, even when it is 0. A gem entry is added only when gems were
-    /// earned.
+    /// Shows the reward already paid. A coin entry is always shown, even when it is 0. A gem entry
+    /// is added only when gems were earned.
     /// </summary>
     public void OpenBox()
     {
@@ -532,7 +532,7 @@ public class UIStoreMercenaries : MonoBehaviour
             reward3.number = getGems;
             rewards.Add(reward3);
         }
-        IAPManager.Instance.GetRewards(rewards);
+        RewardManager.instance.CreateReward(rewards);
         GetAwardPanel.SetActive(false);
 
     }

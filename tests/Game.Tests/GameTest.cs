@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
         UIController.ISwinBox = false;
         UIStoreMercenaries.IsStore = false;
         UIMapController.ISexplore = false;
+        UIVideoGift.Instance = null;
         Application.logMessageReceived += (message, stack, type) => { log.Add(message); logTypes.Add(type); };
     }
 
@@ -35,8 +36,13 @@ public abstract class GameTest : IDisposable
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
-    /// <summary>A tap on the scene's button of that name.</summary>
-    protected static void Click(string button) { GameObject.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); }
+    /// <summary>A tap on the scene's button of that name: as a touch, only an active, interactable button takes it.</summary>
+    protected static void Click(string button)
+    {
+        GameObject go = GameObject.Find(button);
+        Assert.True(go != null && go.GetComponent<UnityEngine.UI.Button>().interactable, button + " can't be tapped");
+        go.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    }
 
     public void Dispose() { EngineHost.Reset(); }
 }

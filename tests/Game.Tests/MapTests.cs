@@ -85,6 +85,7 @@ public class MapTests : GameTest
         Tap(neapolis.transform.position);
         UnityEngine.Object.FindObjectOfType<UIDefendColonyMenu>().ButtonDefend();
         Assert.Equal(WorldScreen.Defend, MainController.worldScreen);
+        Assert.Same(MusicController.instance.tracks[5], MusicController.instance.audioSource.clip);
         Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasLoadingInvasion));
         UIManager.Instance.CloseCanvas(CanvasName.CanvasLoadingInvasion);
         EngineHost.Step();
@@ -152,7 +153,7 @@ public class MapTests : GameTest
         OpenMap(() =>
         {
             Conquer(2, 2, 0);
-            PlayerPrefs.SetString("CityISConquered2", DateTime.Now.AddMinutes(-100).ToString());
+            PlayerPrefs.SetString("CityISConquered2", DateTime.Now.AddMinutes(-13).ToString());
             BankController.bankLevel = 1;
             PlayerPrefsController.MonthGiftBought = true;
         });
@@ -162,8 +163,8 @@ public class MapTests : GameTest
         Tap(neapolis.Goldbubble.transform.position);
         Assert.False(neapolis.Goldbubble.activeSelf);
         EngineHost.Run(2f);
-        Assert.Equal(286f, PlayerPrefsController.playerMoney);
-        Assert.Equal("+286", GameObject.Find("TextGetGold").GetComponent<Text>().text);
+        Assert.Equal(36f, PlayerPrefsController.playerMoney);
+        Assert.Equal("+36", GameObject.Find("TextGetGold").GetComponent<Text>().text);
         Assert.True((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("CityISConquered2"))).TotalMinutes < 1);
         Assert.DoesNotContain(LogType.Exception, logTypes);
     }
@@ -181,12 +182,14 @@ public class MapTests : GameTest
     public void MercenaryHiredAndSentExploringFromTheStoreEndsWithItsRewardOrAnEarlyRecallForGems()
     {
         OpenMap(() => { Conquer(2, 4, 0); Conquer(1, 1, 0); PlayerPrefsController.playerGems = 105; });
-        OpenMercenaries().ButtonBuyMercenary(0);
+        UIStoreMercenaries panel = OpenMercenaries();
+        Click("buttonMercenarys0");
         Assert.True(PlayerPrefsController.UnitsTechMercenary[0]);
         Assert.Equal(5, PlayerPrefsController.playerGems);
-        // The owned mercenary's button in the store's new panel: the store closes, the map explores for it.
+        // The owned mercenary's button: the store closes, the map explores for it.
         EngineHost.Step();
-        Find<UIStoreMercenaries>().ButtonBuyMercenary(0);
+        Assert.Equal("Adventure", Find<UIStoreMercenaries>().UnLockedHideText[0].text);
+        Click("buttonMercenarys0");
         Assert.True(UIMapController.ISexplore);
         CityIcon neapolis = City("City_NEAPOLIS");
         Assert.Equal("Can explore", neapolis.ISexploreText.GetComponent<Text>().text);
@@ -200,28 +203,48 @@ public class MapTests : GameTest
         Assert.Equal("Exploring", neapolis.ISexploreText.GetComponent<Text>().text);
         Assert.False(UIMapController.ISexplore);
 
-        UIStoreMercenaries panel = OpenMercenaries();
-        panel.DoubleAwardOrPromptlyRecall(0);
+        panel = OpenMercenaries();
+        EngineHost.Run(2f);
+        Assert.StartsWith("00:29:", panel.AdventureTimeText[0].text);
+        Assert.Equal("Exploring", panel.AdventBtnText[0].text);
+        Click("mercenaryBack0");
         Assert.Equal("10", panel.CostText.text);
-        panel.CostGemsToCallBack();
+        Click("ButtonCostGems");
         Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
         Assert.True(PlayerPrefs.HasKey("Difficulty0"));
         UIManager.Instance.CloseCanvas(CanvasName.CanvasGemGift);
         PlayerPrefsController.playerGems = 12;
-        panel.CostGemsToCallBack();
+        Click("ButtonCostGems");
         Assert.Equal(4, PlayerPrefsController.playerGems);
         Assert.Equal(500f, PlayerPrefsController.playerMoney);
         Assert.False(PlayerPrefs.HasKey("AdventureTime0"));
+        Click("GoldBox");
+        Assert.NotNull(Find<RewardAnimation>());
+        Assert.Equal(4, PlayerPrefsController.playerGems);
+        Assert.Equal(500f, PlayerPrefsController.playerMoney);
 
-        panel.ButtonBuyMercenary(0);
+        Click("buttonMercenarys0");
         Tap(neapolis.transform.position);
         PlayerPrefs.SetString("AdventureTime0", DateTime.Now.AddSeconds(-1).ToString()); // its half hour has passed
         panel = OpenMercenaries();
-        panel.DoubleAwardOrPromptlyRecall(0);
+        Assert.Equal("Collect", panel.AdventBtnText[0].text);
+        Click("mercenaryAdventure0");
+        Click("GoldBox");
+        Assert.Equal(6, PlayerPrefsController.playerGems);
+        Assert.Equal(1000f, PlayerPrefsController.playerMoney);
+
+        // A finished adventure's other button doubles the reward after a video.
+        Click("buttonMercenarys0");
+        Tap(neapolis.transform.position);
+        PlayerPrefs.SetString("AdventureTime0", DateTime.Now.AddSeconds(-1).ToString());
+        OpenMercenaries();
+        Click("mercenaryBack0");
         EngineHost.Run(0.5f);
-        Assert.Equal(8, PlayerPrefsController.playerGems);
-        Assert.Equal(1500f, PlayerPrefsController.playerMoney);
+        Assert.Equal(10, PlayerPrefsController.playerGems);
+        Assert.Equal(2000f, PlayerPrefsController.playerMoney);
         Assert.False(PlayerPrefs.HasKey("Difficulty0"));
+        Click("ButtonMainMenu");
+        Assert.False(UIStoreMercenaries.IsStore);
         Assert.DoesNotContain(LogType.Exception, logTypes);
     }
 

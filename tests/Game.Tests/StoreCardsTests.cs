@@ -71,14 +71,20 @@ public class StoreCardsTests : GameTest
         Assert.Equal(0, PlayerPrefsController.playerGems);
         Assert.Equal(-1, PaymentSDK.Instance.curPayId);
 
+        // The first purchase of a pack gives the extra it shows; a second, the count alone.
+        Assert.Equal("+ 600", iaps.textExtraIAP[3].text);
         AndroidJava.Payment.testPays = true;
         try
         {
             iaps.ButtonBuyIAP(3);
             EngineHost.Run(0.2f);
+            Assert.Equal(1200, PlayerPrefsController.playerGems);
+            Assert.Equal("", iaps.textExtraIAP[3].text);
+            iaps.ButtonBuyIAP(3);
+            EngineHost.Run(0.2f);
         }
         finally { AndroidJava.Payment.testPays = false; }
-        Assert.Equal(600, PlayerPrefsController.playerGems);
+        Assert.Equal(1800, PlayerPrefsController.playerGems);
         Assert.Equal(1, PlayerPrefs.GetInt("IsRemoveADs"));
         Assert.NotNull(Find<RewardAnimation>());
     }
@@ -162,18 +168,22 @@ public class StoreCardsTests : GameTest
     {
         Load(GameScenes.FirstScene, 0.5f);
         PlayerPrefsController.playerGems = 500;
-        for (int i = 0; i < 3; i++) PlayerPrefsController.CitiesConquered[i] = true;
+        // 4 of the map's 80 cities: 5 %.
+        for (int i = 0; i < 4; i++) PlayerPrefsController.CitiesConquered[i] = true;
         UIStoreMenu store = OpenStore(3);
         UIStoreMercenaries mercenaries = Panel<UIStoreMercenaries>(store);
 
-        mercenaries.ButtonBuyMercenary(2);
-        Assert.False(PlayerPrefsController.UnitsTechMercenary[2]);
+        Assert.Equal("Empire size 8%", mercenaries.textRequirementMercenary[3].text);
+        mercenaries.ButtonBuyMercenary(3);
+        Assert.False(PlayerPrefsController.UnitsTechMercenary[3]);
         Assert.Equal(500, PlayerPrefsController.playerGems);
 
-        mercenaries.ButtonBuyMercenary(0);
-        Assert.True(PlayerPrefsController.UnitsTechMercenary[0]);
-        Assert.Equal(400, PlayerPrefsController.playerGems);
-        Assert.StartsWith("1,0,0", PlayerPrefs.GetString("UnitsTechMercenary"));
+        mercenaries.ButtonBuyMercenary(2);
+        Assert.True(PlayerPrefsController.UnitsTechMercenary[2]);
+        EngineHost.Step();
+        Assert.Equal("Unlocked", Panel<UIStoreMercenaries>(store).UnLockedHideText[2].text);
+        Assert.Equal(300, PlayerPrefsController.playerGems);
+        Assert.StartsWith("0,0,1,0", PlayerPrefs.GetString("UnitsTechMercenary"));
 
         GameObject window = new GameObject("UIWindowStoreMercenary", typeof(RectTransform));
         var legacy = GamePrefabs.Blanks(window.AddComponent<UIWindowStoreMercenary>());
@@ -183,7 +193,7 @@ public class StoreCardsTests : GameTest
         StationInjector.the.InjectInstance<UILayersController>().AddLayer(window);
         legacy.ButtonOk();
         Assert.True(PlayerPrefsController.UnitsTechMercenary[1]);
-        Assert.Equal(250, PlayerPrefsController.playerGems);
+        Assert.Equal(150, PlayerPrefsController.playerGems);
     }
 
     static void GiveCards(CardEffect effect, CardGrade grade, int count)
@@ -305,6 +315,7 @@ public class StoreCardsTests : GameTest
         PlayerPrefsController.Load();
         GiveCards(CardEffect.ArcherDamage, CardGrade.Iron, 3);
         GiveCards(CardEffect.TowerDamage, CardGrade.Tin, 3);
+        GiveCards(CardEffect.MeleeDamage, CardGrade.Bronze, 3);
         PlayerPrefsController.SaveCards();
         Load(GameScenes.FirstScene, 0.5f);
         PlayerPrefsController.playerMoney = 600;
@@ -319,6 +330,14 @@ public class StoreCardsTests : GameTest
             compose.ComposeCardCost();
         }
 
+        // The day's first lack of gems opens the gem pack, not the video gift.
+        compose.selectCardGrade(2);
+        FuseShown();
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
+        Assert.Equal(3, CardsOf(CardEffect.MeleeDamage, CardGrade.Bronze));
+        Assert.DoesNotContain(LogType.Exception, logTypes);
+        for (int i = 0; i < 3; i++) compose.ReturnCard(i);
+
         compose.selectCardGrade(1);
         FuseShown();
         Assert.Equal("Free coins", Find<UIVideoGift>().txtTittle.text);
@@ -331,7 +350,7 @@ public class StoreCardsTests : GameTest
         Assert.Equal(100f, PlayerPrefsController.playerMoney);
         Assert.Equal(0, CardsOf(CardEffect.ArcherDamage, CardGrade.Iron));
         Assert.Equal(1, CardsOf(CardEffect.ArcherDamage, CardGrade.Tin));
-        Assert.Contains("4,4,4,4", PlayerPrefs.GetString("cardGradeArray"));
+        Assert.Equal("4,4,4,0,0,0,4", PlayerPrefs.GetString("cardGradeArray"));
         EngineHost.Run(6f);
         Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.CardsMix));
     }

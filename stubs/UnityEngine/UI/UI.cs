@@ -7,13 +7,38 @@ using UnityEngine.Events;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
+        // The calls a saved prefab holds, as the inspector sets them: a method of one of its objects,
+        // with an int argument or none. Instantiate points each at the copy's object.
+        public List<PersistentCall> persistentCalls = new List<PersistentCall>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        public void AddPersistentListener(UnityAction call) { AddPersistent(call, null); }
+        public void AddPersistentListener(UnityAction<int> call, int argument) { AddPersistent(call, argument); }
+        void AddPersistent(Delegate call, int? argument)
+        {
+            persistentCalls.Add(new PersistentCall { target = (Object)call.Target, methodName = call.Method.Name, hasArgument = argument.HasValue, intArgument = argument ?? 0 });
+        }
+        public void Invoke()
+        {
+            foreach (PersistentCall c in persistentCalls.ToArray())
+                c.target.GetType().GetMethod(c.methodName, c.hasArgument ? new[] { typeof(int) } : Type.EmptyTypes)
+                    .Invoke(c.target, c.hasArgument ? new object[] { c.intArgument } : null);
+            foreach (UnityAction a in listeners.ToArray()) a();
+        }
+    }
+
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+        public bool hasArgument;
+        public int intArgument;
     }
 }
 
