@@ -29,6 +29,7 @@ public static partial class GamePrefabs
                     ("imageHistory" + unit + "Frame", PlayerPrefsController.UNIT_TIERS), ("objectHistoryLock" + unit, PlayerPrefsController.UNIT_TIERS) });
             }
             BlankArrays(Blanks(units), 2 * PlayerPrefsController.UNIT_TIERS, tiers.ToArray());
+            Child(units, "ButtonUnitsRestraint").AddComponent<Button>().onClick.AddPersistentListener(units.ShowUnitsRestraint);
         }));
 
         GameObject heroItem = EngineHost.CreatePrefab("HeroSelector", go => BlankArrays(Blanks(go.AddComponent<UIHeroSelector>()), PlayerPrefsController.HERO_COUNT));
@@ -46,7 +47,8 @@ public static partial class GamePrefabs
             unlock.heroesData = Resources.Load<ConfigHeroesData>(GameScenes.ConfigHeroesDataPath);
             BlankArrays(Blanks(unlock), PlayerPrefsController.MERCENARY_COUNT);
         }));
-        EngineHost.RegisterPrefab("UIWindows/CanvasInfoBonusWeapon", EngineHost.CreatePrefab("CanvasInfoBonusWeapon", go => go.AddComponent<Canvas>()));
+        EngineHost.RegisterPrefab("UIWindows/CanvasInfoBonusWeapon", EngineHost.CreatePrefab("CanvasInfoBonusWeapon", go =>
+            Child(go.AddComponent<Canvas>(), "ButtonCloseInfoBonusWeapon").AddComponent<Button>().onClick.AddPersistentListener(CloseInfoBonusWeapon)));
         EngineHost.RegisterPrefab("UIWindows/CanvasResetXP", Prefab<UIWindowResetXP>("CanvasResetXP"));
 
         EngineHost.RegisterPrefab(TutorialController.TEMPLATE_PATH, EngineHost.CreatePrefab("CanvasTutorial", go =>
@@ -63,6 +65,9 @@ public static partial class GamePrefabs
         EngineHost.RegisterPrefab("UiEffects/UI_01_01", EngineHost.CreatePrefab("UI_01_01", go =>
             new GameObject("Particles").AddComponent<ParticleSystem>().transform.SetParent(go.AddComponent<Canvas>().transform)));
     }
+
+    /// <summary>The units window's table of which unit beats which: its close button closes it as the layer it opened as.</summary>
+    static void CloseInfoBonusWeapon() { UIManager.Instance.CloseCanvas(CanvasName.CanvasInfoBonusWeapon); }
 
     /// <summary>
     /// Fills each serialized array of objects, components or art that is unset or holds unset

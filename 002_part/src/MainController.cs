@@ -44,6 +44,9 @@ public class MainController : MonoBehaviour
     {
         PlayerPrefsController.SaveLevelUp(1);
         Debug.Log("Level up: " + PlayerPrefsController.playerLevel);
+        // The level-up window closes itself after its animation; one shows for several levels at once.
+        if (!UIManager.Instance.IsCanvasOpen(CanvasName.CanvasLevelUp))
+            UIManager.Instance.OpenCanvas(CanvasName.CanvasLevelUp);
     }
 
     /// <summary>

@@ -62,8 +62,14 @@ public class OfferController : MonoBehaviour
 
     /// <summary>
     /// Over the base: shows the running offer's bar, or makes a new offer once its wave is reached.
+    /// The window that asks closes after asking, so the layers are read once it is gone.
     /// </summary>
     public void ShowOffer()
+    {
+        Invoke(nameof(ShowOfferOverTheBase), 0f);
+    }
+
+    void ShowOfferOverTheBase()
     {
         if (StationInjector.the.InjectInstance<UILayersController>().currentLayerIndex != 0)
             return;

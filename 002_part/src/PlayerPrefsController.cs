@@ -112,11 +112,11 @@ public static class PlayerPrefsController
     public static string MonthGiftCollectPrevDate { get { return PlayerPrefs.GetString("MonthGiftCollectPrevDate", ""); } set { PlayerPrefs.SetString("MonthGiftCollectPrevDate", value); } }
 
     /// <summary>
-    /// Buying the month gift starts its days from today.
+    /// Buying the month gift starts its days from today; it counts as bought while it has days left.
     /// </summary>
     public static bool MonthGiftBought
     {
-        get { return GetBool("MonthGiftBought", false); }
+        get { return MonthGiftLeftDays > 0; }
         set
         {
             SetBool("MonthGiftBought", value);
@@ -131,7 +131,7 @@ public static class PlayerPrefsController
     {
         get
         {
-            if (!MonthGiftBought)
+            if (!GetBool("MonthGiftBought", false))
             {
                 return 0;
             }
@@ -333,7 +333,8 @@ public static class PlayerPrefsController
     }
 
     /// <summary>
-    /// True on the first call of each local day (the daily login reward); the day is saved.
+    /// True on the first call of each local day (the daily login); the day is saved, and the
+    /// day-based packs (General on the map, Gem on a later lack of gems, New after wave 5) may show again.
     /// </summary>
     public static bool IsNextDay()
     {
@@ -343,6 +344,9 @@ public static class PlayerPrefsController
             return false;
         }
         PlayerPrefs.SetString("LastLoginDate", today);
+        PlayerPrefs.SetInt("HeroPackageNextDay", 0);
+        PlayerPrefs.SetInt("DiamondPackageNextDay", 0);
+        PlayerPrefs.SetInt("NewPlayerPackageNextDay", 0);
         return true;
     }
 

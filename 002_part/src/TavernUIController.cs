@@ -412,7 +412,7 @@ public class TavernUIController : MonoBehaviour
     }
     void ShowTavernHeroReward(int heroUnlockedIndex)
     {
-        var go = UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, false, true);
+        var go = UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, true, true);
         go.GetComponent<UIUnlockCharacter>().Initialize(ArmyType.Heroe, heroUnlockedIndex);
     }
     /// <summary>

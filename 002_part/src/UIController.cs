@@ -44,8 +44,26 @@ public class UIController : MonoBehaviour
         // The main UI is the base layer that windows open over.
         StationInjector.the.InjectInstance<UILayersController>().SetBaseLayer(gameObject);
         UpdateUIUpgrade();
+        UpdateUIGems(false);
         UpdateExclamationUnits();
+        NotificationManager.ItemChanged += ItemChangedCallback;
         ShowWhatsNew();
+    }
+
+    void OnDestroy()
+    {
+        NotificationManager.ItemChanged -= ItemChangedCallback;
+    }
+
+    /// <summary>
+    /// The counters follow the saved gems and coins.
+    /// </summary>
+    void ItemChangedCallback(Items item)
+    {
+        if (item == Items.Gem)
+            UpdateUIGems(false);
+        else if (item == Items.Coin)
+            textMoney.text = StationFormatter.FormatNumber(PlayerPrefsController.playerMoney);
     }
 
     /// <summary>

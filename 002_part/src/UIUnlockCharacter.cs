@@ -103,7 +103,7 @@ public class UIUnlockCharacter : MonoBehaviour
     public void ButtonPressClose()
     {
         sfxUiController.PlaySound(SfxUI.ClickClose);
-        UIManager.Instance.CloseCanvas(CanvasName.CanvasNewCharacter, false, true);
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasNewCharacter, true, true);
     }
 
     public void ButtonPressStore()
@@ -133,7 +133,7 @@ public class UIUnlockCharacter : MonoBehaviour
 
         // Closes this canvas before opening the store. If neither controller exists, the popup
         // just closes.
-        UIManager.Instance.CloseCanvas(CanvasName.CanvasNewCharacter, false, true);
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasNewCharacter, true, true);
 
         if (uiMapController != null)
         {

@@ -83,6 +83,7 @@ public class DebugTests : GameTest
         Run("SetGold", "5000");
         Run("SetLevel", "5");
         Run("SetExperience", "250");
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasLevelUp));
         Run("SetWave", "12");
         Run("UnlockHeroes", "3");
         Run("UnlockMercenaries", "2");

@@ -38,7 +38,7 @@ public class GiftsTests : GameTest
     }
 
     [Fact]
-    public void BoughtMonthCardGivesItsGemsAndCoinsOnceADay()
+    public void BoughtMonthCardGivesItsGemsAndCoinsOnceADayUntilItsDaysRunOut()
     {
         Load(GameScenes.FirstScene, 0.5f);
         PlayerPrefsController.MonthGiftBought = true;
@@ -54,16 +54,27 @@ public class GiftsTests : GameTest
         Assert.False(month.btnCollect.gameObject.activeSelf);
         Assert.True(month.btnCollected.gameObject.activeSelf);
         Assert.False(PlayerPrefsController.MonthGiftCollectToday());
+
+        // Thirty days on, the card can be bought again.
+        PlayerPrefs.SetString("MonthGiftBuyDate", System.DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd"));
+        month.UpdateMsg();
+        Assert.False(PlayerPrefsController.MonthGiftBought);
+        Assert.True(month.btnBuy.gameObject.activeSelf);
     }
 
     [Fact]
-    public void LackOfGemsOpensTheGemPackOnceADayThenTheVideoGift()
+    public void LackOfGemsOpensTheGemPackTwiceADayAfterTheTutorialThenTheVideoGift()
     {
+        for (int i = 0; i < PlayerPrefsController.TUTORIAL_STEP_COUNT; i++) PlayerPrefs.SetInt(PlayerPrefsController.TUTORIAL_STEP_PREFIX + i, 1);
         Load(GameScenes.FirstScene, 0.5f);
         NotificationManager.RaiseItemLack(Items.Gem, 50);
         Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
         Assert.Equal(TimeManager.GetLocalTimeFormat(), PlayerPrefsController.GemGiftShowPrevDate);
 
+        // The day's login lets the pack show once more on a later lack.
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasGemGift);
+        NotificationManager.RaiseItemLack(Items.Gem, 50);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
         UIManager.Instance.CloseCanvas(CanvasName.CanvasGemGift);
         NotificationManager.RaiseItemLack(Items.Gem, 50);
         Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
@@ -139,10 +150,12 @@ public class GiftsTests : GameTest
         PlayerPrefsController.playerWave = 4;
         MainController main = StationInjector.the.InjectInstance<MainController>();
         main.ShowOffer();
+        EngineHost.Step();
         Assert.Null(Find<UIShowOfferController>());
 
         PlayerPrefsController.playerWave = 5;
         main.ShowOffer();
+        EngineHost.Step();
         UIShowOfferController bar = Find<UIShowOfferController>();
         EngineHost.Run(1f);
         Assert.Equal("59:59", bar.timerText.text);
@@ -163,7 +176,31 @@ public class GiftsTests : GameTest
         EngineHost.Run(1f);
         Assert.True(menu == null && bar == null);
         main.ShowOffer();
+        EngineHost.Step();
         Assert.Null(Find<UIShowOfferController>());
+    }
+
+    [Fact]
+    public void OfferBarShowsOverTheBaseOnceTheTrainOrTheCardsWindowHasClosed()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        PlayerPrefsController.playerWave = 12;
+        Click("ButtonTrain");
+        EngineHost.Step();
+        Find<UITrain>().ButtonClose();
+        EngineHost.Run(0.1f);
+        Assert.NotNull(Find<UIShowOfferController>());
+
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasShowOffer, false);
+        EngineHost.Step();
+        PlayerPrefsController.cardEffectArray.Add(CardEffect.MeleeDamage);
+        PlayerPrefsController.cardGradeArray.Add(CardGrade.Iron);
+        Click("ButtonCards");
+        EngineHost.Step();
+        Assert.Null(Find<UIShowOfferController>());
+        UIController.instance.inventoryMenu.ButtonClose();
+        EngineHost.Step();
+        Assert.NotNull(Find<UIShowOfferController>());
     }
 
     [Fact]
@@ -215,21 +252,21 @@ public class GiftsTests : GameTest
     }
 
     [Fact]
-    public void NewGiftOpensAfterTheFifthWaveOnlyOnceItsFlagIsClear()
+    public void NewGiftOpensAfterTheFifthWaveOnceADay()
     {
         Load(GameScenes.FirstScene, 0.5f);
         PlayerPrefsController.playerWave = 5;
         for (int i = 0; i < PlayerPrefsController.TUTORIAL_STEP_COUNT; i++) PlayerPrefs.SetInt(PlayerPrefsController.TUTORIAL_STEP_PREFIX + i, 1);
         UIManager.Instance.OpenCanvas(CanvasName.CanvasWin);
         EngineHost.Run(3.2f);
-        Assert.Null(Find<UINewGift>());
-
-        PlayerPrefs.SetInt("NewPlayerPackageNextDay", 0);
-        UIManager.Instance.OpenCanvas(CanvasName.CanvasWin);
-        EngineHost.Run(3.2f);
         Assert.NotNull(Find<UINewGift>());
         Assert.Equal(1, PlayerPrefs.GetInt("NewPlayerPackageNextDay"));
         Assert.Null(Find<MoneyForVideo>());
+
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasNewGift);
+        UIManager.Instance.OpenCanvas(CanvasName.CanvasWin);
+        EngineHost.Run(3.2f);
+        Assert.Null(Find<UINewGift>());
     }
 
     [Fact]

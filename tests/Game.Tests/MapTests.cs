@@ -123,6 +123,22 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void DaysFirstAttackAfterTheTutorialOffersTheGeneralPackThenAttacks()
+    {
+        OpenMap(() => { for (int i = 0; i < PlayerPrefsController.TUTORIAL_STEP_COUNT; i++) PlayerPrefs.SetInt(PlayerPrefsController.TUTORIAL_STEP_PREFIX + i, 1); });
+        CityIcon capua = City("City_CAPUA");
+        Tap(capua.transform.position);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGeneralGift));
+        Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasLoadingInvasion));
+
+        Find<UIGeneralGift>().OnCloseClick();
+        EngineHost.Step();
+        Tap(capua.transform.position);
+        Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasLoadingInvasion));
+        Assert.False(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGeneralGift));
+    }
+
+    [Fact]
     public void DragPansInsideTheBoundsAndPinchZoomsWithinLimits()
     {
         OpenMap();

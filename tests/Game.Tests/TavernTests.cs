@@ -240,7 +240,19 @@ public class TavernTests : GameTest
         Assert.Equal(0, PlayerPrefsController.playerGems);
         Assert.Equal(1, tavern.weekliesCompleted);
         Assert.Equal(0, tavern.dailiesCompleted);
-        Assert.Equal("Gob", Find<UIUnlockCharacter>().textName.text);
+        UIUnlockCharacter popup = Find<UIUnlockCharacter>();
+        Assert.Equal("Gob", popup.textName.text);
+        Assert.Equal("Throws fire on the enemy lines", popup.textDescription.text);
+
+        // The popup is a layer over the tavern's: each close pops its own, and the base shows again.
+        UILayersController layers = StationInjector.the.InjectInstance<UILayersController>();
+        popup.ButtonPressClose();
+        EngineHost.Step();
+        Assert.Equal(1, layers.currentLayerIndex);
+        Find<TavernUIController>().CloseButton();
+        EngineHost.Step();
+        Assert.Equal(0, layers.currentLayerIndex);
+        Assert.Equal(1f, UIController.instance.canvasGroup.alpha);
     }
 
     [Fact]

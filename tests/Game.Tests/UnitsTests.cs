@@ -35,6 +35,11 @@ public class UnitsTests : GameTest, System.IDisposable
         Press("ButtonUnits");
         UIUnitsUpgrade units = Find<UIUnitsUpgrade>();
         Assert.Equal("Hastatus", units.textNameMelee.text);
+        // The table of which unit beats which opens over the window and closes by its own button.
+        Press("ButtonUnitsRestraint");
+        Assert.Equal(CanvasName.CanvasInfoBonusWeapon, UIManager.Instance.GetCurrentCanvas());
+        Press("ButtonCloseInfoBonusWeapon");
+        Assert.Equal(CanvasName.CanvasUnitsTree, UIManager.Instance.GetCurrentCanvas());
 
         units.ButtonPressUpgrade(0);
         Assert.Equal(1, PlayerPrefsController.UnitsTechMelee[0]);
@@ -53,7 +58,9 @@ public class UnitsTests : GameTest, System.IDisposable
         Assert.Equal(3, PlayerPrefsController.UnitsTechMelee[0]);
 
         for (int i = 0; i < 4; i++) PlayerPrefsController.UnitsTechSiege[i] = 3;
+        for (int i = 0; i < 2; i++) PlayerPrefsController.UnitsTechSpear[i] = 3;
         units.UpdateWindowExternal();
+        Assert.Equal(("Hoplite", "Siege Tower"), (units.textNameSpear.text, units.textNameSiege.text));
         Assert.False(units.buttonUpgradeSiege.interactable);
         Assert.False(units.textButtonPriceSiege.gameObject.activeSelf);
         Assert.Equal("MAX", units.textButtonUpgrateSiege.text);
@@ -138,7 +145,7 @@ public class UnitsTests : GameTest, System.IDisposable
     public void UnlockPopupShowsTheCharacterAndSavesItsFlagLeadsToTheStoreAndTheCardClosesItself()
     {
         LoadBase();
-        UIUnlockCharacter Popup() { return UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, false, true).GetComponent<UIUnlockCharacter>(); }
+        UIUnlockCharacter Popup() { return UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, true, true).GetComponent<UIUnlockCharacter>(); }
         var popup = Popup();
         popup.Initialize(ArmyType.Mercenary, 1);
         Assert.Equal(("New mercenary unlocked", "Italian Swordsman"), (popup.textTitle.text, popup.textName.text));

@@ -10,6 +10,22 @@ public class WindowsTests : GameTest
     GameObject Window(string name) { return new GameObject(name, typeof(RectTransform)); }
 
     [Fact]
+    public void MainUICountersShowTheSavedGemsAndCoinsAndFollowTheirChanges()
+    {
+        PlayerPrefs.SetInt("playerGems", 120);
+        PlayerPrefs.SetFloat("playerMoney", 900);
+        Load(GameScenes.FirstScene, 0.5f);
+        Assert.Equal(("120", "900"), (UIController.instance.textGems.text, UIController.instance.textMoney.text));
+
+        IAPManager.Instance.GetRewards(new System.Collections.Generic.List<RewardData>
+        {
+            new RewardData { item = Items.Gem, number = 230 },
+            new RewardData { item = Items.Coin, number = 877 }
+        });
+        Assert.Equal(("350", "1.8K"), (UIController.instance.textGems.text, UIController.instance.textMoney.text));
+    }
+
+    [Fact]
     public void LayerStackClosesTheNamedLayerAndShiftsTheOnesAbove()
     {
         Load(GameScenes.FirstScene, 0.5f);

@@ -2,6 +2,7 @@
 // Button's onClick runs its listeners; nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events
@@ -13,21 +14,22 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        // The calls a saved prefab holds, as the inspector sets them: a method of one of its objects,
-        // with an int argument or none. Instantiate points each at the copy's object.
+        // The calls a saved prefab holds, as the inspector sets them: a method of one of its objects
+        // (Instantiate points it at the copy's object) or a static one, with an int argument or none.
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void AddPersistentListener(UnityAction call) { AddPersistent(call, null); }
         public void AddPersistentListener(UnityAction<int> call, int argument) { AddPersistent(call, argument); }
         void AddPersistent(Delegate call, int? argument)
         {
-            persistentCalls.Add(new PersistentCall { target = (Object)call.Target, methodName = call.Method.Name, hasArgument = argument.HasValue, intArgument = argument ?? 0 });
+            persistentCalls.Add(new PersistentCall { target = (Object)call.Target, type = call.Method.DeclaringType.AssemblyQualifiedName,
+                methodName = call.Method.Name, hasArgument = argument.HasValue, intArgument = argument ?? 0 });
         }
         public void Invoke()
         {
             foreach (PersistentCall c in persistentCalls.ToArray())
-                c.target.GetType().GetMethod(c.methodName, c.hasArgument ? new[] { typeof(int) } : Type.EmptyTypes)
-                    .Invoke(c.target, c.hasArgument ? new object[] { c.intArgument } : null);
+                Type.GetType(c.type).GetMethod(c.methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static,
+                    c.hasArgument ? new[] { typeof(int) } : Type.EmptyTypes).Invoke(c.target, c.hasArgument ? new object[] { c.intArgument } : null);
             foreach (UnityAction a in listeners.ToArray()) a();
         }
     }
@@ -36,6 +38,7 @@ namespace UnityEngine.Events
     public class PersistentCall
     {
         public Object target;
+        public string type;
         public string methodName;
         public bool hasArgument;
         public int intArgument;
