@@ -66,9 +66,9 @@ public static partial class GamePrefabs
         {
             TavernUIController window = go.AddComponent<TavernUIController>();
             int days = ConfigPrefsController.maxAmountOfDailies;
-            window.rewardGlow = Objects(go, "RewardGlow", days - 1);
-            window.rewardGlowSilver = Objects(go, "RewardGlowSilver", days - 1);
-            window.rewardGlowGold = Objects(go, "RewardGlowGold", days - 1);
+            window.rewardGlow = Objects(go, "RewardGlow", days);
+            window.rewardGlowSilver = Objects(go, "RewardGlowSilver", days);
+            window.rewardGlowGold = Objects(go, "RewardGlowGold", days);
             window.rewardObject = Objects(go, "Reward", days - 1);
             window.currentChallengeGlow = Objects(go, "CurrentChallengeGlow", days);
             window.challengeSlotsFill = Widgets<Image>(go, "ChallengeSlot", days);

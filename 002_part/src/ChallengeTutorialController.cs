@@ -47,6 +47,11 @@ public class ChallengeTutorialController : MonoBehaviour
 
     private void EndTutorial()
     {
+        // The challenge goes on by itself: the message shows for a moment.
+        if (showEndDialog)
+        {
+            UIGenericDialog.CreateGenericDialogTimed(tutorialEndDialogTextKey);
+        }
         challengeSpawner.gameObject.SetActive(true);
         Destroy(gameObject);
     }

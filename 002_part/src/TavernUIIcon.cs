@@ -206,8 +206,8 @@ public class TavernUIIcon : MonoBehaviour
     }
     public void TryIconGlow()
     {
-		// No glow while the tavern window is open or outside the defence screen.
-		if (timeRetriever.status == AbstractStationEngineComponent.ComponentStatus.INITIALIZED && CheckTavernGlow() && tavernWindow == null && MainController.worldScreen == WorldScreen.Defend)
+		// No glow while the tavern window is open or outside the base the player defends.
+		if (timeRetriever.status == AbstractStationEngineComponent.ComponentStatus.INITIALIZED && CheckTavernGlow() && tavernWindow == null && MainController.worldScreen == WorldScreen.Home)
         {
             glowImage.enabled = true;
             float time = 0.4f;
@@ -222,7 +222,7 @@ public class TavernUIIcon : MonoBehaviour
     }
     public void TryMoveToIcon()
     {
-        if(MainController.worldScreen == WorldScreen.Defend && tavernController.moveToIcon)
+        if(MainController.worldScreen == WorldScreen.Home && tavernController.moveToIcon)
         {
             StationInjector.the.InjectInstance<Touch_Battle>().MoveCameraToEdge();
         }

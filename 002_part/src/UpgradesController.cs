@@ -25,7 +25,7 @@ public class UpgradesController : MonoBehaviour
 
     /// <summary>
     /// Puts up the towers and catapults the wall level allows (they fire the ammo saved for their
-    /// slot); with setHeroes, the selected heroes take their places too.
+    /// slot) and the tavern once it is open; with setHeroes, the selected heroes take their places too.
     /// </summary>
     public void SetInitialStructure(bool setHeroes = false)
     {
@@ -37,6 +37,7 @@ public class UpgradesController : MonoBehaviour
         {
             catapultsController[i].SetActive(PlayerPrefsController.WallLvl >= catapultsUnlockWallLvl);
         }
+        TrySetTavern();
         if (setHeroes)
         {
             SetHeroes();

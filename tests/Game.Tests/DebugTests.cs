@@ -147,14 +147,22 @@ public class DebugTests : GameTest
     [Fact]
     public void J56_DailiesCommands_SetTheTavernState()
     {
+        PlayerPrefs.SetInt("WallLvl", 3);
         Start();
         Assert.Contains("Dailies", console.tabsTransform.GetComponentsInChildren<Text>(true).Select(t => t.text));
-        Run("SetDailiesCompleted", "3");
+        Run("SetDailiesCompleted", "6");
         Run("DailyAndChallengeComplete");
+        // The week's last day won: the tavern window shows its claim and its glow.
+        Find<TavernUIIcon>().tavernIcon.GetComponent<Button>().onClick.Invoke();
+        EngineHost.Step();
+        TavernUIController window = Find<TavernUIController>();
+        Assert.True(window.claimButtonParentObject.activeSelf && window.rewardGlow[6].activeSelf);
+        Assert.DoesNotContain(LogType.Exception, logTypes);
+        window.CloseButton();
         Run("RewardClaimed");
         Run("SetTimer", "100");
         TavernController tavern = Find<TavernController>();
-        Assert.Equal(4, tavern.challengesCompleted);
+        Assert.Equal(7, tavern.challengesCompleted);
         Assert.Equal(1, tavern.hasWonDaily);
         Assert.Equal(1, tavern.hasClaimedReward);
         Assert.Equal(100f, tavern.tavernTimer.currentValue);

@@ -16,9 +16,15 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         EngineHost.EchoLog = false;
-        GameScenes.Boot();
+        NewProcess();
         // A returning player who has seen this version's What's New window; its own test clears this.
         PlayerPrefs.SetString("WhatsNewVersion", Application.version);
+    }
+
+    /// <summary>A fresh engine on the saves in prefsFolder (null: new saves in memory).</summary>
+    protected void NewProcess(string prefsFolder = null)
+    {
+        GameScenes.Boot(prefsFolder);
         // The game's static state starts as in a fresh process (BaseScene sets the screen to Home).
         MainController.worldScreen = WorldScreen.Default;
         UIController.ISwinBox = false;

@@ -10,12 +10,33 @@ public class TavernTests : GameTest
     // low over the field, through any enemy between the archer and x ≈ 4.
     const float AimY = 491f;
 
-    public TavernTests()
+    public TavernTests() { ClearMissionPool(); }
+
+    static void ClearMissionPool()
     {
         // The tavern's pool of missions is static and lives as long as the process, as in a Unity
         // session; each test is a fresh session.
         ((System.Collections.IList)typeof(TavernController).GetField("availableChallenges",
             System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+    }
+
+    /// <summary>Saves kept in a folder of their own, so that a restart is a new process on them.</summary>
+    string SavesFolder()
+    {
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-saves-" + System.Guid.NewGuid().ToString("N"));
+        NewProcess(folder);
+        PlayerPrefs.SetString("WhatsNewVersion", Application.version);
+        return folder;
+    }
+
+    /// <summary>The app quits, and starts again on the same saves.</summary>
+    TavernController Restart(string folder)
+    {
+        EngineHost.Quit();
+        NewProcess(folder);
+        ClearMissionPool();
+        Load(GameScenes.FirstScene, 1f);
+        return Find<TavernController>();
     }
 
     TavernController Base(int wallLvl = 3, bool tutorialDone = true)
@@ -118,11 +139,20 @@ public class TavernTests : GameTest
     }
 
     [Fact]
-    public void LockedTavernSetsNoMission()
+    public void LockedTavernSetsNoMissionAndHidesUntilTheWallUpgradeOpensIt()
     {
         TavernController tavern = Base(wallLvl: 1);
         Assert.Null(tavern.challengeSelected);
         Assert.False(PlayerPrefs.HasKey(TavernController.currentChallengeKey));
+        TavernUIIcon icon = Find<TavernUIIcon>();
+        Assert.False(icon.tavernIcon.activeSelf || icon.bartender.activeSelf);
+
+        PlayerPrefsController.playerMoney = 10000;
+        Click("ButtonTrain");
+        EngineHost.Step();
+        Find<UITrain>().OnBaseUpgradeClick(0);
+        Assert.Equal(2, PlayerPrefsController.WallLvl);
+        Assert.True(icon.tavernIcon.activeSelf && icon.bartender.activeSelf);
     }
 
     [Fact]
@@ -170,6 +200,9 @@ public class TavernTests : GameTest
         Base();
         TavernUIIcon icon = Find<TavernUIIcon>();
         Assert.Same(icon.missionIconSprite, icon.icon.sprite);
+        // A new mission: the icon glows over the base and the camera goes to it.
+        Assert.True(icon.glowImage.enabled);
+        Assert.Equal(-8f, GameObject.FindGameObjectWithTag("CameraDefence").transform.position.x, 2);
 
         var retriever = StationInjector.the.InjectInstance<StationEngineTimeRetriever>();
         retriever.status = AbstractStationEngineComponent.ComponentStatus.NOT_INITIALIZED;
@@ -177,17 +210,9 @@ public class TavernTests : GameTest
         Assert.Same(icon.noConnectionIconSprite, icon.icon.sprite);
         retriever.status = AbstractStationEngineComponent.ComponentStatus.INITIALIZED;
 
-        MainController.worldScreen = WorldScreen.Defend;
-        icon.UpdateTavernIcon();
-        Assert.True(icon.glowImage.enabled);
-        icon.TryMoveToIcon();
-        EngineHost.Run(1f);
-        Assert.Equal(-8f, GameObject.FindGameObjectWithTag("CameraDefence").transform.position.x, 2);
-
         Assert.NotNull(OpenTavern());
         icon.UpdateTavernIcon();
         Assert.False(icon.glowImage.enabled);
-        MainController.worldScreen = WorldScreen.Default;
     }
 
     [Fact]
@@ -256,9 +281,11 @@ public class TavernTests : GameTest
     }
 
     [Fact]
-    public void ArrowsKillTheWaveAndTheWinReturnsToTheBase()
+    public void ArrowsKillTheWaveTheWinReturnsToTheBaseAndTheClaimedDayWaitsAcrossARestart()
     {
+        string saves = SavesFolder();
         ChallengeGameManager game = Challenge();
+        Assert.Null(Find<UIGenericDialog>());
         TavernController tavern = StationInjector.the.InjectInstance<TavernController>();
         EngineHost.Run(7f);
         for (int i = 0; i < 25 && !game.waveFinished; i++) Shoot();
@@ -272,6 +299,16 @@ public class TavernTests : GameTest
         Assert.Contains("[StationEngine] SHOULD SHOW INTERSTITIAL", log);
         Assert.True(PlayerPrefsController.isSfx);
         Assert.Equal("BaseScene", SceneManager.GetActiveScene().name);
+
+        OpenTavern().ClaimRewardButton();
+        Assert.Equal(10, PlayerPrefsController.playerGems);
+        tavern = Restart(saves);
+        Assert.InRange(tavern.tavernTimer.currentValue, 86390f, 86400f);
+        Assert.False(tavern.tavernTimer.finished);
+        Assert.False(OpenTavern().claimButtonParentObject.activeSelf);
+        EngineHost.Pause(true);
+        Assert.InRange(Assert.Single(StationInjector.the.InjectInstance<StationEngineLocalNotifications>().scheduled).delay, 86390, 86400);
+        Assert.Equal(10, PlayerPrefsController.playerGems);
     }
 
     [Fact]
@@ -336,7 +373,10 @@ public class TavernTests : GameTest
 
         for (int i = 0; i < 8 && PlayerPrefs.GetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE) == 0; i++) Shoot();
         Assert.Equal(1, PlayerPrefs.GetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE));
+        EngineHost.Run(1.1f);
+        Assert.Equal("Now stop the enemies before they pass!", Find<UIGenericDialog>().middleText.text);
         EngineHost.Run(1.5f);
+        Assert.Null(Find<UIGenericDialog>());
         Assert.NotNull(Find<ChallengeConfigurableSpawner>());
         Assert.Null(Find<ChallengeTutorialController>());
     }
