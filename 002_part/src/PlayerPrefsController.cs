@@ -317,9 +317,9 @@ public static class PlayerPrefsController
     /// <summary>
     /// The percent of the map's cities the player holds.
     /// </summary>
-    public static float GetEmpireCompleted()
+    public static int GetEmpireCompleted()
     {
-        return CitiesConquered.Count(conquered => conquered) * 100f / CITY_COUNT;
+        return CitiesConquered.Count(conquered => conquered) * 100 / CITY_COUNT;
     }
 
     public static long GetChestVideoCdEndTime(int chestIndex)
