@@ -81,8 +81,7 @@ public class CardCompose : MonoBehaviour
         this.sfxUIController = sfxUIController;
         this.cardsController = cardsController;
         nowCardGrad = CardGrade.Iron;
-        // UpdatePanel runs before the slots are reset, so the card list is rebuilt for Iron while
-        // any previously placed slot flags are still set.
+        // UpdatePanel empties the slots before it rebuilds the card list for Iron.
         UpdatePanel();
         CanCompose = false;
         RemindPanel.SetActive(false);
@@ -228,6 +227,8 @@ public class CardCompose : MonoBehaviour
             BlueSelect.transform.localPosition = Vector3.zero;
             // The selected grade's button is disabled so it cannot be chosen again while active.
             buttonGrade[CardGradeIndex].interactable = false;
+            // The list is rebuilt at full counts, so cards placed in the slots go back first.
+            for (int i = 0; i < AddIsHaveCard.Length; i++) ReturnCard(i);
             ClearCard();
             FindNowGradeCard(nowCardGrad);
             ShowCard();
@@ -453,11 +454,13 @@ public class CardCompose : MonoBehaviour
     public void ReturnCard(int cardindex)
     {
         sfxUIController.PlaySound(SfxUI.ClickDefault);
+        // Only a slot that holds a card gives it back, once; a composed card is not returned.
+        bool hadCard = AddIsHaveCard[cardindex];
         AddIsHaveCard[cardindex] = false;
         composeSprite[cardindex].sprite = overSprite;
         ComposeIMG.sprite = CannotComposeIMG;
         CanCompose = false;
-        if (composeCardUi[cardindex] != null)
+        if (hadCard && composeCardUi[cardindex] != null)
         {
             // A card whose count had reached zero was hidden when it was placed, so it is shown
             // again once the copy is returned.
@@ -472,6 +475,7 @@ public class CardCompose : MonoBehaviour
                 composeCardUi[cardindex].textCounter.text = composeCardUi[cardindex].nowhaveCard.ToString("###,##0");
                 composeCardUi[cardindex].gameObject.SetActive(true);
             }
+            composeCardUi[cardindex] = null;
         }        
     }
     //调用合成卡牌动画界面

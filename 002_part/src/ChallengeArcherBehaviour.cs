@@ -164,6 +164,7 @@ public class ChallengeArcherBehaviour : MonoBehaviour
 		if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began )
 		{
 			arrowShotQueued = false;
+			arrowFiredLastInputDown = false;
 		}
 	}
 
@@ -261,8 +262,8 @@ public class ChallengeArcherBehaviour : MonoBehaviour
 		arrowHoldCounter += Time.deltaTime;
 
 		// The threshold is rerolled each frame between 75% and 100% of arrowHoldMaxTime. With 5 s,
-		// auto-fire can happen from 3.75 s.
-		if (arrowHoldCounter >= arrowHoldMaxTime - Random.Range(0f, arrowHoldMaxTime * 0.25f))
+		// auto-fire can happen from 3.75 s, unless the tutorial has turned it off.
+		if (!tutorialAutofireOff && arrowHoldCounter >= arrowHoldMaxTime - Random.Range(0f, arrowHoldMaxTime * 0.25f))
 		{
 			FireArrow(true);
 		}
@@ -276,6 +277,11 @@ public class ChallengeArcherBehaviour : MonoBehaviour
 			{
 				arrowFiredLastInputDown = false;
 				arrowPower = 0;
+			}
+			// A touch that has already fired (held past an auto-fire) draws no second arrow.
+			if (arrowFiredLastInputDown)
+			{
+				return;
 			}
 			// On a new touch, power jumps to arrowMinPower. With multiplier 1, it reaches full
 			// after about 0.9 s more.

@@ -191,6 +191,9 @@ public class ChallengeEnemyBehaviour : MonoBehaviour
 
     public void Hit(float damage, ChallengeEnemyPart bodyPart)
     {
+        // A unit that has already fallen takes no further hits, so it dies only once.
+        if (!alive)
+            return;
         // Health stays within 0 and maxHealth, so negative damage heals no higher than the
         // maximum.
         currentHealth = Mathf.Clamp(currentHealth += -damage, 0f, maxHealth);
@@ -219,7 +222,7 @@ public class ChallengeEnemyBehaviour : MonoBehaviour
             if (headHit)
                 HitKnockback(0f, ANIMATOR_HEADSHOT);
 
-            // The death count is raised once per death, because colliders are destroyed above.
+            // The death count is raised once per death: a fallen unit takes no more hits.
             challengeGameManager.unitsExpired++;
         }
         else

@@ -5,9 +5,11 @@ public class DebugUtils
 {
     public static void GetParentClassAndLine( out string className, out int classLine )
     {
-        // The second-to-last trace line is taken as the caller's frame.
+        // The caller's frame is the first trace line after the signal's own frames.
         string[] traces = StackTraceUtility.ExtractStackTrace().Split( '\n' );
-        string parentClass = traces[ traces.Length - 2 ];
+        int parentIndex = Array.FindIndex( traces, trace => trace.StartsWith( "StationSignal:" ) );
+        while ( traces[ parentIndex ].StartsWith( "StationSignal:" ) ) parentIndex++;
+        string parentClass = traces[ parentIndex ];
 
         int lastBackbarIndex = parentClass.LastIndexOf( '\\' );
         int lastColonIndex = parentClass.LastIndexOf( ':' );

@@ -18,11 +18,11 @@ public static class GameUtils
   }
 
   /// <summary>
-  /// Parsing uses the current culture, so the decimal separator depends on the device.
+  /// Parsing uses the invariant culture, so data written with a dot reads the same on any device.
   /// </summary>
   public static float ToFloat(this string str) {
     float floatResult = 0.0f;
-    float.TryParse(str, out floatResult);
+    float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out floatResult);
     return floatResult;
   }
 
@@ -237,10 +237,10 @@ public static class GameUtils
   /// </summary>
   public static List<int> GetRandom(int count, int minNum, int maxNum) {
     List<int> list = new List<int>();
-    System.Random random = new System.Random();
     int num = 0;
     while(list.Count < count) {
-      int t = random.Next(minNum, maxNum);
+      // The shared generator: generators made in the same clock tick repeat each other.
+      int t = GetRandom(minNum, maxNum);
       if(!list.Contains(t)) {
         list.Add(t);
       }
@@ -254,10 +254,9 @@ public static class GameUtils
   /// is left unchanged.
   /// </summary>
   public static List<T> RandomSortList<T>(List<T> ListT) {
-    System.Random random = new System.Random();
     List<T> newList = new List<T>();
     foreach(T item in ListT) {
-      newList.Insert(random.Next(newList.Count + 1), item);
+      newList.Insert(GetRandom(0, newList.Count + 1), item);
     }
     return newList;
   }

@@ -100,6 +100,8 @@ public class ParticleEffectManager : MonoBehaviour
         {
             return null;
         }
+        // A pooled instance may still follow the parent it had as a parent effect.
+        effect.SetParent(null, pos);
         effect.transform.position = pos;
         effect.SetRotate(quaternion);
         effect.SetLiveTime(liveTime);

@@ -32,7 +32,7 @@ public class SoldierUnit
         // Only the exact text "1" marks a hero. Any other value, including "true", gives false.
         ret.isHero = node.GetValue("@isHero") == "1" ? true : false;
         ret.prefab = node.GetValue("@prefab");
-        ret.scale = (float)System.Convert.ToDouble(node.GetValue("@scale"));
+        ret.scale = (float)System.Convert.ToDouble(node.GetValue("@scale"), System.Globalization.CultureInfo.InvariantCulture);
 
         // Expects "x,y,z" with at least three parts. In the hero form "1,2,3|4,5,6", the third
         // part here is "3|4", and it is passed to GameUtils.ToFloat as is.

@@ -11,7 +11,8 @@ public class StationPool : MonoBehaviour
 
     public bool fifoWhenFull = false;
 
-    void Start()
+    // Made in Awake, so the pool can hand out instances before its Start.
+    void Awake()
     {
         poolObjects = new List<PoolInstance>();
         inactiveObjects = new Queue<PoolInstance>();

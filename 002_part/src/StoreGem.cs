@@ -10,7 +10,7 @@ public class StoreGem {
 	public int payId = 0;
 
 	/// <summary>
-	/// Price is parsed with the current culture's decimal separator.
+	/// Price is parsed with the invariant culture, so "0.99" reads the same on any device.
 	/// </summary>
 	public static StoreGem LoadStoreGem(XMLNode node)
 	{
@@ -18,7 +18,7 @@ public class StoreGem {
 
 		storeGem.id = Convert.ToInt32( node.GetValue( "@id" ) );
 		storeGem.count = Convert.ToInt32( node.GetValue( "@count" ) );
-		storeGem.price = (float)Convert.ToDouble( node.GetValue( "@price" ) );
+		storeGem.price = (float)Convert.ToDouble( node.GetValue( "@price" ), System.Globalization.CultureInfo.InvariantCulture );
 		storeGem.payId = Convert.ToInt32( node.GetValue( "@payId" ) );
 
 
@@ -45,8 +45,8 @@ public class GiftData
 		GiftData giftData = new GiftData();
 
 		giftData.id = Convert.ToInt32( node.GetValue( "@id" ) );
-		giftData.priceDollar = (float)Convert.ToDouble( node.GetValue( "@dollarPrice" ) );
-		giftData.priceRMB = (float)Convert.ToDouble( node.GetValue( "@RMBPrice" ) );
+		giftData.priceDollar = (float)Convert.ToDouble( node.GetValue( "@dollarPrice" ), System.Globalization.CultureInfo.InvariantCulture );
+		giftData.priceRMB = (float)Convert.ToDouble( node.GetValue( "@RMBPrice" ), System.Globalization.CultureInfo.InvariantCulture );
 		giftData.payId = Convert.ToInt32( node.GetValue( "@payId" ) );
 		giftData.name = node.GetValue( "@name" );
 		giftData.desc = node.GetValue( "@desc" );

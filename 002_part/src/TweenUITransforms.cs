@@ -81,7 +81,7 @@ public class TweenUITransforms : MonoBehaviour
 
         // Only the last tween created carries the callback, and since all share tweenTime it fires
         // with the rest. If nothing was tweened, completion never fires.
-        descr?.setOnComplete(TweenCompleted);
+        descr?.setOnComplete(() => TweenCompleted(to));
     }
 
     public void TweenFromTo()
@@ -96,10 +96,11 @@ public class TweenUITransforms : MonoBehaviour
         RunTween(toTransform, fromTransform, tweenToFromTime, tweenToFromType);
     }
 
-    private void TweenCompleted()
+    private void TweenCompleted(RectTransform to)
     {
-        // Listeners run while target is still parented under the start transform.
+        // Listeners run while target is still parented under the start transform; then it joins
+        // the transform it tweened to.
         onTweenCompleted.Dispatch();
-        target.transform.SetParent(toTransform ,true);
+        target.transform.SetParent(to ,true);
     }
 }

@@ -77,8 +77,8 @@ public class UIHeroesMenu : MonoBehaviour {
     }
 
     private void Update() {
-        // Escape closes the menu whatever layer is on top.
-        if (Input.GetKeyDown(KeyCode.Escape)) {
+        // Escape closes the menu only while it is the top layer and no layer closed this frame.
+        if (Input.GetKeyDown(KeyCode.Escape) && !uiLayersController.layerClosedThisFrame && uiLayersController.GetCurrentCanvas() == CanvasName.CanvasHeroes) {
             ButtonClose();
         }
     }

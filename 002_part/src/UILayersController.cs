@@ -146,9 +146,9 @@ public class UILayersController : MonoBehaviour
 		bool disableLastLayer = false,
         CanvasName name = CanvasName.None, bool isLayer = true)
     {
-        // A new layer is added only while currentLayerIndex < 16. When isLayer is false the entry
-        // overwrites the current top instead of being pushed.
-        if (currentLayerIndex < MAX_LAYER_COUNT)
+        // A new layer is pushed only while currentLayerIndex < 15, the last slot. When isLayer is
+        // false the entry overwrites the current top instead of being pushed.
+        if (currentLayerIndex < MAX_LAYER_COUNT - 1 || !isLayer)
         {
             if (disableLastLayer)
             {

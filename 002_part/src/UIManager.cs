@@ -152,6 +152,8 @@ public class UIManager : MonoBehaviour
         {
             uiLayersController.CloseAllLayers(destroyLayerers);
         }
+        // No window stays tracked, so the next OpenCanvas of a name tracks the new copy.
+        dicCanvasObj.Clear();
 
         if (ChangeIsTouchingBackground != null)
         {

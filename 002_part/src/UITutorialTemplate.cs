@@ -84,29 +84,30 @@ public class UITutorialTemplate : MonoBehaviour
         {
            
             // Z rotation turns counterclockwise in 90-degree steps from Right at 0: Up 90, Left
-            // 180, Down 270. movePlusVector takes the arrow's position before the move below,
-            // shifted 10 units toward where it points.
+            // 180, Down 270. movePlusVector is the arrow's bob from the alert position, 10 units
+            // toward where it points.
             TAlert.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
-            arrowAnim.movePlusVector = TAlert.localPosition += new Vector3(0, 10, 0);
+            arrowAnim.movePlusVector = new Vector3(0, 10, 0);
 
         }
         else if (m_AlertDir == AlertDir.Down)
         {
             TAlert.localRotation = Quaternion.Euler(new Vector3(0, 0, 270));
-            arrowAnim.movePlusVector = TAlert.localPosition += new Vector3(0, -10, 0);
+            arrowAnim.movePlusVector = new Vector3(0, -10, 0);
         }
         else if (m_AlertDir == AlertDir.Left)
         {
             TAlert.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
-            arrowAnim.movePlusVector = TAlert.localPosition += new Vector3(-10, 0, 0);
+            arrowAnim.movePlusVector = new Vector3(-10, 0, 0);
         }
         else if (m_AlertDir == AlertDir.Right)
         {
             TAlert.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-            arrowAnim.movePlusVector = TAlert.localPosition += new Vector3(10, 0, 0);
+            arrowAnim.movePlusVector = new Vector3(10, 0, 0);
         }
         TAlert.localPosition = m_AlertPosition;
         //content
+        BlockText.SetActive(true);
         textContent.text = strContent;
     }
 }

@@ -29,8 +29,8 @@ public class WallEntity
 		wallEntity.level = Convert.ToInt32(node.GetValue("@level"));
 		// Unchecked cast: any integer becomes a Faction, even one with no named member.
 		wallEntity.faction = (Faction)Convert.ToInt32(node.GetValue("@faction"));
-		wallEntity.wallAltitude = (float)Convert.ToDouble(node.GetValue("@wallAltitude"));
-		wallEntity.cameraAltitude = (float)Convert.ToDouble(node.GetValue("@cameraAltitude"));
+		wallEntity.wallAltitude = (float)Convert.ToDouble(node.GetValue("@wallAltitude"), System.Globalization.CultureInfo.InvariantCulture);
+		wallEntity.cameraAltitude = (float)Convert.ToDouble(node.GetValue("@cameraAltitude"), System.Globalization.CultureInfo.InvariantCulture);
 		// Like position and rotation, needs at least three comma-separated values; fewer throws,
 		// extras are ignored.
 		string[] array = node.GetValue("@wallArchersPos").Split(new char[]
@@ -52,7 +52,7 @@ public class WallEntity
 		// Rotation parts are parsed as whole numbers, so a value like "12.5" throws, unlike
 		// position and scale.
 		wallEntity.rotation = new Vector3((float)Convert.ToInt64(array3[0]), (float)Convert.ToInt64(array3[1]), (float)Convert.ToInt64(array3[2]));
-		wallEntity.scale = (float)Convert.ToDouble(node.GetValue("@scale"));
+		wallEntity.scale = (float)Convert.ToDouble(node.GetValue("@scale"), System.Globalization.CultureInfo.InvariantCulture);
 		return wallEntity;
 	}
 }

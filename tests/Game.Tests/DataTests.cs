@@ -79,6 +79,21 @@ public class DataTests : GameTest
     }
 
     [Fact]
+    public void DataReadsTheSameOnADeviceWithACommaDecimalSeparator()
+    {
+        System.Globalization.CultureInfo device = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Load(GameScenes.FirstScene, 0.5f);
+            SoldierUnit warrior = ConfsManager.Instance.GetSoldiersUnit(1, 2, 0, 1, false).Single();
+            Assert.Equal((1.2f, new Vector3(0, 2.5f, 0)), (warrior.scale, warrior.healthBarPos));
+            Assert.Equal(0.99f, IAPManager.Instance.GetStoreGems()[0].price);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = device; }
+    }
+
+    [Fact]
     public void ItemCatalogueFindsItemsAndTheirTypes()
     {
         Load(GameScenes.FirstScene, 0.5f);

@@ -141,8 +141,8 @@ public class StationFrameworkTests : GameTest
         var pool = new GameObject("pool").AddComponent<StationPool>();
         pool.prefab = EngineHost.CreatePrefab("effect");
         pool.maxPoolSize = 2;
-        EngineHost.Step();
 
+        // Asked before its first frame, the pool already hands out.
         PoolInstance a = pool.GetInstance();
         EngineHost.Step();
         PoolInstance b = pool.GetInstance();

@@ -330,6 +330,13 @@ public class StoreCardsTests : GameTest
             compose.ComposeCardCost();
         }
 
+        // A card placed in a slot goes back when the grade changes and the list is rebuilt.
+        compose.cardScripts[0].OnPointerClick(null);
+        compose.selectCardGrade(1);
+        compose.selectCardGrade(0);
+        Assert.DoesNotContain(true, compose.AddIsHaveCard);
+        Assert.Equal(3, compose.cardScripts[0].nowhaveCard);
+
         // The day's first lack of gems opens the gem pack, not the video gift.
         compose.selectCardGrade(2);
         FuseShown();
@@ -346,7 +353,10 @@ public class StoreCardsTests : GameTest
 
         for (int i = 0; i < 3; i++) compose.ReturnCard(i);
         compose.selectCardGrade(0);
+        CardUI iron = compose.cardScripts[0];
         FuseShown();
+        compose.ClosePanel();
+        Assert.Equal(0, iron.nowhaveCard);
         Assert.Equal(100f, PlayerPrefsController.playerMoney);
         Assert.Equal(0, CardsOf(CardEffect.ArcherDamage, CardGrade.Iron));
         Assert.Equal(1, CardsOf(CardEffect.ArcherDamage, CardGrade.Tin));

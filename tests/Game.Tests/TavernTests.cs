@@ -288,6 +288,11 @@ public class TavernTests : GameTest
         Assert.Null(Find<UIGenericDialog>());
         TavernController tavern = StationInjector.the.InjectInstance<TavernController>();
         EngineHost.Run(7f);
+        // A unit hit twice in the frame it falls dies once.
+        ChallengeEnemyBehaviour first = Find<ChallengeEnemyBehaviour>();
+        first.Hit(first.maxHealth, ChallengeEnemyPart.Body);
+        first.Hit(first.maxHealth, ChallengeEnemyPart.Body);
+        Assert.Equal(1, game.unitsExpired);
         for (int i = 0; i < 25 && !game.waveFinished; i++) Shoot();
 
         Assert.True(game.waveFinished);
@@ -364,12 +369,22 @@ public class TavernTests : GameTest
         Assert.Empty(spawner);
         ChallengeTutorialTouch touch = Find<ChallengeTutorialTouch>();
         Assert.Equal(ChallengeTutorialTouch.TutorialState.TOUCH, touch.state);
+        var shots = new System.Collections.Generic.List<bool>();
+        Find<ChallengeArcherBehaviour>().onBowFired.AddCallback(accidental => shots.Add(accidental));
         EngineHost.Run(1f);
         Touch(TouchPhase.Began);
         Assert.Equal(ChallengeTutorialTouch.TutorialState.HOLD, touch.state);
+        // The hold step keeps auto-fire off: a bow held at full power fires nothing.
+        while (Find<ChallengeTutorialTouch>() != null) Touch(TouchPhase.Stationary);
+        Assert.Empty(shots);
+        // After it, a held bow fires by itself once; the same touch draws no second arrow.
+        for (int i = 0; i < 300 && shots.Count == 0; i++) Touch(TouchPhase.Stationary);
+        Assert.Equal(new[] { true }, shots);
+        for (int i = 0; i < 60; i++) Touch(TouchPhase.Stationary);
+        Touch(TouchPhase.Ended);
         EngineHost.SetTouches();
-        EngineHost.Run(7f);
-        Assert.Null(Find<ChallengeTutorialTouch>());
+        EngineHost.Run(1.2f);
+        Assert.Single(shots);
 
         for (int i = 0; i < 8 && PlayerPrefs.GetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE) == 0; i++) Shoot();
         Assert.Equal(1, PlayerPrefs.GetInt(ChallengeTutorialController.CHALLENGE_TUTORIAL_DONE));

@@ -129,6 +129,10 @@ public class UnitsTests : GameTest, System.IDisposable
         Assert.Equal((1, 20), (PlayerPrefsController.heroeLvl[3], PlayerPrefsController.playerGems));
         Assert.Equal(new[] { (Items.Gem, 50) }, lacks);
         Assert.True(UIManager.Instance.IsCanvasOpen(CanvasName.CanvasGemGift));
+        // The back key is the gem pack's on top: the heroes window stays.
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.NotNull(Find<UIHeroesMenu>());
 
         PlayerPrefsController.playerGems = 50;
         commander.upgradeButton.onClick.Invoke();
@@ -250,6 +254,11 @@ public class UnitsTests : GameTest, System.IDisposable
         Press("ButtonUnits");
         UIUnitsUpgrade units = Find<UIUnitsUpgrade>();
         Assert.Equal("Train your legionaries", Find<UITutorialTemplate>().textContent.text);
+        // A template shown as a mask alone shows its text again once it is set up with one.
+        UITutorialTemplate template = Find<UITutorialTemplate>();
+        template.SetUp();
+        template.SetUp(UITutorialTemplate.GuiderDir.Right, Vector3.zero, UITutorialTemplate.AlertDir.Down, Vector3.zero, "Train your legionaries");
+        Assert.True(template.BlockText.activeSelf);
         Assert.True(units.fingerAlert.activeSelf && Limited(units.buttonUpgradeMelee));
 
         units.ButtonPressUpgrade(0);

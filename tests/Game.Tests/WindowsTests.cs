@@ -51,6 +51,24 @@ public class WindowsTests : GameTest
         Assert.Equal(0, layers.currentLayerIndex);
         Assert.True(store == null && tips == null);
         Assert.Equal("UIController", layers.currentLayer.instance.name);
+
+        // The stack holds 16 layers: one more is not pushed.
+        for (int i = 1; i < UILayersController.MAX_LAYER_COUNT; i++) layers.AddLayer(Window("layer" + i));
+        Assert.Equal(new UILayer(), layers.AddLayer(Window("extra")));
+        Assert.Equal(UILayersController.MAX_LAYER_COUNT - 1, layers.currentLayerIndex);
+    }
+
+    [Fact]
+    public void WindowOpenedAgainAfterAllAreClosedClosesByItsName()
+    {
+        Load(GameScenes.FirstScene, 0.5f);
+        UIManager.Instance.OpenCanvas(CanvasName.CanvasLoadingInvasion);
+        UIManager.Instance.CloseAllCanvas();
+        GameObject again = UIManager.Instance.OpenCanvas(CanvasName.CanvasLoadingInvasion);
+        UIManager.Instance.CloseCanvas(CanvasName.CanvasLoadingInvasion);
+        EngineHost.Step();
+        Assert.True(again == null);
+        Assert.Equal(0, Layers().currentLayerIndex);
     }
 
     [Fact]
@@ -126,6 +144,9 @@ public class WindowsTests : GameTest
         Assert.Equal(1, completed);
         Assert.Equal(2f, tween.target.transform.lossyScale.x);
         Assert.Same(to.transform, tween.target.transform.parent);
+        tween.TweenToFrom();
+        EngineHost.Run(1.2f);
+        Assert.Same(from.transform, tween.target.transform.parent);
         Time.timeScale = 1;
 
         GameObject iconParent = new GameObject("status");
@@ -163,6 +184,14 @@ public class WindowsTests : GameTest
         Assert.False(hit.gameObject.activeSelf);
         Assert.Same(hit, particles.GetEffect(ParticleEffectType.Hit));
         Assert.Null(particles.GetEffect(ParticleEffectType.None));
+
+        // An instance that followed a parent stays where it is put when it comes back as a world effect.
+        GameObject parent = new GameObject("parent");
+        ParticleEffectEntityController follower = particles.AddParentEffect(ParticleEffectType.Hit, parent, Vector3.zero, Quaternion.identity, 1f, 0.5f);
+        EngineHost.Run(0.7f);
+        Assert.Same(follower, particles.AddWorldEffect(ParticleEffectType.Hit, new Vector3(5, 0, 0), Quaternion.identity, 1f, 0.5f));
+        EngineHost.Step();
+        Assert.Equal(new Vector3(5, 0, 0), follower.transform.position);
     }
 
     [Fact]
