@@ -29,12 +29,12 @@ public class AdCamera : MonoBehaviour {
 		float axisY	=	direction.y * speed;
 
 		// Rotation happens only when the input changes, so holding steady input stops the orbit;
-		// each change turns a fixed 5 degrees.
+		// each change turns a fixed 5 degrees the way the input points, and none when it is released.
 		if (currentTranslation != axisY)
 		{
 			currentTranslation = axisY;
 
-			transform.RotateAround(point, new Vector3(0.0f, 1.0f, 0.0f), 5f * (direction.y >= 0 ? 1 : -1));
+			transform.RotateAround(point, new Vector3(0.0f, 1.0f, 0.0f), 5f * (direction.y > 0 ? 1 : direction.y < 0 ? -1 : 0));
 		}
 	}
 }

@@ -18,6 +18,7 @@ public class AndroidUtils
         {
             AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
             string packageNew = appInfo.Get<string>("packageName");
+            appInfo.Dispose();
 
             // For a null package, CompareTo returns a nonzero value, so the result is false.
             if (packageNew.CompareTo(package) == 0)

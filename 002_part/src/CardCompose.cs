@@ -81,10 +81,13 @@ public class CardCompose : MonoBehaviour
         this.sfxUIController = sfxUIController;
         this.cardsController = cardsController;
         nowCardGrad = CardGrade.Iron;
+        CardGradeIndex = 0;
         // UpdatePanel empties the slots before it rebuilds the card list for Iron.
         UpdatePanel();
         CanCompose = false;
         RemindPanel.SetActive(false);
+        // A hint left showing when the panel closed (its hide coroutine stopped) is hidden.
+        remindText.SetActive(false);
         //默认的合成图片设置为背景色
         for (int i = 0; i < composeSprite.Length; i++)
         {

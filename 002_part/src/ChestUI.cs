@@ -144,7 +144,8 @@ public class ChestUI : MonoBehaviour
         cardFlippingObject = Instantiate(Resources.Load<GameObject>(path));
         cardFlippingTransform = cardFlippingObject.GetComponent<RectTransform>();
 
-        audioSource.Play();
+        if (PlayerPrefsController.isMusic)
+            audioSource.Play();
 
         cardFlippingTransform.SetParent(listCardRewards[index].transformCard);
         cardFlippingTransform.localScale = new Vector3(1, 1, 1) * 0.7f;

@@ -33,8 +33,8 @@ public class ParticleEffectEntityController : MonoBehaviour
         if (parent != null)
         {
             transform.position = parent.transform.position + offsetPos;
-            // Copying the parent's rotation every frame overrides any SetRotate value.
-            transform.rotation = parent.transform.rotation;
+            // The SetRotate value is kept relative to the parent's rotation.
+            transform.rotation = parent.transform.rotation * rotation;
         }
         if (liveTime != 0)
         {

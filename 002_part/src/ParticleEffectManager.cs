@@ -39,9 +39,9 @@ public class ParticleEffectManager : MonoBehaviour
                 continue;
             }
             particleEffectPool[particleEffectEntity.id] = particleEffectEntity;
-            // A prefab missing from Resources leaves the entity defined but with no prefab entry.
-            // CreateEffect and AddEffect index that dictionary directly and throw
-            // KeyNotFoundException for such an id.
+            // A prefab missing from Resources leaves the entity defined but with no prefab entry:
+            // CreateEffect then returns null, while AddEffect indexes that dictionary directly and
+            // throws KeyNotFoundException for such an id.
             GameObject prefab = Resources.Load("particles/new/" + particleEffectEntity.prefab) as GameObject;
             if (prefab != null && !particleEffectObjPool.ContainsKey(particleEffectEntity.id))
             {
@@ -78,7 +78,7 @@ public class ParticleEffectManager : MonoBehaviour
     /// </summary>
     public ParticleEffectEntityController CreateEffect(ParticleEffectEntity entity)
     {
-        GameObject prefab = particleEffectObjPool[entity.id];
+        GameObject prefab = particleEffectObjPool.ContainsKey(entity.id) ? particleEffectObjPool[entity.id] : null;
         ParticleEffectEntityController controller = null;
         if (prefab != null)
         {

@@ -79,6 +79,8 @@ public class TavernUIController : MonoBehaviour
         // 0.43. Set before UpdateWindow because UpdateDayMarker reads this fill.
         weeklyProgressBarFill.fillAmount = (float)tavernController.dailiesCompleted / (float)ConfigPrefsController.maxAmountOfDailies;
         UpdateWindow();
+        // The separators are made once for the window's life.
+        SetProgressBarSeparators(weeklyProgressBarFill.gameObject, ConfigPrefsController.maxAmountOfDailies);
 
         // firstTime is static, so questStarted is sent at most once per app session however often
         // the window is opened.
@@ -156,6 +158,10 @@ public class TavernUIController : MonoBehaviour
             {
                 rewardObject[i].SetActive(false);
             }
+            else
+            {
+                rewardObject[i].SetActive(true);
+            }
         }
 
         notificationTick.enabled = tavernController.tavernNotification == 1;
@@ -167,8 +173,6 @@ public class TavernUIController : MonoBehaviour
         UpdateDayMarker();
         SetFactionFlag();
         SetWindow();
-        // Separators are instantiated each time this runs and are never removed here.
-        SetProgressBarSeparators(weeklyProgressBarFill.gameObject, ConfigPrefsController.maxAmountOfDailies);
     }
 
     public void CloseButton()

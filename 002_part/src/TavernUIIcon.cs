@@ -210,6 +210,8 @@ public class TavernUIIcon : MonoBehaviour
 		if (timeRetriever.status == AbstractStationEngineComponent.ComponentStatus.INITIALIZED && CheckTavernGlow() && tavernWindow == null && MainController.worldScreen == WorldScreen.Home)
         {
             glowImage.enabled = true;
+            // The glow's earlier pulse is cancelled, so one pulse runs however often this is called.
+            LeanTween.cancel(glowImage.gameObject);
             float time = 0.4f;
             LeanTweenType easeType = LeanTweenType.easeInOutSine;
             // The alpha pulses to 0.25 and back every 0.4 seconds and loops until cancelled.

@@ -35,14 +35,14 @@ public class TimeManager : MonoBehaviour
         time = time.ToUniversalTime();
         span = time.Subtract(Epoch);
         // Whole seconds only; fractions are dropped, so 1.9 s after the epoch gives 1.
-        return Convert.ToInt64((span.Days * 24 * 60 * 60) + (span.Hours * 60 * 60) + (span.Minutes * 60) + span.Seconds);
+        return Convert.ToInt64(((long)span.Days * 24 * 60 * 60) + (span.Hours * 60 * 60) + (span.Minutes * 60) + span.Seconds);
     }
     public static long toTimeUnix(DateTime t)
     {
         TimeSpan span;
 
         span = t.ToUniversalTime().Subtract(Epoch);
-        return Convert.ToInt64((span.Days * 24 * 60 * 60) + (span.Hours * 60 * 60) + (span.Minutes * 60) + span.Seconds);
+        return Convert.ToInt64(((long)span.Days * 24 * 60 * 60) + (span.Hours * 60 * 60) + (span.Minutes * 60) + span.Seconds);
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ public class UIStoreChests : MonoBehaviour
         sfxUIController.PlaySound(SfxUI.ClickDefault);
         if (PlayerPrefsController.playerGems >= ConfigPrefsController.storePriceChest[chestIndex])
         {
-            sfxUIController.PlaySound(SfxUI.ClickDefault);
+            sfxUIController.PlaySound(SfxUI.ClickBuy);
             uiStoreMenu.BuyChest(chestIndex);
         }
         else

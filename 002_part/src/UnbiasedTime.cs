@@ -78,9 +78,10 @@ public class UnbiasedTime : MonoBehaviour
 		string oscillometer = string.Empty;
 		for (int i = 0; i < timerServerArray.Length; ++i) {
 			try {
-				TcpClient client = new TcpClient (timerServerArray [i], 13);
+				// Both are disposed when the try block is left, also when the read throws.
+				using TcpClient client = new TcpClient (timerServerArray [i], 13);
 				NetworkStream netstream = client.GetStream ();
-				StreamReader reader = new StreamReader (netstream);
+				using StreamReader reader = new StreamReader (netstream);
 				oscillometer = reader.ReadToEnd ();
 				reader.Close ();
 
