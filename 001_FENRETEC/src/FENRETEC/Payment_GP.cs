@@ -25,11 +25,14 @@ namespace FENRETEC
 
         AndroidJavaObject javaArrayFromCS(string[] values)
         {
-            AndroidJavaClass arrayClass = new AndroidJavaClass("java.lang.reflect.Array");
-            AndroidJavaObject arrayObject = arrayClass.CallStatic<AndroidJavaObject>("newInstance", new AndroidJavaClass("java.lang.String"), values.Length);
+            // The class and string wrappers are released once the array holds the values.
+            using AndroidJavaClass arrayClass = new AndroidJavaClass("java.lang.reflect.Array");
+            using AndroidJavaClass stringClass = new AndroidJavaClass("java.lang.String");
+            AndroidJavaObject arrayObject = arrayClass.CallStatic<AndroidJavaObject>("newInstance", stringClass, values.Length);
             for (int i = 0; i < values.Length; ++i)
             {
-                arrayClass.CallStatic("set", arrayObject, i, new AndroidJavaObject("java.lang.String", values[i]));
+                using AndroidJavaObject value = new AndroidJavaObject("java.lang.String", values[i]);
+                arrayClass.CallStatic("set", arrayObject, i, value);
             }
             return arrayObject;
         }

@@ -69,10 +69,12 @@ namespace JALNETRO
 			if (mJava == null)
 				return;
 
-            // This needs an object named SDKLinkUI in the scene, and each call adds one more
-            // listener component to it.
+            // This needs an object named SDKLinkUI in the scene. Its one listener is reused, so an
+            // answer reaches only the latest call's callback.
             var go = GameObject.Find("SDKLinkUI");
-            var callObj = go.AddComponent<OnStringResult>();
+            var callObj = go.GetComponent<OnStringResult>();
+            if (callObj == null)
+                callObj = go.AddComponent<OnStringResult>();
             callObj.callback = (data) => 
             {
                 updateUserInfoResultCallback(data);
