@@ -73,7 +73,7 @@ public class AdventureData : MonoBehaviour
     /// </summary>
     public int FindMercenaryIdle()
     {
-        var mercenaryUnlockedCount = 0;
+        var idleMercenaryCount = 0;
         for(int i = 0; i < meridle.Count; ++i)
         {
             if (!PlayerPrefsController.UnitsTechMercenary[i])
@@ -82,11 +82,11 @@ public class AdventureData : MonoBehaviour
                 meridle[i].IsIdle = true;
             else
             {
-                mercenaryUnlockedCount += 1;
+                idleMercenaryCount += 1;
                 meridle[i].IsIdle = false;
             }                
         }
-        return mercenaryUnlockedCount;
+        return idleMercenaryCount;
     }
 
     [Serializable]

@@ -8,13 +8,13 @@ public class AndroidUtils
     /// </summary>
     public static bool CheckPackageAppIsPresent(string package)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject PackageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         // Flags 0 requests no extra package details; packageName is still filled in.
         AndroidJavaObject appList = PackageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
-        int num = appList.Call<int>("size");
-        for (int i = 0; i < num; i++)
+        int packageCount = appList.Call<int>("size");
+        for (int i = 0; i < packageCount; i++)
         {
             AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
             string packageNew = appInfo.Get<string>("packageName");
@@ -36,14 +36,14 @@ public class AndroidUtils
     /// </summary>
     public static void CopyToClipboard(string clipText)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaClass clipboardClass = new AndroidJavaClass("android.content.ClipboardManager");
         AndroidJavaClass clipData = new AndroidJavaClass("android.content.ClipData");
-        AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject contextObject = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
         // "clipboard" is the Android clipboard service name.
         AndroidJavaObject clipboard = contextObject.Call<AndroidJavaObject>("getSystemService", "clipboard");
-        AndroidJavaObject jo = clipData.CallStatic<AndroidJavaObject>("newPlainText", "label", clipText);
-        clipboard.Call("setPrimaryClip", jo);
+        AndroidJavaObject plainTextClip = clipData.CallStatic<AndroidJavaObject>("newPlainText", "label", clipText);
+        clipboard.Call("setPrimaryClip", plainTextClip);
     }
 }

@@ -14,17 +14,17 @@ public class AnimationVictoryMap : MonoBehaviour
 
     private void Start()
     {
-        AnimationA();
+        AnimationGrow();
     }
 
-    private void AnimationA()
+    private void AnimationGrow()
     {
         float t_duration = 0.8f;
-        // The elastic ease overshoots the 2x scale before AnimationB shrinks the crystal.
-        LeanTween.scale(transformCrystal, new Vector3(2.0f,2.0f,2.0f), t_duration).setEase(LeanTweenType.easeOutElastic).setOnComplete(AnimationB);
+        // The elastic ease overshoots the 2x scale before AnimationShrinkAndMove shrinks the crystal.
+        LeanTween.scale(transformCrystal, new Vector3(2.0f,2.0f,2.0f), t_duration).setEase(LeanTweenType.easeOutElastic).setOnComplete(AnimationShrinkAndMove);
     }
 
-    private void AnimationB()
+    private void AnimationShrinkAndMove()
     {
         float t_duration = 0.5f;
         // Scale and move share the 0.5 s duration, so FinishAnimation, chained to the scale tween,

@@ -304,17 +304,17 @@ public class CardCompose : MonoBehaviour
                 break;
             }
         }
-        int number = 0;
+        int filledSlotCount = 0;
         for (int i = 0; i < AddIsHaveCard.Length; i++)
         {
             if (AddIsHaveCard[i])
             {
-                number++;
+                filledSlotCount++;
             }
         }
         // Three filled slots only enable the button; matching grade and effect is checked later in
         // ComposeCard.
-        if (number>=3)
+        if (filledSlotCount>=3)
         {
             CanCompose = true;
             ComposeIMG.sprite = CanComposeIMG;

@@ -61,8 +61,8 @@ public class CardData : MonoBehaviour {
         }
         else if (Index == 0)
         {
-            int ProbabilityCard = UnityEngine.Random.Range(0, 100);//设置80%的概率掉落上一波掉落过的卡牌
-            if (ProbabilityCard < 80 && ProbabilityCard >= 0)
+            int repeatCardRoll = UnityEngine.Random.Range(0, 100);//设置80%的概率掉落上一波掉落过的卡牌
+            if (repeatCardRoll < 80 && repeatCardRoll >= 0)
             {
                 if (PlayerPrefs.HasKey("LastWaveGetCard" + (playerWave-1)))
                 {
@@ -93,33 +93,32 @@ public class CardData : MonoBehaviour {
                 // the last matching row decides. If no row matches, the grade stays None.
                 if (PlayerLevel <= CardProbability[i].maxLevel && PlayerLevel >= CardProbability[i].minlevel)
                 {
-                    int Cardindex = UnityEngine.Random.Range(0, 100);//生成0~100之间的随机数整型
+                    int gradeRoll = UnityEngine.Random.Range(0, 100);//生成0~100之间的随机数整型
                     // Example: with bounds 50, 80, 90, 97, 100, a roll of 85 falls between 80 and
                     // 90 and gives Bronze. A roll at or above the last bound leaves None.
-                    if (Cardindex >= 0 && Cardindex < CardProbability[i].bronzeCard)//生成的随机数范围分别在这些等式中判定
+                    if (gradeRoll >= 0 && gradeRoll < CardProbability[i].bronzeCard)//生成的随机数范围分别在这些等式中判定
                     {
                         mGrade = CardGrade.Iron;
                     }
-                    else if (Cardindex >= CardProbability[i].bronzeCard && Cardindex < CardProbability[i].sliverCard)
+                    else if (gradeRoll >= CardProbability[i].bronzeCard && gradeRoll < CardProbability[i].sliverCard)
                     {
                         mGrade = CardGrade.Tin;
                     }
-                    else if (Cardindex >= CardProbability[i].sliverCard && Cardindex < CardProbability[i].GoldCard)
+                    else if (gradeRoll >= CardProbability[i].sliverCard && gradeRoll < CardProbability[i].GoldCard)
                     {
                         mGrade = CardGrade.Bronze;
                     }
-                    else if (Cardindex >= CardProbability[i].GoldCard && Cardindex < CardProbability[i].platinumCard)
+                    else if (gradeRoll >= CardProbability[i].GoldCard && gradeRoll < CardProbability[i].platinumCard)
                     {
                         mGrade = CardGrade.Silver;
                     }
-                    else if (Cardindex >= CardProbability[i].platinumCard && Cardindex < CardProbability[i].diamondCard)
+                    else if (gradeRoll >= CardProbability[i].platinumCard && gradeRoll < CardProbability[i].diamondCard)
                     {
                         mGrade = CardGrade.Gold;
                     }
                 }
             }
         }
-        CardBase mCard = new CardBase(mEffect, mGrade);
-        return mCard;
+        return new CardBase(mEffect, mGrade);
     }
 }

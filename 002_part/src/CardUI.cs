@@ -120,14 +120,14 @@ public class CardUI : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, 
         // OnDestroy.
         starParticles = Instantiate(Resources.Load(strEffectParticlesName)) as GameObject;
 
-        var rtr = starParticles.GetComponent<RectTransform>();
+        var starParticlesTransform = starParticles.GetComponent<RectTransform>();
 
         starParticles.GetComponent<ParticleBoundary>().SetParticleBoundary(transformMin, transformMax);
 
         // SetParent keeps the world position, so position and scale are reset afterwards.
-        rtr.SetParent(transformSelectorParent);
-        rtr.anchoredPosition = Vector2.zero;
-        rtr.localScale = new Vector3(1, 1, 1);
+        starParticlesTransform.SetParent(transformSelectorParent);
+        starParticlesTransform.anchoredPosition = Vector2.zero;
+        starParticlesTransform.localScale = new Vector3(1, 1, 1);
     }
 
     public GameObject fingerAlert;
@@ -270,9 +270,9 @@ public class CardUI : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, 
         if (!!contentView)
         {
             Debug.Log("OnDrag");
-            Vector2 temp = contentView.anchoredPosition;
-            temp.x += eventData.delta.x;
-            contentView.anchoredPosition = temp;
+            Vector2 contentPosition = contentView.anchoredPosition;
+            contentPosition.x += eventData.delta.x;
+            contentView.anchoredPosition = contentPosition;
         }
     }
     public void OnEndDrag(PointerEventData eventData)
@@ -315,20 +315,20 @@ public class CardUI : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, 
     {
         // Each grade owns a block of 10 sprites, and cardEffect is 1-based: grade value 1 with
         // effect 3 gives index 12.
-        int i = (10 * (int)cardGrade) + ((int)cardEffect - 1);
-        imageEffect.sprite = spriteCardEffect[i];
+        int spriteIndex = (10 * (int)cardGrade) + ((int)cardEffect - 1);
+        imageEffect.sprite = spriteCardEffect[spriteIndex];
 
-        i = 0;
+        spriteIndex = 0;
         // Effects 1–5 use type sprite 0, effects 6–10 use 1, and any other value falls back to 0.
         if ((int)cardEffect < 6)
         {
-            i = 0;
+            spriteIndex = 0;
         }
         else if ((int)cardEffect < 11)
         {
-            i = 1;
+            spriteIndex = 1;
         }
-        imageType.sprite = spriteCardType[i];
+        imageType.sprite = spriteCardType[spriteIndex];
 
         switch (cardGrade)
         {

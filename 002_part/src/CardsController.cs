@@ -195,8 +195,7 @@ public class CardsController : MonoBehaviour
            
             if (shown)
             {
-                CardBase cardBase = new CardBase(PlayerPrefsController.cardEffectArray[i], PlayerPrefsController.cardGradeArray[i]);
-                cardsArray.Add(cardBase);
+                cardsArray.Add(new CardBase(PlayerPrefsController.cardEffectArray[i], PlayerPrefsController.cardGradeArray[i]));
             }
         }
     }

@@ -246,13 +246,13 @@ public class ChallengeEnemyBehaviour : MonoBehaviour
         }
     }
 
-    private void HitKnockback(float time, string boolName)
+    private void HitKnockback(float time, string triggerName)
     {
         moving = false;
         stopCounter = 0f;
         // A time of 0 resumes running on the next frame where the unit is still alive.
         stopTime = time;
-        SetAnimationTrigger(boolName);
+        SetAnimationTrigger(triggerName);
 
         if (shieldCollider != null)
         {
@@ -296,10 +296,10 @@ public class ChallengeEnemyBehaviour : MonoBehaviour
     {
         // The shield object is detached from the enemy so the break animation stays where it fell
         // after the enemy is destroyed.
-        GameObject temp = shieldAnimator.gameObject;
+        GameObject shieldObject = shieldAnimator.gameObject;
 
-        temp.SetActive(true);
-        temp.transform.SetParent(null, true);
+        shieldObject.SetActive(true);
+        shieldObject.transform.SetParent(null, true);
         shieldAnimator.SetTrigger(GetFactionTriggerId());
         shieldAnimator.SetBool(ANIMATOR_SHIELD_ADVANCED, CheckAdvancedUnit());
     }
