@@ -17,7 +17,7 @@ public class ChestController : MonoBehaviour
 
     private AudioSource audioSource;
 
-    private int number;
+    private int cardCount;
 
     private CanvasName canvasName;
 
@@ -28,11 +28,11 @@ public class ChestController : MonoBehaviour
     /// Freezes the game for the reveal, so every timer here ignores time scale; DestroyController
     /// unfreezes it.
     /// </summary>
-    public void Initialize(CanvasName name, int number = 2)
+    public void Initialize(CanvasName name, int cardCount = 2)
     {
         if (particle.activeSelf)
             particle.SetActive(false);
-        this.number = number;
+        this.cardCount = cardCount;
         audioSource = gameObject.GetComponent<AudioSource>();
         timeController = StationInjector.the.InjectInstance<TimeController>();
         uiLayersController = StationInjector.the.InjectInstance<UILayersController>();
@@ -66,7 +66,7 @@ public class ChestController : MonoBehaviour
     {
         // The reward canvas takes a different flag outside BaseScene.
         canvasObjectChest = UIManager.Instance.OpenCanvas(CanvasName.CanvasChestReward, true, SceneManager.GetActiveScene().name == "BaseScene" ? false : true);
-        canvasObjectChest.GetComponent<ChestUI>().Initialize(this, chestGrade, number);
+        canvasObjectChest.GetComponent<ChestUI>().Initialize(this, chestGrade, cardCount);
     }
 
     private void PlaySound()

@@ -57,13 +57,13 @@ public class ChestUI : MonoBehaviour
     /// <summary>
     /// Only 2 and 10 are handled; any other value shows neither layout and never closes on its own.
     /// </summary>
-    private int number; //2 or 10
+    private int cardCount; //2 or 10
     private int index;
     private bool showTen;
 
-    public void Initialize(ChestController chestController, ChestGrade chestGrade, int number = 2)
+    public void Initialize(ChestController chestController, ChestGrade chestGrade, int cardCount = 2)
     {
-        this.number = number;
+        this.cardCount = cardCount;
         audioSource = gameObject.GetComponent<AudioSource>();
 
         cardsController = StationInjector.the.InjectInstance<CardsController>();
@@ -74,7 +74,7 @@ public class ChestUI : MonoBehaviour
         showTen = false;
 
 
-        if(number == 2)
+        if(cardCount == 2)
         {
             twoCard.SetActive(true);
             tenCard.SetActive(false);
@@ -90,14 +90,13 @@ public class ChestUI : MonoBehaviour
             colorBackground = imageBackground.color;
             // The backdrop starts fully transparent; AnimationFadeOn tweens it back to the color
             // saved on the line above.
-            Color colorAux = new Color(0, 0, 0, 0);
-            imageBackground.color = colorAux;
+            imageBackground.color = new Color(0, 0, 0, 0);
 
             // Turns the glow on and sets finishedChestUnlock, so taps are accepted as soon as the
             // screen opens.
             AnimationSetGlowTouch();
         }
-        else if(number == 10)
+        else if(cardCount == 10)
         {
             twoCard.SetActive(false);
             tenCard.SetActive(true);
@@ -290,15 +289,15 @@ public class ChestUI : MonoBehaviour
     {
         // Both halves share one duration so the two cards arrive together; the elastic ease
         // overshoots and then settles.
-        float delayAnimation0 = 2f;
-        float delayAnimation1 = 2f;
+        float durationLeft = 2f;
+        float durationRight = 2f;
 
         LeanTweenType easeTypeExplode = LeanTweenType.easeOutElastic;
-        LeanTween.move(transformCardLeft, finalPositionCardLeft, delayAnimation0).setIgnoreTimeScale(true).setEase(easeTypeExplode);
-        LeanTween.scale(transformCardLeft, new Vector3(1f, 1f, 1f), delayAnimation0).setIgnoreTimeScale(true).setEase(easeTypeExplode);
+        LeanTween.move(transformCardLeft, finalPositionCardLeft, durationLeft).setIgnoreTimeScale(true).setEase(easeTypeExplode);
+        LeanTween.scale(transformCardLeft, new Vector3(1f, 1f, 1f), durationLeft).setIgnoreTimeScale(true).setEase(easeTypeExplode);
 
-        LeanTween.move(transformCardRight, finalPositionCardRight, delayAnimation1).setIgnoreTimeScale(true).setEase(easeTypeExplode);
-        LeanTween.scale(transformCardRight, new Vector3(1f, 1f, 1f), delayAnimation1).setIgnoreTimeScale(true).setEase(easeTypeExplode);
+        LeanTween.move(transformCardRight, finalPositionCardRight, durationRight).setIgnoreTimeScale(true).setEase(easeTypeExplode);
+        LeanTween.scale(transformCardRight, new Vector3(1f, 1f, 1f), durationRight).setIgnoreTimeScale(true).setEase(easeTypeExplode);
 
         AnimationSetGlowTouch();
     }
@@ -325,7 +324,7 @@ public class ChestUI : MonoBehaviour
     {
         // Shows the face and hides the card back, then turns the last 90° so the face comes into
         // view.
-        if(number == 2)
+        if(cardCount == 2)
         {
             cardFlippingObject.SetActive(true);
 
@@ -345,7 +344,7 @@ public class ChestUI : MonoBehaviour
                 LeanTween.rotateAround(transformCardRight, Vector3.up, 90, rotateTime).setIgnoreTimeScale(true).setOnComplete(AnimationFlipCardFinished);
             }
         }
-        else if(number == 10)
+        else if(cardCount == 10)
         {
             cardFlippingObject.SetActive(true);
             ShowParticles(listCardRewards[index].transformCard, "UiEffects/UI_03_01");
@@ -384,13 +383,13 @@ public class ChestUI : MonoBehaviour
 
     private void AnimationFlipCardFinished()
     {
-        if(number == 2)
+        if(cardCount == 2)
         {
             // Clearing this reopens PressCardFlip for the other side.
             cardFlippingObject = null;
             cardFlippingTransform = null;
         }
-        else if(number == 10)
+        else if(cardCount == 10)
         {
             index += 1;
             // Slots 0 to 9 are drawn in turn; the tenth finish sets showTen instead of drawing

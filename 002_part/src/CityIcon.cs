@@ -27,7 +27,7 @@ public class CityIcon : MonoBehaviour
 	public int GoldSubNum;
 	private bool ISAddGold;
 	public bool AreExploring;
-	private int NowIntTenGold;
+	private int goldLeftover;
 	public SpriteRenderer labelRenderer;
 	public GameObject objectPlus;
 	public SpriteRenderer rendererStars;
@@ -36,7 +36,7 @@ public class CityIcon : MonoBehaviour
 	public SpriteRenderer renderer;
 	private Ray ray;
 	private RaycastHit hit;
-	private GameObject obj;
+	private GameObject hitObject;
 	public Transform transform;
 	private UIMapController uiMapController;
 	private TutorialController tutorialController;
@@ -45,7 +45,7 @@ public class CityIcon : MonoBehaviour
 	private Touch_Map touchMap;
 
 	private float checkTime;
-    private float num;
+    private float goldPayoutTimer;
 
     /// <summary>
     /// The handlers are subscribed and unsubscribed in pairs, so disabled icons never receive
@@ -84,7 +84,7 @@ public class CityIcon : MonoBehaviour
 		uiLayersController = StationInjector.the.InjectInstance<UILayersController> ();
 		ISAddGold = false;
 		GetGoldNum = 0;
-		NowIntTenGold = 0;
+		goldLeftover = 0;
 	}
 
 	public void SetStatus ()
@@ -367,9 +367,9 @@ public class CityIcon : MonoBehaviour
 	/// </summary>
 	public bool CheckGoldbubble() {
 		DateTime dateTimeNow = DateTime.Now;
-		DateTime dateTimeBig = DateTime.Parse (PlayerPrefs.GetString ("CityISConquered" + cityIndex.ToString (), DateTime.Now.ToString ()));
-		TimeSpan timeSpanTest = dateTimeNow - dateTimeBig;
-		if (timeSpanTest.TotalMinutes >= 3){
+		DateTime storedTime = DateTime.Parse (PlayerPrefs.GetString ("CityISConquered" + cityIndex.ToString (), DateTime.Now.ToString ()));
+		TimeSpan elapsed = dateTimeNow - storedTime;
+		if (elapsed.TotalMinutes >= 3){
 			return true;
 		}
 		else{
@@ -382,7 +382,7 @@ public class CityIcon : MonoBehaviour
 		// Every 180 s the bubble is shown again on conquered cities in Invasion mode outside
 		// explore mode. This matches the 3-minute threshold in CheckGoldbubble.
 		if (checkTime >= 180f){
-			CheckMinEnce ();
+			RefreshGoldbubble ();
 			checkTime = 0;
 		}
 		// The bubble is detected by its own raycast rather than through the city collider. Taps
@@ -393,11 +393,11 @@ public class CityIcon : MonoBehaviour
 				return;
 			}
 			ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			RaycastHit[] objCollider = Physics.RaycastAll(ray);
-			for (int i = 0; i <= objCollider.Length - 1; i++){
-				obj = objCollider[i].collider.gameObject;
-				if (obj.name.Equals("GoldBubblt")){
-					string HaveDayObjName = obj.transform.parent.name;
+			RaycastHit[] raycastHits = Physics.RaycastAll(ray);
+			for (int i = 0; i <= raycastHits.Length - 1; i++){
+				hitObject = raycastHits[i].collider.gameObject;
+				if (hitObject.name.Equals("GoldBubblt")){
+					string parentName = hitObject.transform.parent.name;
 					SfxUIController.instance.PlaySound(SfxUI.ClickDefault);
 					// A single claim pays for all cities, so every bubble on the map is hidden,
 					// not only the one that was tapped.
@@ -408,18 +408,18 @@ public class CityIcon : MonoBehaviour
 
 		}
 
-        num += Time.deltaTime;
+        goldPayoutTimer += Time.deltaTime;
 		// Runs one payout step every 0.15 s while a claim is in progress. In the tick where the
 		// remainder is down to the leftover, the leftover is added and the counting ends. The
 		// top stats are refreshed on every step.
-		if (num > 0.15f && ISAddGold) {
-			num = 0;
+		if (goldPayoutTimer > 0.15f && ISAddGold) {
+			goldPayoutTimer = 0;
 			if (GetGoldNum >= GoldSubNum){
 				GetGoldNum -= GoldSubNum;
 				PlayerPrefsController.playerMoney += GoldSubNum;
 			}
-			if (GetGoldNum <= NowIntTenGold){
-				PlayerPrefsController.playerMoney += NowIntTenGold;
+			if (GetGoldNum <= goldLeftover){
+				PlayerPrefsController.playerMoney += goldLeftover;
 				ISAddGold = false;
 			}
 
@@ -428,15 +428,15 @@ public class CityIcon : MonoBehaviour
 	}
 
 	private void DisableAllGoldbubble(){
-		CityIcon[] goldbubbles = MapAssistants.instance.GetComponentsInChildren<CityIcon> ();
-		foreach (CityIcon icon in goldbubbles) {
+		CityIcon[] cityIcons = MapAssistants.instance.GetComponentsInChildren<CityIcon> ();
+		foreach (CityIcon icon in cityIcons) {
 			if (icon.Goldbubble != null){
 				icon.Goldbubble.SetActive (false);
 			}
 		}
 	}
 
-	public void CheckMinEnce() {
+	public void RefreshGoldbubble() {
 		if (isConquered == true && Goldbubble != null) {
 			if (UIMapController.ISexplore == false && MapController.mapMode == MapMode.Invasion) {
 				
@@ -467,43 +467,43 @@ public class CityIcon : MonoBehaviour
     /// </summary>
     public void GetGold()
     {
-        float num;
-        num = 0;
+        float goldEarned;
+        goldEarned = 0;
 		SfxUIController.instance.PlaySound(SfxUI.ClickBuy);
 		for (int i = 0; i < PlayerPrefsController.CitiesConquered.Length; i++) {
 			if (PlayerPrefsController.CitiesConquered [i]) {
-				DateTime dateTimeBig = DateTime.Parse (PlayerPrefs.GetString ("CityISConquered" + i.ToString (), DateTime.Now.ToString ()));
-				TimeSpan timeSpanTest = System.DateTime.Now - dateTimeBig;
-				float minites = (float)timeSpanTest.TotalMinutes;
+				DateTime storedTime = DateTime.Parse (PlayerPrefs.GetString ("CityISConquered" + i.ToString (), DateTime.Now.ToString ()));
+				TimeSpan elapsed = System.DateTime.Now - storedTime;
+				float minites = (float)elapsed.TotalMinutes;
 				// The 720-minute cap means a city stops accruing after 12 hours until the gold is
 				// claimed.
 				if (minites >= 720)
 					minites = 720;
-				num += (minites * (float)PlayerPrefsController.CitiesLevel [i]);
+				goldEarned += (minites * (float)PlayerPrefsController.CitiesLevel [i]);
 				// The key is deleted and rewritten so the stored time always reflects this claim.
 				PlayerPrefs.DeleteKey ("CityISConquered" + i.ToString());
 				PlayerPrefs.SetString ("CityISConquered" + i.ToString(), DateTime.Now.ToString());
 			}
 		}
-        GetGoldNum = (int)num;		
+        GetGoldNum = (int)goldEarned;		
 		// The bank bonus applies only from level 1 up, and the level is used to index
 		// bankMultiplier. The 30% bonus is applied after the bank bonus, so the two compound.
-		int BankEstateWorkerLevelGoldBubble = BankController.bankLevel;
-		if (BankEstateWorkerLevelGoldBubble > 0) {
+		int bankLevel = BankController.bankLevel;
+		if (bankLevel > 0) {
 			
-			GetGoldNum += (int)(GetGoldNum * ConfigPrefsController.bankMultiplier [BankEstateWorkerLevelGoldBubble]);
+			GetGoldNum += (int)(GetGoldNum * ConfigPrefsController.bankMultiplier [bankLevel]);
 		}
 		if (PlayerPrefsController.MonthGiftBought) {												
 			GetGoldNum += (int)(GetGoldNum * 0.3);
 		}
 			
         // Totals of 10 or more are counted up in ten steps by Update. For example, 237 splits into
-        // NowIntTenGold = 7 and GoldSubNum = 23, giving ten steps of 23 and then the leftover 7,
+        // goldLeftover = 7 and GoldSubNum = 23, giving ten steps of 23 and then the leftover 7,
         // for 237 in total. Smaller totals are paid at once.
         if (GetGoldNum >= 10)
         {
-            NowIntTenGold = GetGoldNum % 10;
-            GoldSubNum = (GetGoldNum - NowIntTenGold) / 10;
+            goldLeftover = GetGoldNum % 10;
+            GoldSubNum = (GetGoldNum - goldLeftover) / 10;
             ISAddGold = true;
 			uiMapController.GetGoldShow(GetGoldNum);
             return;
@@ -527,20 +527,20 @@ public class CityIcon : MonoBehaviour
 			
 			// A city is marked as in an adventure when any stored difficulty key matches its
 			// strength. Otherwise it can be explored only at level 4 or above.
-			int HaveCounter = 0;
+			int adventureFound = 0;
 			for(int i = 0; i < PlayerPrefsController.UnitsTechMercenary.Length; i++)
 			{
 				if(PlayerPrefs.HasKey("Difficulty" + i.ToString()) )
 				{
 					if(PlayerPrefs.GetInt("Difficulty" + i.ToString()) == cityStrength)
 					{
-						HaveCounter = 1;
+						adventureFound = 1;
 						break;
 					}
 				}
 			}
 			
-			if(HaveCounter == 1)
+			if(adventureFound == 1)
 			{
 				if(ISexploreText != null)
 				{

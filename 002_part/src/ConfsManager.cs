@@ -33,24 +33,24 @@ public class ConfsManager : MonoBehaviour
     void readXml()
     {
         XMLParser parser = new XMLParser();
-        XMLNodeList nSoldierUnit = parser.Parse(Asset_SoldierUnit.text).GetNodeList("SoldierUnits>0>SoldierUnit");
-        for (int i = 0; i < nSoldierUnit.Count; i++)
+        XMLNodeList nodeList = parser.Parse(Asset_SoldierUnit.text).GetNodeList("SoldierUnits>0>SoldierUnit");
+        for (int i = 0; i < nodeList.Count; i++)
         {
-            SoldierUnit soldierUnit = SoldierUnit.Load(nSoldierUnit[i] as XMLNode);
+            SoldierUnit soldierUnit = SoldierUnit.Load(nodeList[i] as XMLNode);
             lstSoldierUnits.Add(soldierUnit);
         }
 
-        nSoldierUnit = parser.Parse(Asset_Barrack.text).GetNodeList("Barracks>0>Barrack");
-        for (int i = 0; i < nSoldierUnit.Count; i++)
+        nodeList = parser.Parse(Asset_Barrack.text).GetNodeList("Barracks>0>Barrack");
+        for (int i = 0; i < nodeList.Count; i++)
         {
-            BarrackConf barrack = BarrackConf.Load(nSoldierUnit[i] as XMLNode);
+            BarrackConf barrack = BarrackConf.Load(nodeList[i] as XMLNode);
             lstBarracks.Add(barrack);
         }
 
-        nSoldierUnit = parser.Parse(Asset_Wall.text).GetNodeList("Walls>0>Wall");
-        for (int i = 0; i < nSoldierUnit.Count; i++)
+        nodeList = parser.Parse(Asset_Wall.text).GetNodeList("Walls>0>Wall");
+        for (int i = 0; i < nodeList.Count; i++)
         {
-            WallEntity wall = WallEntity.Load(nSoldierUnit[i] as XMLNode);
+            WallEntity wall = WallEntity.Load(nodeList[i] as XMLNode);
             lstWalls.Add(wall);
         }
     }
@@ -93,8 +93,8 @@ public class ConfsManager : MonoBehaviour
                 // levels 4, 5 and 6. The first matching row wins, so with overlapping ranges the
                 // file order decides. A malformed range throws, which is logged, and null is
                 // returned.
-                string[] temp = lstBarracks[i].wallLevel.Split('-');
-                if (PlayerPrefsController.WallLvl >= System.Convert.ToInt32(temp[0]) && PlayerPrefsController.WallLvl <= System.Convert.ToInt32(temp[1]))
+                string[] levelRange = lstBarracks[i].wallLevel.Split('-');
+                if (PlayerPrefsController.WallLvl >= System.Convert.ToInt32(levelRange[0]) && PlayerPrefsController.WallLvl <= System.Convert.ToInt32(levelRange[1]))
                 {
                     barrack = lstBarracks[i];
                     break;
@@ -121,8 +121,8 @@ public class ConfsManager : MonoBehaviour
         {
             for (int i = 0; i < lstWalls.Count; i++)
             {
-                string[] temp = lstWalls[i].wallLevel.Split('-');
-                if (wallLevel >= System.Convert.ToInt32(temp[0]) && wallLevel <= System.Convert.ToInt32(temp[1]) && faction == lstWalls[i].faction)
+                string[] levelRange = lstWalls[i].wallLevel.Split('-');
+                if (wallLevel >= System.Convert.ToInt32(levelRange[0]) && wallLevel <= System.Convert.ToInt32(levelRange[1]) && faction == lstWalls[i].faction)
                 {
                     wall = lstWalls[i];
                     break;

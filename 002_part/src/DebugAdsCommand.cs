@@ -69,11 +69,11 @@ public class DebugAdsCommand : AbstractCommanderHolder
     {
         // The VIP flag is stored as int 1 or 0 under vipKey. Code reading it must use the same
         // key.
-        PlayerPrefs.SetInt(vipKey, (int)1);
+        PlayerPrefs.SetInt(vipKey, 1);
     }
 
     public void CMD_RemovePlayerVIP()
     {
-        PlayerPrefs.SetInt(vipKey, (int)0);
+        PlayerPrefs.SetInt(vipKey, 0);
     }
 }

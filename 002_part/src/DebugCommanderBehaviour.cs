@@ -163,30 +163,30 @@ public class DebugCommanderBehaviour : MonoBehaviour
         //Inputs
         ParameterInfo[] parameters = method.GetParameters();
         MethodInput[] methodInputs = new MethodInput[parameters.Length];
-        int p = 0;
+        int paramIndex = 0;
         foreach(ParameterInfo param in parameters)
         {
-            methodInputs[p] = CreateParameterInput(param, ref tab);
+            methodInputs[paramIndex] = CreateParameterInput(param, ref tab);
 
             // Each parameter after the first moves down one row. The last input shares a row with
             // the line at the end of this method. A two-parameter command therefore takes two
             // 40-unit rows.
-            if(p < parameters.Length - 1)
+            if(paramIndex < parameters.Length - 1)
             {
                 tab.offset.y += elementOffsets.y;
             }
 
-            ++p;
+            ++paramIndex;
         }
 
         methodCallbacks.Add(new MethodCallback(method, holder, methodInputs));
 
         // Copies the index into a local so each listener keeps its own value, not the field that
         // keeps increasing.
-        int temp = commandIndex;
+        int buttonCommandIndex = commandIndex;
         buttonComponent.onClick.AddListener(() =>
         {
-            InvokeCommand(temp);
+            InvokeCommand(buttonCommandIndex);
         });
 
         tab.offset.y += elementOffsets.y;
@@ -264,25 +264,25 @@ public class DebugCommanderBehaviour : MonoBehaviour
         Button buttonComponent = buttonObject.GetComponent<Button>();
         buttonComponent.GetComponentInChildren<Text>().text = tab.tabName;
 
-        int temp = tabIndex;
+        int buttonTabIndex = tabIndex;
         buttonComponent.onClick.AddListener(() =>
         {
-            ChangeTab(temp);
+            ChangeTab(buttonTabIndex);
         });
         ++tabIndex; 
     }
 
     private void InvokeCommand(int methodIndex = 0)
     {
-        MethodCallback methodHolder = methodCallbacks[methodIndex];
-        object[] methodInputs = new object[methodHolder.methodInputs.Length];
+        MethodCallback callback = methodCallbacks[methodIndex];
+        object[] arguments = new object[callback.methodInputs.Length];
 
-        for(int i = 0; i < methodHolder.methodInputs.Length; ++i)
+        for(int i = 0; i < callback.methodInputs.Length; ++i)
         {
-            methodInputs[i] = methodHolder.methodInputs[i].GetValue();
+            arguments[i] = callback.methodInputs[i].GetValue();
         }
 
-        methodHolder.method.Invoke(methodHolder.holder, methodInputs);
+        callback.method.Invoke(callback.holder, arguments);
     }
 
     /// <summary>
@@ -290,11 +290,11 @@ public class DebugCommanderBehaviour : MonoBehaviour
     /// </summary>
     private void ChangeTab(int i = 0)
     {
-        int p = 0;
+        int panelIndex = 0;
         foreach(DebugTab t in debugTabs)
         {
-            t.panel.SetActive(p == i);
-            ++p;
+            t.panel.SetActive(panelIndex == i);
+            ++panelIndex;
         }
     }
 

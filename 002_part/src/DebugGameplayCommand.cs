@@ -17,10 +17,10 @@ public class DebugGameplayCommand : AbstractCommanderHolder
     /// </summary>
     void tryLevelUp(float experience)
     {
-        var mc = StationInjector.the.InjectInstance<MainController>();
-        if (mc != null)
+        var mainController = StationInjector.the.InjectInstance<MainController>();
+        if (mainController != null)
         {
-            mc.AddExpAndTryLevelUp(experience);
+            mainController.AddExpAndTryLevelUp(experience);
         }
     }
 
@@ -40,10 +40,10 @@ public class DebugGameplayCommand : AbstractCommanderHolder
 
     public void CMD_IncrementLevel()
     {
-        var mc = StationInjector.the.InjectInstance<MainController>();
-        if (mc != null)
+        var mainController = StationInjector.the.InjectInstance<MainController>();
+        if (mainController != null)
         {
-            mc.LevelUp();
+            mainController.LevelUp();
         }
     }
 
@@ -68,20 +68,20 @@ public class DebugGameplayCommand : AbstractCommanderHolder
     public void CMD_IncrementWave()
     {
         PlayerPrefsController.playerWave++;
-        var ctrl = StationInjector.the.InjectInstance<UIWaveController>();
-        if (ctrl != null)
+        var waveController = StationInjector.the.InjectInstance<UIWaveController>();
+        if (waveController != null)
         {
-            ctrl.UpdateTopBar();
+            waveController.UpdateTopBar();
         }
     }
 
     public void CMD_SetWave(int wave)
     {
         PlayerPrefsController.playerWave = wave;
-        var ctrl = StationInjector.the.InjectInstance<UIWaveController>();
-        if (ctrl != null)
+        var waveController = StationInjector.the.InjectInstance<UIWaveController>();
+        if (waveController != null)
         {
-            ctrl.UpdateTopBar();
+            waveController.UpdateTopBar();
         }
     }
 
@@ -130,10 +130,10 @@ public class DebugGameplayCommand : AbstractCommanderHolder
         PlayerPrefs.SetInt("heroSelected_1", (int)PlayerPrefsController.heroeSelected[1]);
         PlayerPrefsController.SaveBoughtBuilding();
 
-        var uCtrl = StationInjector.the.InjectInstance<UpgradesController>();
-        if (uCtrl != null)
+        var upgradesController = StationInjector.the.InjectInstance<UpgradesController>();
+        if (upgradesController != null)
         {
-            uCtrl.SetInitialStructure(true);
+            upgradesController.SetInitialStructure(true);
         }
     }
 
@@ -155,9 +155,9 @@ public class DebugGameplayCommand : AbstractCommanderHolder
 
     public void CMD_ForceMoneyForVideo()
     {
-        GameObject go = Object.Instantiate(Resources.Load("Canvas/CanvasMoneyForVideo")) as GameObject;
-        MoneyForVideo mfv = go.GetComponent<MoneyForVideo>();
-        mfv.SetData();
+        GameObject canvasObject = Object.Instantiate(Resources.Load("Canvas/CanvasMoneyForVideo")) as GameObject;
+        MoneyForVideo moneyForVideo = canvasObject.GetComponent<MoneyForVideo>();
+        moneyForVideo.SetData();
     }
 
     public void CMD_ForceVideoRewardDamage()
@@ -213,14 +213,14 @@ public class DebugGameplayCommand : AbstractCommanderHolder
     /// </summary>
     void DrawCards(int count, ChestGrade chestGrade)
     {
-        CardsController ctrl = StationInjector.the.InjectInstance<CardsController>();
-        if (ctrl != null)
+        CardsController cardsController = StationInjector.the.InjectInstance<CardsController>();
+        if (cardsController != null)
         {
             for(int i=0; i<count; i++)
             {
-                CardBase c = ctrl.DrawCard(chestGrade);
-                PlayerPrefsController.cardGradeArray.Add(c.CardGrade);
-                PlayerPrefsController.cardEffectArray.Add(c.CardEffect);
+                CardBase card = cardsController.DrawCard(chestGrade);
+                PlayerPrefsController.cardGradeArray.Add(card.CardGrade);
+                PlayerPrefsController.cardEffectArray.Add(card.CardEffect);
             }
             // Saves once after the loop, even when count is zero or negative and nothing was
             // added.

@@ -57,38 +57,38 @@ public class DebugGeneralCommand : AbstractCommanderHolder
     {
         for (int c = 0; c < ammount; c++)
         {
-            UIController ctrl = StationInjector.the.InjectInstance<UIController>();
-            UpgradesController up = StationInjector.the.InjectInstance<UpgradesController>();
-            TutorialController tut = StationInjector.the.InjectInstance<TutorialController>();
-            StationEngineFirebase eventFB = StationInjector.the.InjectInstance<StationEngineFirebase>();            
+            UIController uiController = StationInjector.the.InjectInstance<UIController>();
+            UpgradesController upgradesController = StationInjector.the.InjectInstance<UpgradesController>();
+            TutorialController tutorialController = StationInjector.the.InjectInstance<TutorialController>();
+            StationEngineFirebase stationEngineFirebase = StationInjector.the.InjectInstance<StationEngineFirebase>();            
 
             PlayerPrefsController.playerMoney -= BalancePrefsController.price_Walls[PlayerPrefsController.WallLvl];
             PlayerPrefsController.WallLvl = UnityEngine.Random.Range(0, 174);
 
-            up.SetInitialStructure(false);
-            ctrl.UpdateUIUpgrade();
+            upgradesController.SetInitialStructure(false);
+            uiController.UpdateUIUpgrade();
             StationEventHandler.onUpgradeWall.Dispatch();
             PlayerPrefsController.SaveBoughtBuilding();
-            ctrl.UpdateExclamationUnits();
-            switch(tut.GetActualIndex())
+            uiController.UpdateExclamationUnits();
+            switch(tutorialController.GetActualIndex())
             {
                 case 5:
                     if(PlayerPrefsController.WallLvl>=1 && PlayerPrefsController.ArchersLvl >= 1)
                     {
-                        eventFB.SendUniqueAnalitic("TutorialStep_7", 1);
-                        tut.ActivateStep(6);
+                        stationEngineFirebase.SendUniqueAnalitic("TutorialStep_7", 1);
+                        tutorialController.ActivateStep(6);
                     }
                     else
                     {
-                        tut.ClearGlow();
-                        tut.SetGlow(2);
+                        tutorialController.ClearGlow();
+                        tutorialController.SetGlow(2);
                     }
                     break;
                 case 15:
                     if (PlayerPrefsController.WallLvl >= 3)
                     {
-                        eventFB.SendUniqueAnalitic("TutorialStep_19", 1);
-                        tut.ActivateStep(16);
+                        stationEngineFirebase.SendUniqueAnalitic("TutorialStep_19", 1);
+                        tutorialController.ActivateStep(16);
                     }
                     break;
             }

@@ -53,9 +53,9 @@ public class DebugTutorialCommand : AbstractCommanderHolder
     {
         // Inclusive bound: with 27 steps this writes tutorialStep_0 through tutorialStep_27, 28
         // keys.
-        for (int a = 0; a <= tutorialSteps; a++)
+        for (int step = 0; step <= tutorialSteps; step++)
         {
-            PlayerPrefs.SetInt(tutorialPrefix + a, value ? 1 : 0);
+            PlayerPrefs.SetInt(tutorialPrefix + step, value ? 1 : 0);
         }
     }
 

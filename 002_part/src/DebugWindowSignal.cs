@@ -42,7 +42,7 @@ public class DebugWindowSignal : MonoBehaviour
         {
             StationSignalCallbackDebugData callbackData = _signalData.callbackDebug[ i ];
             // Create prefab debug text
-            GameObject debugTextObj = Instantiate( debugTextCallback, transform  ) as GameObject;
+            GameObject debugTextObj = Instantiate( debugTextCallback, transform  );
             RectTransform debugTextTransform = debugTextObj.GetComponent<RectTransform>();
 
             // move to position
