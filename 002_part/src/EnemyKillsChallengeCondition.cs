@@ -61,12 +61,12 @@ public class EnemyKillsChallengeCondition : AbstractChallengeCondition
     public override string GetDescriptionText()
     {
         // Goes negative once kills pass the target.
-        int faltantes = valueNeeded - killCounter;
+        int killsLeft = valueNeeded - killCounter;
 
-        if ( faltantes == 1 )
-            return string.Format( I2.Loc.ScriptLocalization.Get( singularDescriptionKey ), StationFormatter.FormatNumber( faltantes, "###" ) );
+        if ( killsLeft == 1 )
+            return string.Format( I2.Loc.ScriptLocalization.Get( singularDescriptionKey ), StationFormatter.FormatNumber( killsLeft, "###" ) );
         else
-            return string.Format( I2.Loc.ScriptLocalization.Get( conditionDescriptionKey ), StationFormatter.FormatNumber( faltantes, "###" ) );
+            return string.Format( I2.Loc.ScriptLocalization.Get( conditionDescriptionKey ), StationFormatter.FormatNumber( killsLeft, "###" ) );
     }
 
     public override float GetProgress()

@@ -82,8 +82,8 @@ public static class GMGSDKAssist
         GMGSDK.ShowAdAndVideo(pos, (result, adType, code, cdTime) =>
         {
             // A negative pos is logged as a video, any other pos as an ad.
-            string tempTxt = pos < 0 ? "PlayVideo : " : "PlayAd : ";
-            UnityEngine.Debug.Log(tempTxt + "pos : " + pos + ", page: " + (ADPos)pos + ", result : " + result + ", adType : " + adType + ", code : " + code + ", cdTime : " + cdTime);
+            string logPrefix = pos < 0 ? "PlayVideo : " : "PlayAd : ";
+            UnityEngine.Debug.Log(logPrefix + "pos : " + pos + ", page: " + (ADPos)pos + ", result : " + result + ", adType : " + adType + ", code : " + code + ", cdTime : " + cdTime);
             if (result)
             {
                 if (successCallback != null)

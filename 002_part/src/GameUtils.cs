@@ -168,11 +168,11 @@ public static class GameUtils
     return Convert.ToUInt32(obj);
   }
 
-  public static long GetOrParseLongOrThrow(this Dictionary<string, object> obj, string key) {
-    if (!obj.ContainsKey(key)) {
+  public static long GetOrParseLongOrThrow(this Dictionary<string, object> dict, string key) {
+    if (!dict.ContainsKey(key)) {
       throw new Exception("Expected argument " + key + " of type " + typeof(long).Name + " or string.");
     }
-    object retObj = obj[key];
+    object retObj = dict[key];
     try {
       // Unboxing needs a boxed long exactly. A boxed int 5 fails here, fails the string cast too,
       // and throws the "or string" error.
@@ -191,15 +191,14 @@ public static class GameUtils
     }
   }
 
-  public static T GetOrThrow<T>(this Dictionary<string, object> obj, string key) {
-    if (!obj.ContainsKey(key)) {
+  public static T GetOrThrow<T>(this Dictionary<string, object> dict, string key) {
+    if (!dict.ContainsKey(key)) {
       throw new Exception("Expected argument " + key + " of type " + typeof(T).Name);
     }
-    object retObj = obj[key];
+    object retObj = dict[key];
     try {
       // This is a plain cast with no numeric conversion, so a boxed long is not accepted as int.
-      T ret = (T)retObj;
-      return ret;
+      return (T)retObj;
     }
     catch (InvalidCastException) {
       throw new Exception("Expected argument " + key + " to have type " + typeof(T).Name + " but had type " + retObj.GetType().Name);
@@ -236,17 +235,17 @@ public static class GameUtils
   /// maxNum - minNum, or the loop never ends.
   /// </summary>
   public static List<int> GetRandom(int count, int minNum, int maxNum) {
-    List<int> list = new List<int>();
-    int num = 0;
-    while(list.Count < count) {
+    List<int> randomValues = new List<int>();
+    int attempts = 0;
+    while(randomValues.Count < count) {
       // The shared generator: generators made in the same clock tick repeat each other.
-      int t = GetRandom(minNum, maxNum);
-      if(!list.Contains(t)) {
-        list.Add(t);
+      int candidate = GetRandom(minNum, maxNum);
+      if(!randomValues.Contains(candidate)) {
+        randomValues.Add(candidate);
       }
-      num += 1;
+      attempts += 1;
     }
-    return list;
+    return randomValues;
   }
 
   /// <summary>

@@ -19,13 +19,13 @@ public class GateAnimationController : MonoBehaviour
     {
     }
 
-    public void SetGateVisable(bool able)
+    public void SetGateVisable(bool visible)
     {
         // Both halves must be assigned. If either is missing, neither half is toggled.
         if(GateLeft!=null && GateRight != null)
         {
-            GateLeft.SetActive(able);
-            GateRight.SetActive(able);
+            GateLeft.SetActive(visible);
+            GateRight.SetActive(visible);
         }        
     }
 
@@ -123,15 +123,15 @@ public class GateAnimationController : MonoBehaviour
     IEnumerator FadeInRed()
     {
         yield return new WaitForSeconds(0.1f);
-        int doorMet = 255;
-        while (doorMet > 0)
+        int fadeAlpha = 255;
+        while (fadeAlpha > 0)
         {
-            doorMet -= 100;
-            leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190 / 255f, 0, 0, doorMet / 255f);
-            RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190 / 255f, 0, 0, doorMet / 255f);            
+            fadeAlpha -= 100;
+            leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190 / 255f, 0, 0, fadeAlpha / 255f);
+            RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190 / 255f, 0, 0, fadeAlpha / 255f);            
             yield return new WaitForSeconds(0.1f);
         }
-        if(doorMet < 0)
+        if(fadeAlpha < 0)
         {
             leftRedHitMat.materials[leftRedHitMat.materials.Length - 1].color = new Color(190 / 255f, 0, 0, 0);
             RightRedHitMet.materials[RightRedHitMet.materials.Length - 1].color = new Color(190 / 255f, 0, 0, 0);

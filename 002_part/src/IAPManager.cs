@@ -84,22 +84,22 @@ public class IAPManager : MonoBehaviour {
 		public string icon = "";
 		public Item(string str)
 		{
-			string[] temParams = str.Split(new Char[] { ',' });
-            if (temParams != null)
+			string[] parts = str.Split(new Char[] { ',' });
+            if (parts != null)
             {
-                if (temParams.Length > 0)
+                if (parts.Length > 0)
                 {
-                    key = temParams[0];
+                    key = parts[0];
                 }
 
-                if (temParams.Length > 1)
+                if (parts.Length > 1)
                 {
-                    count = Convert.ToInt32(temParams[1]);
+                    count = Convert.ToInt32(parts[1]);
                 }
 
-                if (temParams.Length > 2)
+                if (parts.Length > 2)
                 {
-                    icon = temParams[2];
+                    icon = parts[2];
                 }
             }
 		}
@@ -110,17 +110,16 @@ public class IAPManager : MonoBehaviour {
 		/// </summary>
 		public static List<Item> LoadList(string str)
 		{
-			List<Item> lst = new List<Item>();
+			List<Item> items = new List<Item>();
             if (str != null)
             {
-				foreach( string s in str.Split(new Char[] { '|' }))
+				foreach( string entry in str.Split(new Char[] { '|' }))
                 {
-                    Item item = new Item(s);
-                    lst.Add(item);
+                    items.Add(new Item(entry));
                 }
             }
              
-			return lst;
+			return items;
 		}
 	}
 

@@ -26,11 +26,11 @@ public class ItemEntityManager : MonoBehaviour
 		XMLNodeList nodeList = xmlParse.Parse(Asset_Items.text).GetNodeList("Items>0>Item");
 		for(int i = 0 ; i < nodeList.Count; i++)
 		{
-			XMLNode item = nodeList[i] as XMLNode;
+			XMLNode itemNode = nodeList[i] as XMLNode;
 			ItemEntity entity = new ItemEntity();
-			entity.itemId = System.Convert.ToInt32(item.GetValue("itemId>0>_text"));
-			entity.name = item.GetValue("name>0>_text");
-			entity.id = item.GetValue("id>0>_text");
+			entity.itemId = System.Convert.ToInt32(itemNode.GetValue("itemId>0>_text"));
+			entity.name = itemNode.GetValue("name>0>_text");
+			entity.id = itemNode.GetValue("id>0>_text");
             // Hero and Mercenary match any id that contains them, so Hero is tested first and wins
             // when both appear. The other types need exact ids. Unmatched ids keep the default
             // type.

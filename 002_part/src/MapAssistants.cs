@@ -18,15 +18,15 @@ public class MapAssistants : MonoBehaviour
 	{
 		// Cleared first so that repeated calls never add the same marker twice.
 		lstCitysIcon.Clear();
-		CityIcon[] componentsInChildren = GetComponentsInChildren<CityIcon>();
-		if (componentsInChildren != null && componentsInChildren.Length > 0)
+		CityIcon[] cityIcons = GetComponentsInChildren<CityIcon>();
+		if (cityIcons != null && cityIcons.Length > 0)
 		{
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			for (int i = 0; i < cityIcons.Length; i++)
 			{
 				// Markers of the player's own cities (Human) are never collected.
-				if (componentsInChildren[i].cityFaction != Faction.Human)
+				if (cityIcons[i].cityFaction != Faction.Human)
 				{
-					lstCitysIcon.Add(componentsInChildren[i]);
+					lstCitysIcon.Add(cityIcons[i]);
 				}
 			}
 		}

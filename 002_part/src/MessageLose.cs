@@ -35,9 +35,9 @@ public class MessageLose : MonoBehaviour
     {
         // The chained tweens go 0.3 to 1.2, 1.2 to 0.8, then 0.8 to 1. Ignoring time scale keeps
         // them running while Time.timeScale is 0.
-        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepAScale, Vector3.one * animationStepBScale, firstChangeTime).setOnUpdate(delegate (Vector3 val)
+        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepAScale, Vector3.one * animationStepBScale, firstChangeTime).setOnUpdate(delegate (Vector3 scale)
         {
-            imageBackground.GetComponent<RectTransform>().localScale = val;
+            imageBackground.GetComponent<RectTransform>().localScale = scale;
         }).setOnComplete(AnimationStepB).setIgnoreTimeScale(true);
     }
      void StartBackgroundAnimation()
@@ -49,9 +49,9 @@ public class MessageLose : MonoBehaviour
         // Each step is shorter by everyTimeChange: 0.6, 0.4 and 0.2 seconds by default. Keep
         // firstChangeTime above twice that so the last step has a positive duration.
         firstChangeTime -= everyTimeChange;
-        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepBScale, Vector3.one * animationStepCScale, firstChangeTime).setOnUpdate(delegate (Vector3 val)
+        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepBScale, Vector3.one * animationStepCScale, firstChangeTime).setOnUpdate(delegate (Vector3 scale)
         {
-            imageBackground.GetComponent<RectTransform>().localScale = val;
+            imageBackground.GetComponent<RectTransform>().localScale = scale;
         }).setOnComplete(AnimationStepC).setIgnoreTimeScale(true);
     }
     void AnimationStepC()
@@ -59,9 +59,9 @@ public class MessageLose : MonoBehaviour
         firstChangeTime -= everyTimeChange;
         // Step C starts after animationDelayTime, so the defaults take 0.6 + 0.4 + 0.5 + 0.2 = 1.7
         // seconds in all.
-        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepCScale, Vector3.one, firstChangeTime).setOnUpdate(delegate (Vector3 val)
+        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepCScale, Vector3.one, firstChangeTime).setOnUpdate(delegate (Vector3 scale)
         {
-            imageBackground.GetComponent<RectTransform>().localScale = val;
+            imageBackground.GetComponent<RectTransform>().localScale = scale;
         }).setOnComplete(FinishedAnimation).setDelay(animationDelayTime).setIgnoreTimeScale(true);
 
 

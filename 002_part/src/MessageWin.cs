@@ -38,9 +38,9 @@ public class MessageWin : MonoBehaviour
 
     void AnimationStepA()
     {
-        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepAScale, Vector3.one * animationStepBScale, firstChangeTime).setOnUpdate(delegate (Vector3 val)
+        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepAScale, Vector3.one * animationStepBScale, firstChangeTime).setOnUpdate(delegate (Vector3 scale)
         {
-            imageBackground.GetComponent<RectTransform>().localScale = val;
+            imageBackground.GetComponent<RectTransform>().localScale = scale;
         }).setOnComplete(AnimationStepB).setIgnoreTimeScale(true);
     }
      void StartBackgroundAnimation()
@@ -52,17 +52,17 @@ public class MessageWin : MonoBehaviour
         // The defaults give steps of 1.2, 1.0 and 0.8 seconds, plus 0.05 seconds before the last,
         // 3.05 seconds in all.
         firstChangeTime -= everyTimeChange;
-        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepBScale, Vector3.one * animationStepCScale, firstChangeTime).setOnUpdate(delegate (Vector3 val)
+        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepBScale, Vector3.one * animationStepCScale, firstChangeTime).setOnUpdate(delegate (Vector3 scale)
         {
-            imageBackground.GetComponent<RectTransform>().localScale = val;
+            imageBackground.GetComponent<RectTransform>().localScale = scale;
         }).setOnComplete(AnimationStepC).setIgnoreTimeScale(true);
     }
     void AnimationStepC()
     {
         firstChangeTime -= everyTimeChange;
-        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepCScale, Vector3.one, firstChangeTime).setOnUpdate(delegate (Vector3 val)
+        LeanTween.value(imageBackground.gameObject, Vector3.one * animationStepCScale, Vector3.one, firstChangeTime).setOnUpdate(delegate (Vector3 scale)
         {
-            imageBackground.GetComponent<RectTransform>().localScale = val;
+            imageBackground.GetComponent<RectTransform>().localScale = scale;
         }).setOnComplete(FinishedAnimation).setDelay(animationDelayTime).setIgnoreTimeScale(true);
 
 

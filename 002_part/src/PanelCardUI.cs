@@ -14,8 +14,8 @@ public class PanelCardUI : MonoBehaviour
     /// Filled cards are packed from index 0. The loops index this by cardEffectActivated positions,
     /// so that array must hold at most three entries.
     /// </summary>
-    GameObject[] cardsActive = new GameObject[3];
-    int selectNumber;
+    GameObject[] cardsActive = new GameObject[PlayerPrefsController.CARD_SLOTS];
+    int filledCardCount;
     CardsController cardsController;
 
 	void Awake()
@@ -29,7 +29,7 @@ public class PanelCardUI : MonoBehaviour
 	{
         cardsController = StationInjector.the.InjectInstance<CardsController>();
 
-        selectNumber = 0;
+        filledCardCount = 0;
         // Mini cards are built here only on attack or defend screens, and only once tutorial step
         // 27 is set.
         if (MainController.worldScreen == WorldScreen.Attack || MainController.worldScreen == WorldScreen.Defend) {
@@ -51,55 +51,55 @@ public class PanelCardUI : MonoBehaviour
             cardsActive[i] = null;
         }
         
-        selectNumber = 0;
+        filledCardCount = 0;
         for (int i = 0; i < PlayerPrefsController.cardEffectActivated.Length; i++) {
             if (PlayerPrefsController.cardEffectActivated[i] != CardEffect.None) {
-                UnityEngine.GameObject obj = Instantiate(Resources.Load("UIWindows/MiniCard_Filled")) as GameObject;
-                RectTransform rect = obj.GetComponent<RectTransform>();
+                UnityEngine.GameObject miniCard = Instantiate(Resources.Load("UIWindows/MiniCard_Filled")) as GameObject;
+                RectTransform rect = miniCard.GetComponent<RectTransform>();
 
                 rect.SetParent(rectContent, false);
                 rect.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 rect.anchoredPosition = new Vector2(-160, 0);
 
-                CardMiniUI cardMiniUI = obj.GetComponent<CardMiniUI>();
+                CardMiniUI cardMiniUI = miniCard.GetComponent<CardMiniUI>();
 
-                float num = 0;
+                float effectValue = 0;
 
                 switch (PlayerPrefsController.cardGradeActivated[i])
                 {
                     case CardGrade.Bronze:
                         // The effect value minus one picks the grade table slot; effect value 3
-                        // reads index 2. A grade not listed here leaves num at 0.
-                        num = ConfigPrefsController.cardsEffectBronze[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
+                        // reads index 2. A grade not listed here leaves effectValue at 0.
+                        effectValue = ConfigPrefsController.cardsEffectBronze[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
                         break;
 
                     case CardGrade.Silver:
-                        num = ConfigPrefsController.cardsEffectSilver[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
+                        effectValue = ConfigPrefsController.cardsEffectSilver[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
 						break;
 
                     case CardGrade.Gold:
-                        num = ConfigPrefsController.cardsEffectGold[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
+                        effectValue = ConfigPrefsController.cardsEffectGold[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
 						break;
 
                     case CardGrade.Iron:
-                        num = ConfigPrefsController.cardsEffectIron[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
+                        effectValue = ConfigPrefsController.cardsEffectIron[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
 						break;
 
                     case CardGrade.Tin:
-                        num = ConfigPrefsController.cardsEffectTin[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
+                        effectValue = ConfigPrefsController.cardsEffectTin[(int)PlayerPrefsController.cardEffectActivated[i] - 1];
 						break;
                 }
 
-                cardMiniUI.SetInfo(PlayerPrefsController.cardEffectActivated[i], num);
+                cardMiniUI.SetInfo(PlayerPrefsController.cardEffectActivated[i], effectValue);
 
-                // Uses selectNumber, not i, so filled cards fill the first slots whichever
+                // Uses filledCardCount, not i, so filled cards fill the first slots whichever
                 // positions were active.
-                cardsActive[selectNumber] = obj;
-                selectNumber++;
+                cardsActive[filledCardCount] = miniCard;
+                filledCardCount++;
             }
         }
 
-        if (selectNumber < 3)
+        if (filledCardCount < PlayerPrefsController.CARD_SLOTS)
         {
             rectSelect.gameObject.SetActive(true);
         }
@@ -110,27 +110,27 @@ public class PanelCardUI : MonoBehaviour
 
         // The childCount check keeps a second empty placeholder from being created on later
         // refreshes.
-        if (selectNumber < 3 && rectSelect.childCount <= 0) {
+        if (filledCardCount < PlayerPrefsController.CARD_SLOTS && rectSelect.childCount <= 0) {
             rectSelect.gameObject.SetActive(true);
-            UnityEngine.GameObject obj = Instantiate(Resources.Load("UIWindows/MiniCard_Empty")) as GameObject;
-            RectTransform rect = obj.GetComponent<RectTransform>();
+            UnityEngine.GameObject emptyCard = Instantiate(Resources.Load("UIWindows/MiniCard_Empty")) as GameObject;
+            RectTransform rect = emptyCard.GetComponent<RectTransform>();
 
             rect.SetParent(rectSelect, false);
             rect.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             rect.anchoredPosition = new Vector2(-160, 0);
         }
-        else if(selectNumber >= 3)  {
+        else if(filledCardCount >= PlayerPrefsController.CARD_SLOTS)  {
             rectSelect.gameObject.SetActive(false);
         }
 	}
 
     public void HideMiniCards()
     {
-        int num = 0;
+        int activeCardCount = 0;
         for (int i = 0; i < PlayerPrefsController.cardEffectActivated.Length; i++)
         {
             if (PlayerPrefsController.cardEffectActivated[i] != CardEffect.None) {
-				num++;
+				activeCardCount++;
             }
         }
         // Hides the empty slot before CardsController applies and clears the active cards.

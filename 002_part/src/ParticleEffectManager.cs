@@ -27,8 +27,7 @@ public class ParticleEffectManager : MonoBehaviour
     private void readXml()
     {
         XMLParser xmlParser = new XMLParser();
-        string text = Asset_ParticleEffect.text;
-        XMLNodeList nodeList = xmlParser.Parse(text).GetNodeList("ParticleEffects>0>ParticleEffect");
+        XMLNodeList nodeList = xmlParser.Parse(Asset_ParticleEffect.text).GetNodeList("ParticleEffects>0>ParticleEffect");
         for (int i = 0; i < nodeList.Count; i++)
         {
             ParticleEffectEntity particleEffectEntity = ParticleEffectEntity.Load(nodeList[i] as XMLNode);
@@ -155,22 +154,22 @@ public class ParticleEffectManager : MonoBehaviour
         ParticleEffectEntityController controller = null;
         if (effectPool.ContainsKey((int)type))
         {
-            List<ParticleEffectEntityController> list = effectPool[(int)type];
-            for (int i = 0; i < list.Count; i++)
+            List<ParticleEffectEntityController> pooledControllers = effectPool[(int)type];
+            for (int i = 0; i < pooledControllers.Count; i++)
             {
-                if (!list[i].gameObject.activeSelf)
+                if (!pooledControllers[i].gameObject.activeSelf)
                 {
-                    controller = list[i];
+                    controller = pooledControllers[i];
                     break;
                 }
             }
         }
         if (controller == null)
         {
-            ParticleEffectEntity particleEffectByType = GetParticleEffectByType(type);
-            if (particleEffectByType != null)
+            ParticleEffectEntity effectEntity = GetParticleEffectByType(type);
+            if (effectEntity != null)
             {
-                controller = CreateEffect(particleEffectByType);
+                controller = CreateEffect(effectEntity);
             }
         }
         return controller;

@@ -24,17 +24,17 @@ public class PayConfigLocalize : MonoBehaviour
     /// </summary>
     public string GetPrice(int payId)
     {
-        string str = string.Empty;
+        string price = string.Empty;
         var data = lstPay.Find(v => v.payId == payId);
         if (data != null)
         {
             var language = PlayerPrefs.GetString("selectedLanguage", string.Empty);
             if (LocalizationManager.CurrentLanguageCode == "zh")
-                str = string.Format("￥{0}", data.priceCN);
+                price = string.Format("￥{0}", data.priceCN);
             else
-                str = string.Format("$ {0}", data.priceEN);
+                price = string.Format("$ {0}", data.priceEN);
         }
-        return str;
+        return price;
     }
     #endregion
 }

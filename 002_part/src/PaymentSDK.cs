@@ -103,17 +103,17 @@ public class PaymentSDK
 	/// <param name="payID">Pay I.</param>
 	public string GetPrice(int payID)
 	{
-        string str = "";
+        string price = "";
         // A price containing USD is swapped for the configured price, which is empty when payId is
         // not listed.
-        str = GMGSDK.getChargeDetailImmediate(payID).getDisplayPrice();
+        price = GMGSDK.getChargeDetailImmediate(payID).getDisplayPrice();
         if (GoogleSymble.isGoogle)
         {
-            if (str.Contains("USD"))//国外读配置价格
+            if (price.Contains("USD"))//国外读配置价格
             {
-                str = PayConfigLocalize.Instance.GetPrice(payID);
+                price = PayConfigLocalize.Instance.GetPrice(payID);
             }
         }
-        return str;
+        return price;
     }
 }

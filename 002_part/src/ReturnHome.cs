@@ -8,7 +8,7 @@ public class ReturnHome : MonoBehaviour
 
 	private RaycastHit hit;
 
-	private GameObject obj;
+	private GameObject hitObject;
 
 	private TutorialController tutorialController;
 
@@ -37,10 +37,10 @@ public class ReturnHome : MonoBehaviour
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out hit))
 			{
-				obj = hit.collider.gameObject;
+				hitObject = hit.collider.gameObject;
 				// The city is matched by GameObject name, so renaming that object disables this
 				// shortcut.
-				if (obj.name.Equals("City_ROME"))
+				if (hitObject.name.Equals("City_ROME"))
 				{
 					uimap.ButtonMainMenu();
 				}

@@ -14,18 +14,18 @@ public class RewardManager : MonoBehaviour
 
 	public void CreateReward(List<RewardData> datas)
 	{
-		CanvasName name = CanvasName.None;
-		GameObject gameObject = null;
+		CanvasName canvasName = CanvasName.None;
+		GameObject rewardCanvas = null;
 		// Only the crystal reward canvas is created, whatever the reward data holds.
-		gameObject = (UnityEngine.Object.Instantiate(Resources.Load("UIWindows/CanvasCrystalReward")) as GameObject);
-		name = CanvasName.CanvasCrystalReward;
-		if (gameObject != null)
+		rewardCanvas = (UnityEngine.Object.Instantiate(Resources.Load("UIWindows/CanvasCrystalReward")) as GameObject);
+		canvasName = CanvasName.CanvasCrystalReward;
+		if (rewardCanvas != null)
 		{
-			RewardAnimation component = gameObject.GetComponent<RewardAnimation>();
-			if (component != null)
+			RewardAnimation rewardAnimation = rewardCanvas.GetComponent<RewardAnimation>();
+			if (rewardAnimation != null)
 			{
-				component.name = name;
-				component.SetData(datas);
+				rewardAnimation.name = canvasName;
+				rewardAnimation.SetData(datas);
 			}
 		}
 	}

@@ -57,9 +57,9 @@ public class RunTests : MonoBehaviour
 
 	public void TestDelegetKey(object instance)
 	{
-		int[] array = (int[])instance;
-		Debug.Log(array);
-		Debug.Log(array[0]);
+		int[] testArray = (int[])instance;
+		Debug.Log(testArray);
+		Debug.Log(testArray[0]);
 	}
 
 	public void Test1SecondAfter(object instance)

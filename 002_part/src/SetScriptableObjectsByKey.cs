@@ -8,8 +8,7 @@ public class SetScriptableObjectsByKey : MonoBehaviour
 
 	private void Awake()
 	{
-		KeyedScriptableObject[] array = objectsToSet;
-		foreach (KeyedScriptableObject keyedScriptableObject in array)
+		foreach (KeyedScriptableObject keyedScriptableObject in objectsToSet)
 		{
 			// Registered in Awake so they are available before any Start runs.
 			StationInjector.the.SetObject(keyedScriptableObject.key, keyedScriptableObject.scriptableObject);
@@ -21,8 +20,7 @@ public class SetScriptableObjectsByKey : MonoBehaviour
 		// With removeOnDestroy off, the keys stay registered after this object is gone.
 		if (removeOnDestroy)
 		{
-			KeyedScriptableObject[] array = objectsToSet;
-			foreach (KeyedScriptableObject keyedScriptableObject in array)
+			foreach (KeyedScriptableObject keyedScriptableObject in objectsToSet)
 			{
 				// The flag passed is whether the asset is still non-null at destroy time.
 				StationInjector.the.RemoveObject(keyedScriptableObject.key, keyedScriptableObject.scriptableObject != null);
