@@ -383,24 +383,24 @@ public class TavernController : MonoBehaviour {
 	}
 
 	public int UnlockTavernHero() {
-		var heroe = 0;
+		var heroIndex = 0;
 		// Weekly count picks the hero; counts above 2 leave index 0.
 		switch(weekliesCompleted)
 		{
 		case 0:
-			heroe = 5; //GOB
+			heroIndex = 5; //GOB
 			break;
 		case 1:
-			heroe = 6; //DRIUM
+			heroIndex = 6; //DRIUM
 			break;
 		case 2:
-			heroe = 4; //MORK
+			heroIndex = 4; //MORK
 			break;
 		}
-		PlayerPrefsController.heroeLvl[heroe] = 1;
+		PlayerPrefsController.heroeLvl[heroIndex] = 1;
 		PlayerPrefsController.SaveJustCharacters ();
 
-		return heroe;
+		return heroIndex;
 	}
 
 }

@@ -405,9 +405,9 @@ public class TavernUIController : MonoBehaviour
         // to 0.
         float from = (float)(tavernController.dailiesCompleted - 1) / (float)ConfigPrefsController.maxAmountOfDailies;
         float to = (float)tavernController.dailiesCompleted / (float)ConfigPrefsController.maxAmountOfDailies;
-        LeanTween.value(gameObject, from, to, 2).setOnUpdate((float val) =>
+        LeanTween.value(gameObject, from, to, 2).setOnUpdate((float fillAmount) =>
         {
-            weeklyProgressBarFill.fillAmount = val;
+            weeklyProgressBarFill.fillAmount = fillAmount;
             UpdateDayMarker();
         }).setEaseLinear().setIgnoreTimeScale(true);
         UpdateWindow();
@@ -416,8 +416,7 @@ public class TavernUIController : MonoBehaviour
     }
     void ShowTavernHeroReward(int heroUnlockedIndex)
     {
-        var go = UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, true, true);
-        go.GetComponent<UIUnlockCharacter>().Initialize(ArmyType.Heroe, heroUnlockedIndex);
+        UIManager.Instance.OpenCanvas(CanvasName.CanvasNewCharacter, true, true).GetComponent<UIUnlockCharacter>().Initialize(ArmyType.Heroe, heroUnlockedIndex);
     }
     /// <summary>
     /// Grid Separators

@@ -57,10 +57,10 @@ public class TavernUIIcon : MonoBehaviour
         {
             // Clamped to at least 0.01 so a running challenge never shows an empty ring; NaN and
             // infinite values are skipped and the last fill stays.
-            var value = Mathf.Clamp(tavernController.challengeSelected.GetProgress(), 0.01f, 1f);
-            if (!( (float.IsNaN(value)) || (float.IsInfinity(value))))
+            var progress = Mathf.Clamp(tavernController.challengeSelected.GetProgress(), 0.01f, 1f);
+            if (!( (float.IsNaN(progress)) || (float.IsInfinity(progress))))
             {
-                iconProgressFill.fillAmount = value;
+                iconProgressFill.fillAmount = progress;
             }
         }
     }

@@ -37,11 +37,11 @@ public class TimeManager : MonoBehaviour
         // Whole seconds only; fractions are dropped, so 1.9 s after the epoch gives 1.
         return Convert.ToInt64(((long)span.Days * 24 * 60 * 60) + (span.Hours * 60 * 60) + (span.Minutes * 60) + span.Seconds);
     }
-    public static long toTimeUnix(DateTime t)
+    public static long toTimeUnix(DateTime dateTime)
     {
         TimeSpan span;
 
-        span = t.ToUniversalTime().Subtract(Epoch);
+        span = dateTime.ToUniversalTime().Subtract(Epoch);
         return Convert.ToInt64(((long)span.Days * 24 * 60 * 60) + (span.Hours * 60 * 60) + (span.Minutes * 60) + span.Seconds);
     }
 

@@ -193,46 +193,22 @@ public class Touch_Map : MonoBehaviour
 		if (bottomLeft.x < minX)
 		{
 			float offset = minX - bottomLeft.x;
-			Transform target = cameraTransform;
-			Vector3 positionX = cameraTransform.position;
-			float newX = positionX.x + offset;
-			Vector3 positionY = cameraTransform.position;
-			float newY = positionY.y;
-			Vector3 positionZ = cameraTransform.position;
-			target.localPosition = new Vector3(newX, newY, positionZ.z);
+			cameraTransform.localPosition = new Vector3(cameraTransform.position.x + offset, cameraTransform.position.y, cameraTransform.position.z);
 		}
 		else if (topRight.x > maxX)
 		{
 			float offset = maxX - topRight.x;
-			Transform target = cameraTransform;
-			Vector3 positionX = cameraTransform.position;
-			float newX = positionX.x + offset;
-			Vector3 positionY = cameraTransform.position;
-			float newY = positionY.y;
-			Vector3 positionZ = cameraTransform.position;
-			target.localPosition = new Vector3(newX, newY, positionZ.z);
+			cameraTransform.localPosition = new Vector3(cameraTransform.position.x + offset, cameraTransform.position.y, cameraTransform.position.z);
 		}
 		if (topRight.y > maxY)
 		{
 			float offset = maxY - topRight.y;
-			Transform target = cameraTransform;
-			Vector3 positionX = cameraTransform.position;
-			float newX = positionX.x;
-			Vector3 positionY = cameraTransform.position;
-			float newY = positionY.y + offset;
-			Vector3 positionZ = cameraTransform.position;
-			target.localPosition = new Vector3(newX, newY, positionZ.z);
+			cameraTransform.localPosition = new Vector3(cameraTransform.position.x, cameraTransform.position.y + offset, cameraTransform.position.z);
 		}
 		else if (bottomLeft.y < minY)
 		{
 			float offset = minY - bottomLeft.y;
-			Transform target = cameraTransform;
-			Vector3 positionX = cameraTransform.position;
-			float newX = positionX.x;
-			Vector3 positionY = cameraTransform.position;
-			float newY = positionY.y + offset;
-			Vector3 positionZ = cameraTransform.position;
-			target.localPosition = new Vector3(newX, newY, positionZ.z);
+			cameraTransform.localPosition = new Vector3(cameraTransform.position.x, cameraTransform.position.y + offset, cameraTransform.position.z);
 		}
 	}
 

@@ -30,8 +30,7 @@ public class TranslationsManager : MonoBehaviour {
 
         for (int i = 0; i < listNodes.Count; i++)
         {
-            TranslationEntity item = TranslationEntity.Load(listNodes[i] as XMLNode);
-            lstTranslationEntity.Add(item);
+            lstTranslationEntity.Add(TranslationEntity.Load(listNodes[i] as XMLNode));
         }
 
         Debug.LogWarning(lstTranslationEntity.Count);
@@ -39,7 +38,7 @@ public class TranslationsManager : MonoBehaviour {
 	
     public string GetTranslationByKey(string key)
     {
-        string str = string.Empty;
+        string translation = string.Empty;
 
         if (translationsController == null)
         {
@@ -55,27 +54,27 @@ public class TranslationsManager : MonoBehaviour {
                     if (lstTranslationEntity[i].Key == key)
                     {
 #if UNITY_WSA || WINDOWS_UWP
-                        str = lstTranslationEntity[i].EnglishStr;
+                        translation = lstTranslationEntity[i].EnglishStr;
 #else
                         if (translationsController.currentLanguage.languageKey == "cn")
                         {
-                            str = lstTranslationEntity[i].ChineseStr;
+                            translation = lstTranslationEntity[i].ChineseStr;
                         }
                         else if (translationsController.currentLanguage.languageKey == "zh")
                         {
-                            str = lstTranslationEntity[i].ChineseTraditionalStr;
+                            translation = lstTranslationEntity[i].ChineseTraditionalStr;
                         }
                         else if (translationsController.currentLanguage.languageKey == "ja")
                         {
-                            str = lstTranslationEntity[i].JapaneseStr;
+                            translation = lstTranslationEntity[i].JapaneseStr;
                         }
                         else if (translationsController.currentLanguage.languageKey == "ko")
                         {
-                            str = lstTranslationEntity[i].KoreanStr;
+                            translation = lstTranslationEntity[i].KoreanStr;
                         }
                         else
                         {
-                            str = lstTranslationEntity[i].EnglishStr;
+                            translation = lstTranslationEntity[i].EnglishStr;
                         }
 #endif
                         break;
@@ -84,7 +83,7 @@ public class TranslationsManager : MonoBehaviour {
             }
         }
 
-        return str;
+        return translation;
     }
 
 }
