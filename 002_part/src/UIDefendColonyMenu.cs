@@ -16,11 +16,11 @@ public class UIDefendColonyMenu : MonoBehaviour
     private UIMapController uiMapController;
     private MusicController musicController;
     private UILayersController uiLayersController;
-    private CanvasName name;
+    private CanvasName canvasName;
 
     public void Initialize(CityIcon cityIcon, UIMapController uiMapController, SfxUIController sfxUIController,CanvasName name)
     {
-        this.name = name;
+        this.canvasName = name;
         this.uiMapController = uiMapController;
         this.sfxUIController = sfxUIController;
         musicController = StationInjector.the.InjectInstance<MusicController>();
@@ -69,7 +69,7 @@ public class UIDefendColonyMenu : MonoBehaviour
     {
         sfxUIController.PlaySound(SfxUI.ClickClose);
         uiMapController.mainMenu.SetActive(true);
-        UIManager.Instance.CloseCanvas(this.name);
+        UIManager.Instance.CloseCanvas(this.canvasName);
     }
     
     private void Update()

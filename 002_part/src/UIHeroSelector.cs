@@ -113,7 +113,7 @@ public class UIHeroSelector : MonoBehaviour {
         // heroes ignore the buy click.
         if (PlayerPrefsController.heroeLvl[(int)_heroData.heroType - 1] <= 0) {
             sfxUIController.PlaySound(SfxUI.ClickDefault);
-            StationEngine se = StationInjector.the.InjectInstance<StationEngine>();
+            StationEngine stationEngine = StationInjector.the.InjectInstance<StationEngine>();
             if (PlayerPrefsController.playerGems >= _heroData.purchasePrice) {
                 sfxUIController.PlaySound(SfxUI.ClickBuy);
 
@@ -130,7 +130,7 @@ public class UIHeroSelector : MonoBehaviour {
                 PlayerPrefsController.heroeLvl[(int)_heroData.heroType - 1] = 1;
                 PlayerPrefsController.SaveJustCharacters();
 
-                se.AutoSave();
+                stationEngine.AutoSave();
                 RefreshUI();
             }
             else {

@@ -48,14 +48,14 @@ public class UIHeroesMenu : MonoBehaviour {
 
         for (int i = 0; i < configHeroesData.heroes.Length; i++)
         {
-            GameObject temp = Instantiate(heroItemPrefab, viewportContent.transform);
+            GameObject heroItem = Instantiate(heroItemPrefab, viewportContent.transform);
 
-            UIHeroSelector uiHeroSelector = temp.GetComponent<UIHeroSelector>();
+            UIHeroSelector uiHeroSelector = heroItem.GetComponent<UIHeroSelector>();
             uiHeroSelector.heroData = configHeroesData.heroes[i];
             // Every item gets the slot being edited, so selecting a hero writes into that slot.
             uiHeroSelector.heroSlotSelected = heroSlotSelected;
 
-            heroSelectors[i] = temp;
+            heroSelectors[i] = heroItem;
             numChild++;
         }
         widthContent = numChild * sizeX;

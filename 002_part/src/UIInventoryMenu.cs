@@ -238,12 +238,12 @@ public class UIInventoryMenu : MonoBehaviour
             return;
         }
 
-        bool cardsIsNotNone = false;
+        bool applyToSlot = false;
 
-        bool cardVeiledActivated = false;
+        bool selectedEffectActivated = false;
 
         #region check
-        // cardVeiledActivated is true when the selected effect sits in any slot, whatever its
+        // selectedEffectActivated is true when the selected effect sits in any slot, whatever its
         // grade.
         if(cardEffectSelected != CardEffect.None)
         {
@@ -251,14 +251,14 @@ public class UIInventoryMenu : MonoBehaviour
             {
                 if (PlayerPrefsController.cardEffectActivated[i] == cardEffectSelected)
                 {
-                    cardVeiledActivated = true;
+                    selectedEffectActivated = true;
                     break;
                 }
             }
             
             if(!isMainInventory)
             {
-                if (cardVeiledActivated)
+                if (selectedEffectActivated)
                 {
                     RemindText.SetActive(true);
                     StartCoroutine("WaitClose");
@@ -286,23 +286,23 @@ public class UIInventoryMenu : MonoBehaviour
                     break;
                 }
             }
-            cardsIsNotNone = true;
+            applyToSlot = true;
         }
         else
         {
-            if (!cardVeiledActivated)
+            if (!selectedEffectActivated)
             {
-                cardsIsNotNone = true;
+                applyToSlot = true;
             }
-            else if (cardVeiledActivated)
+            else if (selectedEffectActivated)
             {
                 if (cardEffectSelected == PlayerPrefsController.cardEffectActivated[slotIndex])
                 {
-                    cardsIsNotNone = true;
+                    applyToSlot = true;
                 }
             }
         }
-        if (cardsIsNotNone)
+        if (applyToSlot)
         {
             sfxUIController.PlaySound(SfxUI.ClickDefault);
             cardsController.ActivateCard(cardEffectSelected, cardGradeSelected, slotIndex);

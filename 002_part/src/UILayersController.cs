@@ -39,11 +39,11 @@ using UnityEngine.UI;
 		{
 			if ((obj != null) && (typeof(UILayer) == obj.GetType()))
 			{
-				UILayer i = (UILayer)obj;
+				UILayer other = (UILayer)obj;
 
-				return ((this.index == i.index) &&
-					(this.instance == i.instance) &&
-					(this.disableLastLayer == i.disableLastLayer));
+				return ((this.index == other.index) &&
+					(this.instance == other.instance) &&
+					(this.disableLastLayer == other.disableLastLayer));
 			}
 
 			return false;
@@ -315,19 +315,19 @@ public class UILayersController : MonoBehaviour
     public void CloseAllLayers(bool destroyLayerers = false)
     {
 
-        int layersCount = 0;
+        int lastFilledIndex = 0;
         for (int i = 0; i < layers.Length; i++)
         {
             if (layers[i].instance != null)
             {
-                layersCount = i;
+                lastFilledIndex = i;
             }
             else break;
         }
-        Debug.Log("CloseAllLayers  currentLayerIndex " + currentLayerIndex + " layers.Length " + layersCount);
-        if (currentLayerIndex != layersCount)
+        Debug.Log("CloseAllLayers  currentLayerIndex " + currentLayerIndex + " layers.Length " + lastFilledIndex);
+        if (currentLayerIndex != lastFilledIndex)
         {
-            currentLayerIndex = layersCount;
+            currentLayerIndex = lastFilledIndex;
         }
 
         while (currentLayerIndex > 0)

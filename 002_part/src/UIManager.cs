@@ -203,13 +203,13 @@ public class UIManager : MonoBehaviour
         {
             // Outside BaseScene, isCutSceneShowAds is true and is passed as toWorld, so the window
             // is not parented to uiRoot.
-            GameObject go = UIManager.Instance.OpenCanvas(CanvasName.CanvasVideoGift, true, isCutSceneShowAds);
+            GameObject videoGiftWindow = UIManager.Instance.OpenCanvas(CanvasName.CanvasVideoGift, true, isCutSceneShowAds);
 
-            var goComponent = go.GetComponent<UIVideoGift>();
+            var videoGift = videoGiftWindow.GetComponent<UIVideoGift>();
 
-            if (goComponent != null)
+            if (videoGift != null)
             {
-                goComponent.SetUp(item, amount);
+                videoGift.SetUp(item, amount);
             }
         }
     }
@@ -230,8 +230,7 @@ public class UIManager : MonoBehaviour
         try
         {
             Debug.Log(CanvasName.CanvasTips + " OpenCanvas");
-            string recordRes = "UIWindows/" + CanvasName.CanvasTips;
-            alertTipsObj = Instantiate(Resources.Load(recordRes)) as GameObject;
+            alertTipsObj = Instantiate(Resources.Load("UIWindows/" + CanvasName.CanvasTips)) as GameObject;
             // toWorld defaults to true here, so tips stay unparented unless the caller passes
             // false.
             if (!toWorld)

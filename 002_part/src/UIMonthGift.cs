@@ -98,16 +98,16 @@ public class UIMonthGift : UIGiftBase
         PlayerPrefsController.MonthGiftCollectPrevDate = TimeManager.GetLocalTimeFormat();
         UpdateMsg();
         List<RewardData> rewards = new List<RewardData>();
-        RewardData reward1 = new RewardData();
-        reward1.item = Items.Gem;
+        RewardData gemReward = new RewardData();
+        gemReward.item = Items.Gem;
         // Gems come from the first configured item and coins are fixed. With items[0].count = 100,
         // the grant is 100 gems and 5000 coins.
-        reward1.number = data.items[0].count;
-        rewards.Add(reward1);
-        RewardData reward2 = new RewardData();
-        reward2.item = Items.Coin;
-        reward2.number = 5000;
-        rewards.Add(reward2);
+        gemReward.number = data.items[0].count;
+        rewards.Add(gemReward);
+        RewardData coinReward = new RewardData();
+        coinReward.item = Items.Coin;
+        coinReward.number = 5000;
+        rewards.Add(coinReward);
         IAPManager.Instance.GetRewards(rewards);
 
     }

@@ -19,9 +19,9 @@ public class UIShowOfferController : MonoBehaviour {
     // Posición de la barra oculta (cerrada)
     Vector2 positionHidden = new Vector2(-210f, -152.5f);
     // Efecto blinking en el texto del tiempo de la oferta
-    LTDescr newTween;
+    LTDescr blinkTween;
     // Identificador del efecto de animación al blinkear el tiempo de la oferta
-    int newTweenID;
+    int blinkTweenID;
     // Controlador de ofertas
     private OfferController offerController;
     // Pasarela de pagos
@@ -53,10 +53,9 @@ public class UIShowOfferController : MonoBehaviour {
         // Muestra el tiempo restante de la oferta
         timerText.text = offerController.FormatTimer();
         // Si hay que avisar del fin de la oferta, el tiempo parpadea en rojo
-        if(offerController.shouldWarnOffer && newTween == null)
+        if(offerController.shouldWarnOffer && blinkTween == null)
         {
-            LTDescr reader = LeanTween.colorText(timerText.rectTransform, Color.red, 0.5f).setLoopPingPong();
-            newTween = reader;
+            blinkTween = LeanTween.colorText(timerText.rectTransform, Color.red, 0.5f).setLoopPingPong();
         }
     }
 

@@ -101,8 +101,8 @@ public class UIStoreHeroes : MonoBehaviour
 
             // The glow pulses alpha between 0.1 and 0.5 each second and ignores the time scale, so
             // it keeps pulsing while paused.
-            LeanTween.value(gameObject, initialColor, finalColor, 1.0f).setOnUpdate((Color val) => {
-                imageGlowHero.color = val;
+            LeanTween.value(gameObject, initialColor, finalColor, 1.0f).setOnUpdate((Color color) => {
+                imageGlowHero.color = color;
             }).setEase(LeanTweenType.easeInOutSine).setLoopPingPong().setIgnoreTimeScale(true);
         }
         else

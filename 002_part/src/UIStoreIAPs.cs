@@ -131,41 +131,41 @@ public class UIStoreIAPs : MonoBehaviour
     {
         // Minutes and seconds are padded to two digits, with no hours, e.g. 125 -> "02:05", 59 ->
         // "00:59", 3600 -> "60:00". Zero or negative gives "00:00".
-        string SaveTime = "";
+        string formatted = "";
         int timeUnit = 60;
         if (times >= timeUnit)
         {
-            int temptime = times / timeUnit;
-            if (temptime <= 9)
+            int minutes = times / timeUnit;
+            if (minutes <= 9)
             {
-                SaveTime += "0" + String.Format("{0}:", temptime);
+                formatted += "0" + String.Format("{0}:", minutes);
             }
             else
             {
-                SaveTime += String.Format("{0}:", temptime);
+                formatted += String.Format("{0}:", minutes);
             }
-            times -= (temptime * timeUnit);
+            times -= (minutes * timeUnit);
         }
         else
         {
-            SaveTime += "00:";
+            formatted += "00:";
         }
         if (times > 0)
         {
             if (times <= 9)
             {
-                SaveTime += "0" + String.Format("{0}", times);
+                formatted += "0" + String.Format("{0}", times);
             }
             else
             {
-                SaveTime += String.Format("{0}", times);
+                formatted += String.Format("{0}", times);
             }
         }
         else
         {
-            SaveTime += "00";
+            formatted += "00";
         }
-        return SaveTime;
+        return formatted;
     }
     #endregion
 

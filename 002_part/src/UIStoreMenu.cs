@@ -608,9 +608,9 @@ public class UIStoreMenu : MonoBehaviour
 			var colorDest = new Color(1, 1, 1, 1);
 
 			LeanTween.value(imageGlowSubtitle.gameObject, colorDest, colorOrg, 0.5f)
-				.setOnUpdate((Color val) =>
+				.setOnUpdate((Color color) =>
 				{
-					imageGlowSubtitle.color = val;
+					imageGlowSubtitle.color = color;
 				})
 				.setLoopPingPong()
 				.setIgnoreTimeScale(true)
