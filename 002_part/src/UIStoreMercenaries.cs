@@ -329,14 +329,14 @@ public class UIStoreMercenaries : MonoBehaviour
                 // The saved end time is read as a DateTime string with DateTime.Parse, which uses
                 // the current culture. An end time at or before now marks the adventure as
                 // finished at once.
-                TimeSpan ts = DateTime.Parse(PlayerPrefs.GetString("AdventureTime" + i)) - DateTime.Now;//当前时间
-                if (ts.TotalSeconds <= 0)
+                TimeSpan timeLeft = DateTime.Parse(PlayerPrefs.GetString("AdventureTime" + i)) - DateTime.Now;//当前时间
+                if (timeLeft.TotalSeconds <= 0)
                 {
                     AdventureTimeOver[i] = true;
                 }
                 else
                 {
-                    costTime[i] = (float)ts.TotalSeconds;
+                    costTime[i] = (float)timeLeft.TotalSeconds;
                     AdventureTimeOver[i] = false;
                 }
             }
@@ -427,11 +427,11 @@ public class UIStoreMercenaries : MonoBehaviour
                 // the keys are deleted. Example: a difficulty whose reward is 500 coins and 3 gems
                 // pays 1000 coins and 6 gems.
                 ADMgr.ShowAdAndVideo(ADPos.Video_MainHomeGem,()=> {
-                    int difficulty2 = PlayerPrefs.GetInt("Difficulty" + index);
-                    PlayerPrefsController.playerMoney += AdventureData.self.GetCityCoinReward(difficulty2) * 2;
-                    PlayerPrefsController.playerGems += AdventureData.self.GetCityGemReward(difficulty2) * 2;
-                    getGems = AdventureData.self.GetCityGemReward(difficulty2) * 2;
-                    getGold = AdventureData.self.GetCityCoinReward(difficulty2) * 2;
+                    int difficulty = PlayerPrefs.GetInt("Difficulty" + index);
+                    PlayerPrefsController.playerMoney += AdventureData.self.GetCityCoinReward(difficulty) * 2;
+                    PlayerPrefsController.playerGems += AdventureData.self.GetCityGemReward(difficulty) * 2;
+                    getGems = AdventureData.self.GetCityGemReward(difficulty) * 2;
+                    getGold = AdventureData.self.GetCityCoinReward(difficulty) * 2;
                     PlayerPrefs.DeleteKey("AdventureTime" + index);
                     PlayerPrefs.DeleteKey("TimeOfAdventure" + index);
                     PlayerPrefs.DeleteKey("Difficulty" + index);
@@ -527,10 +527,10 @@ public class UIStoreMercenaries : MonoBehaviour
 
         if (getGems != 0)
         {
-            RewardData reward3 = new RewardData();
-            reward3.item = Items.Gem;
-            reward3.number = getGems;
-            rewards.Add(reward3);
+            RewardData gemReward = new RewardData();
+            gemReward.item = Items.Gem;
+            gemReward.number = getGems;
+            rewards.Add(gemReward);
         }
         RewardManager.instance.CreateReward(rewards);
         GetAwardPanel.SetActive(false);

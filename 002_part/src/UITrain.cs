@@ -334,7 +334,7 @@ public class UITrain : MonoBehaviour
                 BlockCatapult_Base.SetActive(true);
             }
             conditionText.text = "";
-            ButtonsUpgrade_Base[3].gameObject.SetActive(true);
+            ButtonsUpgrade_Base[(int)BaseCategory.Catapults].gameObject.SetActive(true);
             // Same rule for catapults: a next price is needed and a first catapult controller must
             // exist.
             ButtonsUpgrade_Base[(int)BaseCategory.Catapults].interactable = PlayerPrefsController.CatapultLvl-1 < BalancePrefsController.price_Catapults.Length && upgradesController.catapultsController[0] != null;
@@ -355,7 +355,7 @@ public class UITrain : MonoBehaviour
             {
                 BlockCatapult_Base.SetActive(true);
             }
-            ButtonsUpgrade_Base[3].gameObject.SetActive(false);
+            ButtonsUpgrade_Base[(int)BaseCategory.Catapults].gameObject.SetActive(false);
             redPoint[3].gameObject.SetActive(false);
             conditionText.text = ScriptLocalization.Get("NORMAL/TowerUnLockcondition");
             TowerCoin.SetActive(false);

@@ -1003,12 +1003,12 @@ public class UIUnitsUpgrade : MonoBehaviour
 		// to 350, so the anchoredPosition becomes -140.
 		if (this.transformContentScrollMelee.sizeDelta.x > (lengthContent))
 		{
-			float myNumber = scrollIndexMelee * sizePortrait;
+			float contentWidth = scrollIndexMelee * sizePortrait;
 			float moveOffset = 0f;
 			int offsetPortraits = 0;
-			while (myNumber - lengthContent > 0f)
+			while (contentWidth - lengthContent > 0f)
 			{
-				myNumber -= sizePortrait;
+				contentWidth -= sizePortrait;
 				moveOffset -= sizePortrait;
 				offsetPortraits++;
 			}
@@ -1034,12 +1034,12 @@ public class UIUnitsUpgrade : MonoBehaviour
 
 		if (this.transformContentScrollSpear.sizeDelta.x > ( lengthContent))
 		{
-			float myNumber = scrollIndex * sizePortrait;
+			float contentWidth = scrollIndex * sizePortrait;
 			float moveOffset = 0f;
 			int offsetPortraits = 0;
-			while (myNumber - lengthContent > 0f)
+			while (contentWidth - lengthContent > 0f)
 			{
-				myNumber -= sizePortrait;
+				contentWidth -= sizePortrait;
 				moveOffset -= sizePortrait;
 				offsetPortraits++;
 			}
@@ -1064,12 +1064,12 @@ public class UIUnitsUpgrade : MonoBehaviour
 
 		if (this.transformContentScrollRanged.sizeDelta.x > ( lengthContent))
 		{
-			float myNumber = scrollIndexRanged * sizePortrait;
+			float contentWidth = scrollIndexRanged * sizePortrait;
 			float moveOffset = 0f;
 			int offsetPortraits = 0;
-			while (myNumber - lengthContent > 0f)
+			while (contentWidth - lengthContent > 0f)
 			{
-				myNumber -= sizePortrait;
+				contentWidth -= sizePortrait;
 				moveOffset -= sizePortrait;
 				offsetPortraits++;
 			}
@@ -1094,12 +1094,12 @@ public class UIUnitsUpgrade : MonoBehaviour
 
 		if (this.transformContentScrollMounted.sizeDelta.x > ( lengthContent))
 		{
-			float myNumber = scrollIndexMounted * sizePortrait;
+			float contentWidth = scrollIndexMounted * sizePortrait;
 			float moveOffset = 0f;
 			int offsetPortraits = 0;
-			while (myNumber - lengthContent > 0f)
+			while (contentWidth - lengthContent > 0f)
 			{
-				myNumber -= sizePortrait;
+				contentWidth -= sizePortrait;
 				moveOffset -= sizePortrait;
 				offsetPortraits++;
 			}
@@ -1124,12 +1124,12 @@ public class UIUnitsUpgrade : MonoBehaviour
 
 		if (this.transformContentScrollSiege.sizeDelta.x > ( lengthContent))
 		{
-			float myNumber = scrollIndexSiege * sizePortrait;
+			float contentWidth = scrollIndexSiege * sizePortrait;
 			float moveOffset = 0f;
 			int offsetPortraits = 0;
-			while (myNumber - lengthContent > 0f)
+			while (contentWidth - lengthContent > 0f)
 			{
-				myNumber -= sizePortrait;
+				contentWidth -= sizePortrait;
 				moveOffset -= sizePortrait;
 				offsetPortraits++;
 			}
@@ -1154,9 +1154,9 @@ public class UIUnitsUpgrade : MonoBehaviour
 	/// star is created the first time it is needed and reused after that. If the transform and
 	/// level arrays differ in length, nothing is changed.
 	/// </summary>
-	void SetStarNumber (RectTransform[] rectTransforms, int[] numbers,int currentIndex)
+	void SetStarNumber (RectTransform[] rectTransforms, int[] tierLevels,int currentIndex)
 	{
-		if (rectTransforms.Length == numbers.Length)
+		if (rectTransforms.Length == tierLevels.Length)
 		{
 			for (int i = 0; i < rectTransforms.Length; i += 1)
 			{
@@ -1168,16 +1168,16 @@ public class UIUnitsUpgrade : MonoBehaviour
 				{
 					if (unitsStar == null)
 					{		
-						GameObject go = GameObject.Instantiate (gameObjectUnitsStar) as GameObject;
-						go.transform.SetParent (rectTransforms [i]);
-						go.transform.localScale = Vector3.one;
-						go.transform.localPosition = Vector3.zero;
+						GameObject starObject = GameObject.Instantiate (gameObjectUnitsStar);
+						starObject.transform.SetParent (rectTransforms [i]);
+						starObject.transform.localScale = Vector3.one;
+						starObject.transform.localPosition = Vector3.zero;
 					}
 
 					// The star is looked up again so that the same line covers both the existing
 					// star and one just created, since that new object is not held in a variable.
 					unitsStar = rectTransforms [i].GetComponentInChildren<UnitsStar> ();
-					unitsStar.SetContent (numbers [i]);
+					unitsStar.SetContent (tierLevels [i]);
 				}
 			}
 		}

@@ -75,30 +75,30 @@ public class UnbiasedTime : MonoBehaviour
 	public static bool GetUTCInternetTime(out DateTime dateTime)
 	{
 		dateTime = DateTime.MinValue;
-		string oscillometer = string.Empty;
+		string reply = string.Empty;
 		for (int i = 0; i < timerServerArray.Length; ++i) {
 			try {
 				// Both are disposed when the try block is left, also when the read throws.
 				using TcpClient client = new TcpClient (timerServerArray [i], 13);
 				NetworkStream netstream = client.GetStream ();
 				using StreamReader reader = new StreamReader (netstream);
-				oscillometer = reader.ReadToEnd ();
+				reply = reader.ReadToEnd ();
 				reader.Close ();
 
 				// Only a reply longer than 47 characters tagged UTC(NIST) at offset 38 is parsed;
 				// any other reply or exception moves on to the next server.
-				if (oscillometer.Length > 47 && oscillometer.Substring (38, 9).Equals ("UTC(NIST)")) {
+				if (reply.Length > 47 && reply.Substring (38, 9).Equals ("UTC(NIST)")) {
 
-					int jd = int.Parse (oscillometer.Substring (1, 5));
-					int yr = int.Parse (oscillometer.Substring (7, 2));
-					int mo = int.Parse (oscillometer.Substring (10, 2));
-					int dy = int.Parse (oscillometer.Substring (13, 2));
-					int hr = int.Parse (oscillometer.Substring (16, 2));
-					int mm = int.Parse (oscillometer.Substring (19, 2));
-					int sc = int.Parse (oscillometer.Substring (22, 2));
-					yr = jd <= 51544 ? 1999 + yr : 2000 + yr;
+					int modifiedJulianDay = int.Parse (reply.Substring (1, 5));
+					int year = int.Parse (reply.Substring (7, 2));
+					int month = int.Parse (reply.Substring (10, 2));
+					int day = int.Parse (reply.Substring (13, 2));
+					int hour = int.Parse (reply.Substring (16, 2));
+					int minute = int.Parse (reply.Substring (19, 2));
+					int second = int.Parse (reply.Substring (22, 2));
+					year = modifiedJulianDay <= 51544 ? 1999 + year : 2000 + year;
 
-					dateTime = new DateTime(yr, mo, dy, hr, mm, sc).ToLocalTime();
+					dateTime = new DateTime(year, month, day, hour, minute, second).ToLocalTime();
 					Debug.Log ("Got time from: " + timerServerArray [i]);
 					return true;
 				}

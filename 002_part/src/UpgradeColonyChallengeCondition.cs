@@ -35,15 +35,15 @@ public class UpgradeColonyChallengeCondition : AbstractChallengeCondition {
 
     public override string GetDescriptionText () {
         // With 5 needed and 4 done this is 1, which selects the singular text.
-        int value = valueNeeded - upgradeCounter;
+        int upgradesLeft = valueNeeded - upgradeCounter;
 
-        if (value == 1) {
+        if (upgradesLeft == 1) {
             return string.Format (ScriptLocalization.Get (singularDescriptionKey),
-                StationFormatter.FormatNumber (value, "###"));
+                StationFormatter.FormatNumber (upgradesLeft, "###"));
         }
 
         return string.Format (ScriptLocalization.Get (conditionDescriptionKey),
-            StationFormatter.FormatNumber (value, "###"));
+            StationFormatter.FormatNumber (upgradesLeft, "###"));
     }
 
     public override void Init (bool restartValue = false){

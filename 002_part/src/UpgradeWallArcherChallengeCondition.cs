@@ -57,12 +57,12 @@ public class UpgradeWallArcherChallengeCondition : AbstractChallengeCondition
     public override string GetDescriptionText()
     {
         // Any result other than exactly 1, including zero or below, uses the plural key.
-        var artefactsLeft = valueNeeded - upgradeCounter;
-        if (artefactsLeft == 1)
+        var upgradesLeft = valueNeeded - upgradeCounter;
+        if (upgradesLeft == 1)
             return string.Format(I2.Loc.ScriptLocalization.Get(singularDescriptionKey),
-                StationFormatter.FormatNumber(artefactsLeft));
+                StationFormatter.FormatNumber(upgradesLeft));
         return string.Format(I2.Loc.ScriptLocalization.Get(conditionDescriptionKey),
-            StationFormatter.FormatNumber(artefactsLeft));
+            StationFormatter.FormatNumber(upgradesLeft));
     }
 
     public override float GetProgress()

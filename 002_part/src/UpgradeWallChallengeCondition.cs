@@ -57,12 +57,12 @@ public class UpgradeWallChallengeCondition : AbstractChallengeCondition
     {
         // Zero or negative remainders fall through to the plural text, and only exactly 1 uses the
         // singular key.
-        var artefactsLeft = valueNeeded - upgradeCounter;
-        if (artefactsLeft == 1)
+        var upgradesLeft = valueNeeded - upgradeCounter;
+        if (upgradesLeft == 1)
             return string.Format(I2.Loc.ScriptLocalization.Get(singularDescriptionKey),
-                StationFormatter.FormatNumber(artefactsLeft));
+                StationFormatter.FormatNumber(upgradesLeft));
         return string.Format(I2.Loc.ScriptLocalization.Get(conditionDescriptionKey),
-            StationFormatter.FormatNumber(artefactsLeft));
+            StationFormatter.FormatNumber(upgradesLeft));
     }
 
     public override int GetValueNeeded()

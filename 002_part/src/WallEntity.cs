@@ -33,25 +33,25 @@ public class WallEntity
 		wallEntity.cameraAltitude = (float)Convert.ToDouble(node.GetValue("@cameraAltitude"), System.Globalization.CultureInfo.InvariantCulture);
 		// Like position and rotation, needs at least three comma-separated values; fewer throws,
 		// extras are ignored.
-		string[] array = node.GetValue("@wallArchersPos").Split(new char[]
+		string[] wallArchersPosParts = node.GetValue("@wallArchersPos").Split(new char[]
 		{
 			','
 		});
-		wallEntity.wallArchersPos = new Vector3(GameUtils.ToFloat(array[0]), GameUtils.ToFloat(array[1]), GameUtils.ToFloat(array[2]));
+		wallEntity.wallArchersPos = new Vector3(GameUtils.ToFloat(wallArchersPosParts[0]), GameUtils.ToFloat(wallArchersPosParts[1]), GameUtils.ToFloat(wallArchersPosParts[2]));
 		wallEntity.wallLevel = node.GetValue("@wallLevel");
 		wallEntity.prefab = node.GetValue("@prefab");
-		string[] array2 = node.GetValue("@position").Split(new char[]
+		string[] positionParts = node.GetValue("@position").Split(new char[]
 		{
 			','
 		});
-		wallEntity.position = new Vector3(GameUtils.ToFloat(array2[0]), GameUtils.ToFloat(array2[1]), GameUtils.ToFloat(array2[2]));
-		string[] array3 = node.GetValue("@rotation").Split(new char[]
+		wallEntity.position = new Vector3(GameUtils.ToFloat(positionParts[0]), GameUtils.ToFloat(positionParts[1]), GameUtils.ToFloat(positionParts[2]));
+		string[] rotationParts = node.GetValue("@rotation").Split(new char[]
 		{
 			','
 		});
 		// Rotation parts are parsed as whole numbers, so a value like "12.5" throws, unlike
 		// position and scale.
-		wallEntity.rotation = new Vector3((float)Convert.ToInt64(array3[0]), (float)Convert.ToInt64(array3[1]), (float)Convert.ToInt64(array3[2]));
+		wallEntity.rotation = new Vector3(Convert.ToInt64(rotationParts[0]), Convert.ToInt64(rotationParts[1]), Convert.ToInt64(rotationParts[2]));
 		wallEntity.scale = (float)Convert.ToDouble(node.GetValue("@scale"), System.Globalization.CultureInfo.InvariantCulture);
 		return wallEntity;
 	}

@@ -64,12 +64,12 @@ public class WinWaveChallengeCondition : AbstractChallengeCondition
 	public override string GetDescriptionText()
 	{
 		// Only exactly one left uses the singular text; zero or negative once passed.
-		int num = valueNeeded - wavesWon;
-		if (num == 1)
+		int wavesLeft = valueNeeded - wavesWon;
+		if (wavesLeft == 1)
 		{
-			return string.Format(ScriptLocalization.Get(singularDescriptionKey), StationFormatter.FormatNumber(num, "###"));
+			return string.Format(ScriptLocalization.Get(singularDescriptionKey), StationFormatter.FormatNumber(wavesLeft, "###"));
 		}
-		return string.Format(ScriptLocalization.Get(conditionDescriptionKey), StationFormatter.FormatNumber(num, "###"));
+		return string.Format(ScriptLocalization.Get(conditionDescriptionKey), StationFormatter.FormatNumber(wavesLeft, "###"));
 	}
 
 	public override bool CheckCanBeSet()
