@@ -21,12 +21,12 @@ public static partial class GameScenes
         }
     }
 
-    /// <summary>A fresh engine: scenes registered, Resources read from 002_part/Resources, saves kept in prefsFolder (null: in memory).</summary>
+    /// <summary>A fresh engine: scenes registered, Resources read from Resources/, saves kept in prefsFolder (null: in memory).</summary>
     public static void Boot(string prefsFolder = null)
     {
         EngineHost.Reset();
         StationInjector.the = new StationInjector();
-        EngineHost.Configure(Path.Combine(RepoRoot, "002_part", "Resources"), prefsFolder);
+        EngineHost.Configure(Path.Combine(RepoRoot, "Resources"), prefsFolder);
         SceneManager.RegisterScene(FirstScene, 0, BuildFirstScene);
         SceneManager.RegisterScene("BaseScene", 1, BuildBaseScene);
         SceneManager.RegisterScene(InjectorTestScene, 2, BuildInjectorTestScene);
