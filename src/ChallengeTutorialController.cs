@@ -90,7 +90,7 @@ public class ChallengeTutorialController : MonoBehaviour
             //At unit count 1 we spawn the shield Dummy to show up the mechanic
             LeanTween.delayedCall(spawnUnitDelay, CreateTargetDummyShield);
         }
-        else if (challengeGameManager.unitsExpired == 2)
+        else if (challengeGameManager.unitsExpired == DUMMY_COUNT)
         {
             // Saved before the delay, so leaving during the final pause still counts the tutorial
             // as done.
