@@ -23,9 +23,9 @@ namespace JALNETRO
             mJava = new AndroidJavaClass("com.games.gp.sdks.account.GPSDK");
 
             // 传入activity
-            using (AndroidJavaClass frame = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject activity = frame.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
                     // The callback target is replaced before initAPI runs, so results from the
                     // Java side reach JALDELIX.mInf.
@@ -321,8 +321,8 @@ namespace JALNETRO
 				var callName = "getDynamicChargeConfig_Result_" + DateTime.Now.Ticks;
 				var callObj = new GameObject (callName).AddComponent<OnStringResult> ();
 				callObj.callback = (result) => {
-					DynamicCharge insert = parseDynamicChargeInfo(result);
-					callback(insert);
+					DynamicCharge dynamicCharge = parseDynamicChargeInfo(result);
+					callback(dynamicCharge);
 				};
 				callbackStr = callObj.name;
 			}
